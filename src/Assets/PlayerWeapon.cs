@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class PlayerWeapon : MonoBehaviour {
+
+    public Weapon.Type hand;
+    public GameObject waeponBody;
+}

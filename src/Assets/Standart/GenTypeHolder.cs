@@ -1,0 +1,6 @@
+using UnityEngine;
+
+
+public class GenTypeHolder : MonoBehaviour {
+    public MainGameLoop.GenType type;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ObjHolder : MonoBehaviour
+{
+    public GameObject obj;
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class IDoNotWantToDayAccidently : MonoBehaviour
+{
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        
+    }
+
+    private void OnDestroy()
+    {
+        GameObject a = Instantiate(gameObject, transform.position, Quaternion.identity);
+        a.GetComponent<SquareMovement>().Pleace(GetComponent<SquareMovement>().square);
+    }
+
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class EnemySkills : MonoBehaviour
+{
+
+
+    void Start()
+    {
+
+    }
+
+
+    void Update()
+    {
+
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Equipment : MonoBehaviour
+{
+
+
+    void Start()
+    {
+
+    }
+
+
+    void Update()
+    {
+
+    }
+}
