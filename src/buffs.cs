@@ -308,7 +308,7 @@ public class Buffs : MonoBehaviour {
 		for(int i = 0; i < bodys.Count; i++)
 		{
 			if(bodys[i].GetComponent<BuffIcon>().myBuffPage && bodys[i].GetComponent<BuffIcon>().myBuffPage.type == type)
-			if(bodys[i].GetComponent<BuffIcon>().myBuffPage && bodys[i].GetComponent<BuffIcon>().myBuffPage.state == BuffPage.EvokeState.notEvoked)
+			if(bodys[i].GetComponent<BuffIcon>().myBuffPage && bodys[i].GetComponent<BuffIcon>().myBuffPage.state == BuffPage.BuffState.notPermanent)
 			{
 				choice.Add(buffs[i]);
 			}
@@ -325,7 +325,7 @@ public class Buffs : MonoBehaviour {
 		List<BuffPage> choice = new List<BuffPage>();
 		for(int i = 0; i < buffs.Count; i++)
 		{
-			if(bodys[i].GetComponent<BuffIcon>().myBuffPage && bodys[i].GetComponent<BuffIcon>().myBuffPage.state != BuffPage.EvokeState.notEvoked)
+			if(bodys[i].GetComponent<BuffIcon>().myBuffPage && bodys[i].GetComponent<BuffIcon>().myBuffPage.state != BuffPage.BuffState.notPermanent)
 			{
 				choice.Add(bodys[i].GetComponent<BuffIcon>().myBuffPage);
 			}

@@ -55,7 +55,7 @@ public class Action : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(actionsQueaue.Count > 0 && texts.state == Texts.State.none)
+        if(actionsQueaue.Count > 0 && texts.state == Texts.State.invisible)
         {
             Init(actionsQueaue[0]);
             actionsQueaue.RemoveAt(0);

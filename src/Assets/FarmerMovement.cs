@@ -163,7 +163,7 @@ public class FarmerMovement : MonoBehaviour
         switch (body.gameObject.tag)
         {
             case "bullet":
-                if (body.gameObject.GetComponent<Bullet>().GetState() == Bullet.State.flying)
+                if (body.gameObject.GetComponent<Bullet>().GetState() == Bullet.State.normal)
                 {
                     if (bullet != body.gameObject)
                     {

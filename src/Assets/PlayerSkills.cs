@@ -304,7 +304,7 @@ public class PlayerSkills : MonoBehaviour {
             CheckForMaxLevel(name, 1);
             CheckForUnclockingNewSkill(name);
 
-            GetComponent<SkillsBox>().UnlockSkillCard(name);
+            GetComponent<SkillsBox>().UnlockSkillCard(name, 0);
 
             SpecialAction(name);
             camera.GetComponent<CameraMovement>().RestoreSize();
@@ -335,7 +335,7 @@ public class PlayerSkills : MonoBehaviour {
             switch (name)
             {
                 case Skill.health:
-                    GetComponent<MainGameLoop>().player.GetComponent<Death>().Heal();
+                    GetComponent<MainGameLoop>().player.GetComponent<Death>().Heal(GetSkillLevel(Skill.health));
                     break;
             }
         }

@@ -41,7 +41,7 @@ public class SheepCompanionsTaker : MonoBehaviour
                     }
                 }
                 else
-                 if (orange.GetComponent<MainGameLoop>().texts.state==AbstractText.TextState.empty)
+                 if (orange.GetComponent<MainGameLoop>().texts.state==Texts.State.invisible)
                 {
                     orange.GetComponent<EventsHolder>().EventInit(SingelEvent.Name.noMoreHire);
                 }

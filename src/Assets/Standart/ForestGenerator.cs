@@ -22,7 +22,7 @@ public class ForestGenerator : MonoBehaviour {
                 center = new Vector2(Random.Range(-15.5f, maze.GetMapSize().x), Random.Range(-maze.GetMapSize().y, 9.5f));
                 if (i++ > 20) {break; }
                 block = maze.GetBlockNearPosition(center);
-            } while (block.type != MapHolder.Block.Type.free);
+            } while (block.type != MapHolder.BlockType.free);
             
             GameObject.Instantiate(treesPrefs[Random.Range(0, treesPrefs.Count )], center, Quaternion.Euler(0, Random.Range(0,2)<1? 0:180, 0));
         }

@@ -57,7 +57,7 @@ public class Blooding : MonoBehaviour {
 		else if(liveTimer < Time.time && !DoNotStopIt){
 			Destroy (GetComponent<Rigidbody2D>());
 			Destroy (GetComponent<BoxCollider2D>());
-			Destroy (GetComponent<VelocitySlowerer>());
+			Destroy (GetComponent<PseudoCollision>());
 			Destroy (this);
 		}
 	}

@@ -42,7 +42,7 @@ public class BuffIcon : MonoBehaviour {
     public void Light() {
         GetComponent<SpriteRenderer>().sprite = spriteLight;
         if (!doNotInterupt) {
-            if (textEditor.state == Texts.State.inEvent || eventsHolder.GetLastEvent() == SingelEvent.Name.skillDes) {
+            if (textEditor.state == Texts.State.wait || eventsHolder.GetLastEvent() == SingelEvent.Name.skillDes) {
                 nameDes.RepleaceText(name);
                 nameDes.Init();
             }

@@ -20,7 +20,7 @@ public class SingleEventConverter : MonoBehaviour {
         buffs.GetComponent<Action>().Init(line.action);
         if (line.disappear) {
             Destroy(GetComponent<DepthColoring>());
-            GetComponent<Appear>().enabled = true;
+            GetComponent<Dispear>().enabled = true;
             foreach (Square square in GetComponent<ActionerPleacer>().actioners) {
                 square.type = Square.Type.empty;
             }

@@ -42,7 +42,9 @@ public class MainGameLoop : MonoBehaviour
         mapForest,
         mapFarm,
         forestClearing,
-        fruitForest
+        fruitForest,
+        empty,
+        alpha
     }
     void Start()
     {
@@ -192,7 +194,7 @@ public class MainGameLoop : MonoBehaviour
     {
         lvlsBeforRoom = 1;
         player.GetComponent<PlayerMovement>().enabled = false;
-        if (GetComponent<LogicalMap>().GetCurrentLogical().type != Level.Type.myFarm) GetComponent<Action>().actionsQueaue.Add(Action.Name.giveNewSkillInit);
+        if (GetComponent<LogicalMap>().GetCurrentLogical().type != MainGameLoop.GenType.myFarm) GetComponent<Action>().actionsQueaue.Add(Action.Name.giveNewSkillInit);
         GetComponent<Action>().actionsQueaue.Add(Action.Name.changeStateToIntoGame);
         phase = Phase.room;
         currentBiom = biom;
@@ -219,7 +221,7 @@ public class MainGameLoop : MonoBehaviour
 
     void Update()
     {
-        if (texts.state == Texts.State.nothing)
+        if (texts.state == Texts.State.invisible)
         {
             if (Input.GetKeyDown(player.GetComponent<ControlsSettings>().menu) || (Input.GetButtonDown(player.GetComponent<ControlsSettings>().menuC) && GetComponent<MonstersHolder>().IsItSafe()))
             {
@@ -232,14 +234,14 @@ public class MainGameLoop : MonoBehaviour
                 {
                     GetComponent<Action>().control.SetActive(false);
                 }
-                if (texts.state != Texts.State.nothing && player.GetComponent<PlayerMovement>().enabled)
+                if (texts.state != Texts.State.invisible && player.GetComponent<PlayerMovement>().enabled)
                 {
                     GetComponent<Action>().Init(Action.Name.endText);
                     return;
                 }
                 if (GetComponent<EventsHolder>().jurnal.Count > 0
                     && (GetComponent<EventsHolder>().GetLastEvent() == SingelEvent.Name.playerActions || GetComponent<EventsHolder>().GetLastEvent() == SingelEvent.Name.skillDes)
-                    && texts.state != Texts.State.nothing)
+                    && texts.state != Texts.State.invisible)
                 {
                     texts.EventEnd();
                 }

@@ -152,7 +152,7 @@ public class PlayerActiveSkills : MonoBehaviour
                 }
                 break;
             case PlayerSkills.Skill.sheepFormationCircle:
-                if (orange.GetComponent<SheepFormation>().formation == SheepFormation.Formation.def)
+                if (orange.GetComponent<SheepFormation>().formation == SheepFormation.Formation.none)
                 {
                     orange.GetComponent<SheepFormation>().InitCircleFormation();
                 }

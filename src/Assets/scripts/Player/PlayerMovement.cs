@@ -55,7 +55,7 @@ public class PlayerMovement : MonoBehaviour
     {
         Room dirRoom = depthExec.roomLast;
         Room nextRoom = GetComponent<SquareMovement>().square.GetNeighbour(dir).room;
-        if (dirRoom != nextRoom && nextRoom.state == Room.State.inaktive && dirRoom.state != Room.State.beaten)
+        if (dirRoom != nextRoom && nextRoom.state == Room.State.undiscovered && dirRoom.state != Room.State.beaten)
         {
             return;
         }
@@ -74,7 +74,7 @@ public class PlayerMovement : MonoBehaviour
             }
 
 
-            if (GetComponent<SquareMovement>().squareNext.room.state == Room.State.inaktive)
+            if (GetComponent<SquareMovement>().squareNext.room.state == Room.State.undiscovered)
             {
                 GetComponent<SquareMovement>().squareNext.room.SpawnMonsters();
                 GetComponent<SquareMovement>().squareNext.room.state = (GetComponent<SquareMovement>().squareNext.room.monsters.Count > 0) ? Room.State.active : Room.State.beaten;

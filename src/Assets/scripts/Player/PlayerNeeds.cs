@@ -131,7 +131,7 @@ public class PlayerNeeds : MonoBehaviour
                 Add(CollectableInfo.Name.stamina, -10);
                 day.UpdateDayTime();
 
-                onRoomChange();
+                onRoomChange?.Invoke();
                 break;
             case Event.sleep:
                 buffs.DeBuff(Buffs.Name.sleepy);

@@ -88,7 +88,7 @@ public class EnviramentGenerator : MonoBehaviour
                     for (int i = 0; i < num; i++)
                     {
                         int itemI = Random.Range(0, itemsGrupes[g].itemsIndexes.Count);
-                        CreateIt(itemsBase[itemsGrupes[g].itemsIndexes[itemI]], mazeGen.GetBlockOfIndex(x, y).position + new Vector3(Random.Range(-rangeFromCenter, rangeFromCenter), Random.Range(-rangeFromCenter, rangeFromCenter), itemsBase[itemsGrupes[g].itemsIndexes[itemI]].transform.position.z), 0);
+                        CreateIt(itemsBase[itemsGrupes[g].itemsIndexes[itemI]], (Vector3)mazeGen.GetBlockOfIndex(x, y).position + new Vector3(Random.Range(-rangeFromCenter, rangeFromCenter), Random.Range(-rangeFromCenter, rangeFromCenter), itemsBase[itemsGrupes[g].itemsIndexes[itemI]].transform.position.z), 0);
                     }
                 }
             }

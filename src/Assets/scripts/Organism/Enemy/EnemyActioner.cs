@@ -386,7 +386,7 @@ public class EnemyActioner : MonoBehaviour
                 {
                     foreach (Square square in exec.possibleMoves)
                     {
-                        if (square.type == Square.Type.free)
+                        if (square.type == Square.Type.empty)
                         {
                             GameObject created = UnityEngine.Object.Instantiate(exec.pref, square.transform.position, Quaternion.identity);
                             created.GetComponent<SquareMovement>().squareLast = square;

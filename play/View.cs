@@ -1,0 +1,105 @@
+// The start's text view: the player's room as a grid of squares, the HUD texts, the dialogue box,
+// the clickable HUD objects and the log lines written since the last view.
+using System.Collections.Generic;
+using System.Text;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class View
+{
+    int logShown;
+
+    public string Render()
+    {
+        StringBuilder view = new StringBuilder();
+        GameObject player = GameObject.Find("player");
+        GameObject dungeon = GameObject.Find("Dungeon Generator");
+        Room room = player ? player.GetComponent<SquareMovement>().square?.room : null;
+        if (room && room.squares != null)
+        {
+            view.Append("room " + room.state + ", level rooms:");
+            foreach (GameObject other in dungeon.GetComponent<DungeonGen>().rooms)
+            {
+                view.Append(" " + (other == room.gameObject ? "@" : "") + other.GetComponent<Room>().state);
+            }
+            view.AppendLine();
+            for (int j = 0; j < room.hight; j++)
+            {
+                for (int i = 0; i < room.wight; i++)
+                {
+                    view.Append(Mark(room.squares[i, j], player));
+                }
+                view.AppendLine();
+            }
+        }
+        else
+        {
+            view.AppendLine("no player");
+        }
+        foreach (GameObject obj in EngineLoop.Objects)
+        {
+            if (!obj.activeInHierarchy) continue;
+            TextMesh mesh = obj.GetComponent<TextMesh>();
+            MeshRenderer render = obj.GetComponent<MeshRenderer>();
+            if (mesh && mesh.text != "" && (!render || render.enabled))
+            {
+                view.AppendLine("hud " + obj.name + ": " + mesh.text.Replace("\n", " / "));
+            }
+            Text text = obj.GetComponent<Text>();
+            if (obj.name == "Text" && obj.GetComponent<Texts>().state != Texts.State.invisible)
+            {
+                view.AppendLine("box: " + text.text.Replace("\n", " / "));
+            }
+            else if (text && text.enabled && text.text != "" && obj.name != "Text")
+            {
+                view.AppendLine("hud " + obj.name + ": " + text.text.Replace("\n", " / "));
+            }
+            Collider2D collider = obj.GetComponent<Collider2D>();
+            SpriteRenderer sprite = obj.GetComponent<SpriteRenderer>();
+            if (collider && collider.enabled && sprite && sprite.enabled && obj.transform.parent && obj.transform.parent.GetComponent<Camera>())
+            {
+                Vector3 pos = obj.transform.position;
+                view.AppendLine("click " + obj.name + " at " + pos.x.ToString("0.0") + " " + pos.y.ToString("0.0"));
+            }
+        }
+        List<string> log = EngineLoop.Log;
+        for (; logShown < log.Count; logShown++)
+        {
+            int repeats = 1;
+            while (logShown + 1 < log.Count && log[logShown + 1] == log[logShown])
+            {
+                repeats++;
+                logShown++;
+            }
+            view.AppendLine("log " + log[logShown] + (repeats > 1 ? " (x" + repeats + ")" : ""));
+        }
+        return view.ToString();
+    }
+
+    static char Mark(Square square, GameObject player)
+    {
+        if (!square) return ' ';
+        GameObject on = square.objOnIt;
+        if (on == player) return '@';
+        if (on && on.GetComponent<Monster>()) return char.ToLower(on.name[0]);
+        if (on && on.GetComponent<SquareBullet>()) return '*';
+        switch (square.type)
+        {
+            case Square.Type.wall:
+                return on && on.name.StartsWith("obstacle") ? 'o' : '#';
+            case Square.Type.door:
+                return '+';
+            case Square.Type.spawn:
+                return 'x';
+            case Square.Type.action:
+                return '!';
+            case Square.Type.player:
+                return '@';
+            case Square.Type.creature:
+                return 'm';
+            case Square.Type.bullet:
+                return '*';
+        }
+        return '.';
+    }
+}

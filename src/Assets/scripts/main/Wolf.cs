@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Wolf : MonoBehaviour
+{
+    public bool master;
+}

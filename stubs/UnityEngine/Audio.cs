@@ -1,0 +1,48 @@
+// Stand-in for the Unity engine (not Unity's code): AudioClip and AudioSource (silent; a played clip runs for its length in Time.time).
+using System;
+
+namespace UnityEngine
+{
+    public sealed class AudioClip : Object
+    {
+        public AudioClip(string name, float length) { this.name = name; this.length = length; }
+
+        public float length { get; }
+    }
+
+    public sealed class AudioSource : Behaviour
+    {
+        [SerializeField] AudioClip m_Clip;
+        [SerializeField] float m_Volume = 1, m_Pitch = 1;
+        [SerializeField] bool m_Loop;
+        [NonSerialized] bool playing;
+        [NonSerialized] double startedAt;
+
+        public AudioClip clip { get => m_Clip; set => m_Clip = value; }
+        public float volume { get => m_Volume; set => m_Volume = value; }
+        public float pitch { get => m_Pitch; set => m_Pitch = value; }
+        public bool loop { get => m_Loop; set => m_Loop = value; }
+
+        public bool isPlaying => playing && clip != null && (loop || Time.now - startedAt < clip.length);
+
+        public float time
+        {
+            get
+            {
+                if (!isPlaying) return 0;
+                double t = Time.now - startedAt;
+                return (float)(loop && clip.length > 0 ? t % clip.length : t);
+            }
+            set => startedAt = Time.now - value;
+        }
+
+        public void Play()
+        {
+            if (clip == null) return;
+            playing = true;
+            startedAt = Time.now;
+        }
+
+        public void Stop() => playing = false;
+    }
+}
