@@ -15,6 +15,12 @@ public static partial class SceneBuilder
         dungeon.roomsPrefs[0].GetComponent<Room>().monsterSpawnerPref = marker;
     }
 
+    // The monster rooms of every level.
+    static List<RoomPref> MonsterRooms()
+    {
+        return new List<RoomPref>();
+    }
+
     static GameObject SheepPrefab()
     {
         GameObject sheep = Prefab("sheep");

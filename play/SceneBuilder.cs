@@ -135,70 +135,10 @@ public static partial class SceneBuilder
             collect.prefs.Add(Prefab(name + " item"));
         }
         collect.textEditor = Mesh(Make("food count", camera, 12, 7, 1), "");
-        PlayerSkills skills = orange.AddComponent<PlayerSkills>();
-        skills.cardsPref = CardPrefab();
-        skills.cardsBasePose = new Vector3(-9, 5, 1);
-        skills.cardsPreparedBasePose = new Vector3(-6, -8, 1);
-        skills.newSkillBox = Make("new skills frame", camera, 0, 4, 1);
-        skills.newSkillBox.SetActive(false);
-        skills.skillToAdd = PlayerSkills.Skill.none;
-        orange.AddComponent<BaseSkillsAdder>().skills.AddRange(new[] { PlayerSkills.Skill.health, PlayerSkills.Skill.health, PlayerSkills.Skill.health });
-        SkillsBox box = orange.AddComponent<SkillsBox>();
-        box.skillsBox = Make("skills box", camera, 0, 0, 2);
-        box.allSpritesOfBox.Add(Render(box.skillsBox, "book"));
-        box.barText = Mesh(Make("skills bar text", camera, 0, -9, 1), "");
-        box.iconPref = Prefab("skill icon");
-        Render(box.iconPref);
-        box.lvlIconPref = Prefab("level icon");
-        Render(box.lvlIconPref);
-        box.lvlSprites = Sprites("level", 10);
-        for (int i = 0; i < 5; i++) box.skillsHudStartPose.Add(Make("skill slot " + (i + 1), camera, -4 + i * 2, -9.5f, 1));
-        box.skillsFrame = Make("skills frame", camera, 0, -9.5f, 1);
-        Render(box.skillsFrame);
-        box.skillsFrame.AddComponent<PleaceHolder>();
-        foreach (SkillsBox.Condition condition in System.Enum.GetValues(typeof(SkillsBox.Condition)))
-        {
-            box.allConditions.Add(condition);
-            box.conditionSprites.Add(new Sprite(condition.ToString()));
-        }
-        foreach (CollectableInfo.Name cost in new[] { CollectableInfo.Name.senity, CollectableInfo.Name.fullnes, CollectableInfo.Name.stamina, CollectableInfo.Name.hearth })
-        {
-            box.allCosts.Add(cost);
-            box.costSprites.Add(new Sprite(cost.ToString()));
-        }
-        box.maxCostAmount = 20;
-        box.cooldwonMinMax = new Vector2(5, 15);
-        box.cooldownSprite = new Sprite("cooldown");
-        box.perRoomdownSprite = new Sprite("per room");
-        box.toggableSprite = new Sprite("toggable");
-        box.passiveSprite = new Sprite("passive");
-        box.maxPerRoomAmount = 3;
-        box.minMaxRoomsAmount = new Vector2(2, 6);
-        box.minMaxUsesAmount = new Vector2(2, 6);
-        box.textFrame = Render(Make("skill text frame", camera, 0, -7, 2));
-        box.textFrame.enabled = false;
-        box.arrow = Render(Make("skill arrow", camera, 0, -9, 1));
+        BuildSkills();
         BuildBuffs();
-        DayTimeCounter day = orange.AddComponent<DayTimeCounter>();
-        day.dayText = Make("Day", camera, 12, 9, 1).AddComponent<Text>();
-        day.dayText.text = "Day 1";
-        day.counter = 0;
-        day.counterAdder = 10;
-        GameObject hud = Make("day night hud", camera, 12, 8, 1);
-        Render(hud);
-        day.hud = hud.AddComponent<DayNightHud>();
-        day.hud.sprites = Sprites("day night", 4);
-        day.hud.rotated.AddRange(new[] { false, false, true, true });
-        GameObject background = Make("background", camera, 0, 0, 30);
-        Render(background);
-        day.background = background.AddComponent<BackGroundColor>();
-        day.background.night = new Color(0.1f, 0.1f, 0.3f, 1);
+        BuildDay();
         orange.AddComponent<DepthColoringHolder>();
-        orange.AddComponent<AudioSource>();
-        Music music = orange.AddComponent<Music>();
-        music.clips.Add(new AudioClip("day music", 120));
-        music.clips.Add(new AudioClip("night music", 120));
-        music.timerDuration = 0.02f;
         orange.AddComponent<Senity>();
         orange.AddComponent<PlayerActions>();
         orange.AddComponent<MonstersHolder>();
@@ -248,88 +188,7 @@ public static partial class SceneBuilder
         GameObject tutorial = Make("Tutorial", camera, 0, 5, 1);
         loop.tutorial = tutorial.AddComponent<Tutorial>();
         text.GetComponent<Texts>().tut = loop.tutorial;
-        text.GetComponent<Texts>().newSkillsFrame = skills.newSkillBox;
-    }
-
-    static void BuildEvents()
-    {
-        GameObject events = Make("events", orange);
-        Event(events, SingelEvent.Name.showThreeSkills, "Choose new skill:");
-        Event(events, SingelEvent.Name.skillDes, "");
-        Event(events, SingelEvent.Name.descryption, "");
-        Event(events, SingelEvent.Name.blankEvent, "");
-        Event(events, SingelEvent.Name.playerActions, "What do you want to do?");
-    }
-
-    static SingelEvent Event(GameObject holder, SingelEvent.Name name, params string[] lines)
-    {
-        SingelEvent eve = Make(name.ToString(), holder).AddComponent<SingelEvent>();
-        eve.name = name;
-        eve.text.AddRange(lines);
-        return eve;
-    }
-
-    static void BuildSkillPages()
-    {
-        GameObject book = Make("skill book", orange);
-        SkillBookPage health = Make("health", book).AddComponent<SkillBookPage>();
-        health.name = PlayerSkills.Skill.health;
-        health.stringName = "Health";
-        health.quickDescription = "More hearts.";
-        health.maxLevel = 10;
-        health.iconSprite = new Sprite("health");
-        health.color = Color.red;
-        health.coolDown = SkillCard.CooldownType.pasive;
-    }
-
-    static void BuildBuffs()
-    {
-        Buffs buffs = orange.AddComponent<Buffs>();
-        buffs.camera = camera;
-        buffs.buffToAdd = Buffs.Name.sheepsDeppresed;
-        buffs.starPoseHolder = Make("buffs start", camera, 10, 6, 1);
-        buffs.startVector = new Vector2(10, 6);
-        buffs.hoverDuration = 0.1f;
-        buffs.buffsHolder = Make("buff pages", orange);
-        buffs.iconPref = Prefab("buff icon");
-        Render(buffs.iconPref);
-        buffs.iconPref.tag = "icon";
-        buffs.iconPref.AddComponent<BoxCollider2D>();
-        buffs.iconPref.AddComponent<BuffIcon>();
-        Sounder(buffs.iconPref);
-        buffs.frame = Make("buffs frame", camera, 10, 6, 2);
-        Render(buffs.frame);
-        buffs.frame.AddComponent<PleaceHolder>();
-        foreach (Buffs.Name name in System.Enum.GetValues(typeof(Buffs.Name)))
-        {
-            buffs.names.Add(name);
-            buffs.nameString.Add(name.ToString());
-            buffs.sprites.Add(new Sprite(name.ToString()));
-            buffs.spritesLight.Add(new Sprite(name + " light"));
-            buffs.events.Add(SingelEvent.Name.descryption);
-        }
-    }
-
-    static GameObject CardPrefab()
-    {
-        GameObject card = Prefab("card");
-        card.tag = "skill";
-        Render(card);
-        card.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 2);
-        Render(Make("lock", card));
-        Render(Make("cooldown frame", card));
-        GameObject symbols = Make("symbols", card);
-        SkillCard skill = card.AddComponent<SkillCard>();
-        for (int i = 0; i < 3; i++)
-        {
-            skill.symbols.Add(Render(Make("symbol " + i, symbols, -0.5f + i * 0.5f, -0.7f)));
-            TextMesh mesh = Mesh(Make("text " + i, symbols, -0.5f + i * 0.5f, -0.9f), "");
-            mesh.GetComponent<MeshRenderer>().enabled = false;
-            skill.texts.Add(mesh);
-        }
-        card.AddComponent<PleaceHolder>();
-        Sounder(card);
-        return card;
+        text.GetComponent<Texts>().newSkillsFrame = orange.GetComponent<PlayerSkills>().newSkillBox;
     }
 
     static GameObject IconPrefab(string name)
@@ -432,22 +291,7 @@ public static partial class SceneBuilder
         controls.doubleClickDur = 0.3f;
         PlayerMovement movement = player.AddComponent<PlayerMovement>();
         movement.speed = 12;
-        PlayerNeeds needs = player.AddComponent<PlayerNeeds>();
-        needs.fullnes = 100;
-        needs.senity = 100;
-        needs.stamina = 100;
-        needs.fullnesBar = NeedBar("fullness bar", 6);
-        needs.senityBar = NeedBar("sanity bar", 5);
-        needs.staminaBar = NeedBar("stamina bar", 4);
-        needs.fullnesText = Mesh(Make("fullness", camera, -10, 6, 1), "100");
-        needs.senityText = Mesh(Make("sanity", camera, -10, 5, 1), "100");
-        needs.staminaText = Mesh(Make("stamina", camera, -10, 4, 1), "100");
-        foreach (CollectableInfo.Name name in System.Enum.GetValues(typeof(CollectableInfo.Name)))
-        {
-            needs.names.Add(name);
-            needs.modificatorsPlus.Add(0);
-            needs.modificatorsMinus.Add(0);
-        }
+        BuildNeeds();
         Death death = player.AddComponent<Death>();
         death.livePoints = 3;
         death.victom = Death.Type.player;
@@ -463,15 +307,6 @@ public static partial class SceneBuilder
         orange.GetComponent<PlayerActions>().control = controls;
         orange.GetComponent<MainGameLoop>().player = player;
         orange.GetComponent<SkillsBox>().controls = controls;
-    }
-
-    static HealthBar NeedBar(string name, float y)
-    {
-        GameObject bar = Make(name, hud, -12, y, 0);
-        Render(bar);
-        HealthBar health = bar.AddComponent<HealthBar>();
-        health.healthSprites = Sprites(name, 19);
-        return health;
     }
 
     static void BuildDungeon()
@@ -521,7 +356,9 @@ public static partial class SceneBuilder
         maze.obstacle = obstacle;
         maze.obstacleRand = true;
         maze.obstaclesSmoother = 80;
-        RoomPref[] rooms = { plain, maze };
+        List<RoomPref> rooms = new List<RoomPref> { plain, maze };
+        rooms.AddRange(MonsterRooms());
+        rooms.AddRange(SpecialRooms());
         DungeonPref(holder, rooms, 1);
         holder.AddComponent<InfiniteRoomPrefs>();
         for (int level = 0; level < 3; level++)
@@ -532,7 +369,7 @@ public static partial class SceneBuilder
         return holder;
     }
 
-    static DungeonPref DungeonPref(GameObject obj, RoomPref[] rooms, int roomsCount)
+    static DungeonPref DungeonPref(GameObject obj, List<RoomPref> rooms, int roomsCount)
     {
         DungeonPref pref = obj.AddComponent<DungeonPref>();
         pref.biom = MainGameLoop.GenType.forest;

@@ -14,7 +14,8 @@ public class View
         StringBuilder view = new StringBuilder();
         GameObject player = GameObject.Find("player");
         GameObject dungeon = GameObject.Find("Dungeon Generator");
-        Room room = player ? player.GetComponent<SquareMovement>().square?.room : null;
+        Square at = player ? player.GetComponent<SquareMovement>().square : null;
+        Room room = at ? at.room : null;
         if (room && room.squares != null)
         {
             view.Append("room " + room.state + ", level rooms:");
@@ -27,7 +28,7 @@ public class View
             {
                 for (int i = 0; i < room.wight; i++)
                 {
-                    view.Append(Mark(room.squares[i, j], player));
+                    view.Append(room.squares[i, j] == at ? '@' : Mark(room.squares[i, j], player));
                 }
                 view.AppendLine();
             }
@@ -80,7 +81,7 @@ public class View
     {
         if (!square) return ' ';
         GameObject on = square.objOnIt;
-        if (on == player) return '@';
+        if (on == player) on = null;
         if (on && on.GetComponent<Monster>()) return char.ToLower(on.name[0]);
         if (on && on.GetComponent<SquareBullet>()) return '*';
         switch (square.type)
@@ -93,8 +94,6 @@ public class View
                 return 'x';
             case Square.Type.action:
                 return '!';
-            case Square.Type.player:
-                return '@';
             case Square.Type.creature:
                 return 'm';
             case Square.Type.bullet:
