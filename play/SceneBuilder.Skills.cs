@@ -2,6 +2,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using Skill = PlayerSkills.Skill;
+using Gain = SkillBookPage.GainCondition;
 
 public static partial class SceneBuilder
 {
@@ -13,8 +15,8 @@ public static partial class SceneBuilder
         skills.cardsPreparedBasePose = new Vector3(-6, -8, 1);
         skills.newSkillBox = Make("new skills frame", camera, 0, 4, 1);
         skills.newSkillBox.SetActive(false);
-        skills.skillToAdd = PlayerSkills.Skill.none;
-        orange.AddComponent<BaseSkillsAdder>().skills.AddRange(new[] { PlayerSkills.Skill.health, PlayerSkills.Skill.health, PlayerSkills.Skill.health });
+        skills.skillToAdd = Skill.none;
+        orange.AddComponent<BaseSkillsAdder>().skills.AddRange(new[] { Skill.health, Skill.health, Skill.health });
         SkillsBox box = orange.AddComponent<SkillsBox>();
         box.skillsBox = Make("skills box", camera, 0, 0, 2);
         box.allSpritesOfBox.Add(Render(box.skillsBox, "book"));
@@ -23,7 +25,7 @@ public static partial class SceneBuilder
         Render(box.iconPref);
         box.lvlIconPref = Prefab("level icon");
         Render(box.lvlIconPref);
-        box.lvlSprites = Sprites("level", 10);
+        for (int i = 1; i <= 10; i++) box.lvlSprites.Add(new Sprite("level " + i));
         for (int i = 0; i < 5; i++) box.skillsHudStartPose.Add(Make("skill slot " + (i + 1), camera, -4 + i * 2, -9.5f, 1));
         box.skillsFrame = Make("skills frame", camera, 0, -9.5f, 1);
         Render(box.skillsFrame);
@@ -52,6 +54,7 @@ public static partial class SceneBuilder
         box.arrow = Render(Make("skill arrow", camera, 0, -9, 1));
     }
 
+    // The dialogue events the dungeon calls; they register themselves in their Start, before PlayerSkills'.
     static void BuildEvents()
     {
         GameObject events = Make("events", orange);
@@ -60,6 +63,8 @@ public static partial class SceneBuilder
         Event(events, SingelEvent.Name.descryption, "");
         Event(events, SingelEvent.Name.blankEvent, "");
         Event(events, SingelEvent.Name.playerActions, "What do you want to do?");
+        Event(events, SingelEvent.Name.menu, "Leave this run for the menu?", "Yes.", "No.")
+            .options.AddRange(new[] { Action.Name.LeaveToMenu, Action.Name.none });
     }
 
     static SingelEvent Event(GameObject holder, SingelEvent.Name name, params string[] lines)
@@ -70,17 +75,112 @@ public static partial class SceneBuilder
         return eve;
     }
 
+    // A page for every skill. Passive skills act through their level where the code reads it; active
+    // ones are very random cards (cost, prepare condition and cooldown drawn per run) for the HUD.
     static void BuildSkillPages()
     {
         GameObject book = Make("skill book", orange);
-        SkillBookPage health = Make("health", book).AddComponent<SkillBookPage>();
-        health.name = PlayerSkills.Skill.health;
-        health.stringName = "Health";
-        health.quickDescription = "More hearts.";
-        health.maxLevel = 10;
-        health.iconSprite = new Sprite("health");
-        health.color = Color.red;
-        health.coolDown = SkillCard.CooldownType.pasive;
+        SkillCard.CooldownType passive = SkillCard.CooldownType.pasive, timer = SkillCard.CooldownType.timer;
+        SkillCard.CooldownType rooms = SkillCard.CooldownType.rooms, togable = SkillCard.CooldownType.togable;
+        Color shooting = new Color(1, 1, 0, 1), sheep = Color.white, body = Color.green, blast = new Color(1, 0.5f, 0, 1);
+        Color mind = new Color(0, 1, 1, 1), guard = new Color(0, 0, 1, 1), party = new Color(1, 0, 1, 1), blank = new Color(0.5f, 0.5f, 0.5f, 1);
+        Page(book, Skill.health, "Health", "One more heart.", 10, passive, false, Color.red);
+        Page(book, Skill.shootingSpeed, "Shooting speed", "Less time between shots.", 10, passive, false, shooting);
+        Page(book, Skill.shootingRange, "Shooting range", "Bullets fly one square further.", 5, passive, false, shooting);
+        Page(book, Skill.bulletSpeed, "Bullet speed", "Faster bullets.", 5, passive, false, shooting);
+        Needs(Page(book, Skill.pircingShot, "Piercing shot", "Bullets go through one more creature.", 3, passive, false, shooting), Skill.shootingRange, 2);
+        Needs(Page(book, Skill.tripleShot, "Triple shot", "Three bullets at once.", 1, passive, false, shooting), Skill.shootingSpeed, 3);
+        Page(book, Skill.mindStrengh, "Mind strength", "You lose less sanity.", 5, passive, false, body).unlockConditions.Add(Gain.senityLose);
+        Page(book, Skill.stomachStrengh, "Stomach strength", "You lose less fullness.", 5, passive, false, body).unlockConditions.Add(Gain.fullnessLose);
+        Page(book, Skill.bodyStrengh, "Body strength", "You lose less stamina.", 5, passive, false, body).unlockConditions.Add(Gain.staminaLose);
+        Page(book, Skill.divisibleAttention, "Divisible attention", "One more slot to prepare a skill in.", 4, passive, false, mind);
+        Page(book, Skill.sheepCompanion, "Sheep companion", "Sheep that fight for you: twice as many each level.", 4, timer, true, sheep);
+        Needs(Page(book, Skill.sheepPush, "Sheep push", "Your sheep push harder.", 3, passive, false, sheep), Skill.sheepCompanion, 1);
+        Needs(Page(book, Skill.sheepSpeed, "Sheep speed", "Your sheep run faster.", 5, passive, false, sheep), Skill.sheepCompanion, 1);
+        Needs(Page(book, Skill.sheepLive, "Sheep life", "Your sheep take more hits.", 5, passive, false, sheep), Skill.sheepCompanion, 1);
+        Needs(Page(book, Skill.sheepShield, "Sheep shield", "While prepared, your sheep keep close around you.", 3, passive, true, sheep), Skill.sheepCompanion, 1);
+        Needs(Page(book, Skill.sheepFormationCircle, "Circle formation", "Your sheep stand in a circle around you.", 3, timer, true, sheep), Skill.sheepCompanion, 2)
+            .unlockConditions.Add(Gain.playerSheepAlive);
+        Needs(Page(book, Skill.sheepFormationWall, "Wall formation", "Your sheep make a wall where you shoot.", 3, togable, true, sheep), Skill.sheepCompanion, 2)
+            .unlockConditions.Add(Gain.playerSheepAlive);
+        Needs(Page(book, Skill.sheepThrow, "Sheep throw", "Your sheep fly where you shoot.", 3, togable, true, sheep), Skill.sheepCompanion, 1)
+            .unlockConditions.Add(Gain.playerSheepAlive);
+        Page(book, Skill.explosion, "Explosion", "Blast the squares around you.", 3, timer, true, blast);
+        Needs(Page(book, Skill.explosiveShot, "Explosive shot", "Your next bullets explode.", 5, rooms, true, blast), Skill.explosion, 1);
+        Needs(Page(book, Skill.explosivesResistance, "Explosives resistance", "Explosions hurt you less.", 3, passive, false, blast), Skill.explosion, 1)
+            .unlockConditions.Add(Gain.explosion);
+        Page(book, Skill.shield, "Shield", "Nothing hurts you for a while.", 5, timer, true, guard).unlockConditions.Add(Gain.playerDamaged);
+        Page(book, Skill.heal, "Heal", "Get hearts back.", 5, rooms, true, Color.red).unlockConditions.Add(Gain.playerDamaged);
+        Page(book, Skill.partyTime, "Party time", "Music! Sanity comes back.", 3, rooms, true, party);
+        Page(book, Skill.eat, "Eat", "Eat something, even a companion.", 3, rooms, true, body);
+        Page(book, Skill.coffeaBreak, "Coffee break", "Stamina comes back.", 3, rooms, true, body);
+        // Never offered (each needs itself): the empty prepare slot, the offer when nothing is left, a dungeon dweller's gift.
+        Needs(Page(book, Skill.none, "Empty slot", "Drop a skill here to prepare it.", 1, passive, false, blank), Skill.none, 1).activeSkill = true;
+        Needs(Page(book, Skill.dummy, "Nothing", "You have learned all you can.", 1, passive, false, blank), Skill.dummy, 1);
+        Needs(Page(book, Skill.christmasPower, "Christmas power", "A spirit follows and guards you.", 5, passive, false, Color.green), Skill.christmasPower, 1);
+    }
+
+    static SkillBookPage Page(GameObject book, Skill name, string title, string description, int maxLevel, SkillCard.CooldownType coolDown, bool active, Color color)
+    {
+        SkillBookPage page = Make(name.ToString(), book).AddComponent<SkillBookPage>();
+        page.name = name;
+        page.stringName = title;
+        page.quickDescription = description;
+        page.textDes.AddRange(new[] { title + ".", description });
+        page.maxLevel = maxLevel;
+        page.iconSprite = new Sprite(name.ToString());
+        page.color = color;
+        page.coolDown = coolDown;
+        page.activeSkill = active;
+        page.veryRandomOne = active;
+        if (active)
+        {
+            page.textDes.Add("Cost and cooldown are drawn anew each run."); // SkillCard.GenerateDestription replaces the last line
+            page.costAmountMinMax = new Vector2(5, 20);
+            page.cooldwonMinMax = new Vector2(5, 15);
+            page.perRoomsMinMax = new Vector2(1, 3);
+            page.roomsAmountMinMax = new Vector2(2, 6);
+            page.usesAmountMinMax = new Vector2(2, 6);
+        }
+        return page;
+    }
+
+    static SkillBookPage Needs(SkillBookPage page, Skill skill, int level)
+    {
+        page.skillsNeeded.Add(skill);
+        page.skillsNeededLevels.Add(level);
+        return page;
+    }
+
+    // What the skill parts need from the player, once he is built: the hearts his health skill
+    // sets, the bullet his shooting skills change, and the controls panel the menu shows.
+    static void JoinSkills()
+    {
+        Death death = player.GetComponent<Death>();
+        death.healthPoitsText = Make("hearts", camera, -10, 7, 1).AddComponent<Text>();
+        SquareBulletShot shot = player.GetComponent<SquareBulletShot>();
+        if (!shot.bullet) shot.bullet = PlayerBullet(); // unless the combat part gave him one
+        ControlsSettings c = player.GetComponent<ControlsSettings>();
+        Mesh(Make("controls", orange.GetComponent<Action>().control), string.Join("\n",
+            "move " + c.moveUp + " " + c.moveLeft + " " + c.moveDown + " " + c.moveRight + ", shoot the arrows or the mouse",
+            "skill " + c.skill1 + ", slots 1-5, skill book " + c.Inventory,
+            "text " + c.textUp + " " + c.textDown + " " + c.textAccept + ", menu " + c.menu));
+    }
+
+    static GameObject PlayerBullet()
+    {
+        GameObject bullet = Prefab("player bullet");
+        Make("gore", bullet).AddComponent<Gore>();
+        Render(Make("sprite", bullet)); // child 1: takes child 0's place when the gore flies off
+        SquareMovement move = bullet.AddComponent<SquareMovement>();
+        move.type = Square.Type.bullet;
+        move.walkableTypes.AddRange(new[] { Square.Type.empty, Square.Type.wall, Square.Type.door, Square.Type.creature, Square.Type.bullet });
+        move.allowToLeaveRoom = true;
+        bullet.AddComponent<SquareBullet>().team = CreatureType.Team.player;
+        CreatureType creature = bullet.AddComponent<CreatureType>();
+        creature.type = CreatureType.Type.bullet;
+        creature.team = CreatureType.Team.player;
+        return bullet;
     }
 
     static GameObject CardPrefab()

@@ -30,6 +30,7 @@ public static partial class SceneBuilder
         BuildGenerators();
         BuildPlayer();
         BuildDungeon();
+        JoinSkills();
     }
 
     static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
