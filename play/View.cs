@@ -60,7 +60,7 @@ public class View
             if (collider && collider.enabled && sprite && sprite.enabled && obj.transform.parent && obj.transform.parent.GetComponent<Camera>())
             {
                 Vector3 pos = obj.transform.position;
-                view.AppendLine("click " + obj.name + " at " + pos.x.ToString("0.0") + " " + pos.y.ToString("0.0"));
+                view.AppendLine("click " + obj.name + " at " + pos.x.ToString("0.0") + " " + pos.y.ToString("0.0") + Card(obj.GetComponent<SkillCard>()));
             }
         }
         List<string> log = EngineLoop.Log;
@@ -75,6 +75,14 @@ public class View
             view.AppendLine("log " + log[logShown] + (repeats > 1 ? " (x" + repeats + ")" : ""));
         }
         return view.ToString();
+    }
+
+    // A skill card: crossed while locked, else its skill and the level its icon shows.
+    static string Card(SkillCard card)
+    {
+        if (!card) return "";
+        if (card.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled) return " (crossed)";
+        return " (" + card.skill + (card.lvlIcon ? ", " + card.lvlIcon.GetComponent<SpriteRenderer>().sprite.name : "") + ")";
     }
 
     static char Mark(Square square, GameObject player)
