@@ -144,6 +144,9 @@ public class SkillTests
         Assert.Equal(new[] { PlayerSkills.Skill.dummy }, skills.newSkills.Select(page => page.name));
         Assert.Equal(10, skills.GetSkillLevel(PlayerSkills.Skill.health));
         Assert.Equal(0, skills.GetSkillLevel(PlayerSkills.Skill.mindStrengh));
+        action.Init(Action.Name.giveNewSkill);
+        EngineLoop.Run(2);
+        Assert.Equal(Texts.State.invisible, Box.state);
         Game.NoException();
     }
 
