@@ -19,7 +19,7 @@ namespace UnityEngine
         [NonSerialized] double startedAt;
 
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
-        public float volume { get => m_Volume; set => m_Volume = value; }
+        public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp(value, 0, 1); } // Unity keeps volume within 0..1
         public float pitch { get => m_Pitch; set => m_Pitch = value; }
         public bool loop { get => m_Loop; set => m_Loop = value; }
 
