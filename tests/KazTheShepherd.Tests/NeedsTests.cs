@@ -84,6 +84,7 @@ public class NeedsTests
         Begin();
         needs.senity = 80;
         if (buff != "") buffs.AddBuff(Enum.Parse<Buffs.Name>(buff));
+        needs.eventMods.ForEach(mod => mod.evoker = false); // no random sanity buff on top
         int lives = needs.GetComponent<Death>().livePoints;
         Rooms(1);
         Assert.Equal(80 + sanity, needs.senity);
