@@ -114,6 +114,7 @@ public static partial class SceneBuilder
     {
         orange = Make("orange");
         BuildEvents();
+        BuildSpecialEvents();
         BuildSkillPages();
         MainGameLoop loop = orange.AddComponent<MainGameLoop>();
         loop.currentBiom = MainGameLoop.GenType.forestClearing;
@@ -323,8 +324,8 @@ public static partial class SceneBuilder
         dungeon.lvlText = Make("level", camera, -12, 9, 1).AddComponent<Text>();
         dungeon.bossBar = Make("boss bar holder", camera, 0, 9, 1);
         dungeon.roomPrefCurrent = RoomPref(Prefab("start room"), 6, 6);
-        dungeon.dungeonPrefsHolder = BuildDungeonPrefs();
         BuildMonsters(dungeon);
+        dungeon.dungeonPrefsHolder = BuildDungeonPrefs();
         player.GetComponent<PlayerMovement>().depthExec = depth;
         orange.GetComponent<MainGameLoop>().dungeonGen = dungeon;
         orange.GetComponent<BoxWallSetUp>().dungeonGen = dungeon;

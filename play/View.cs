@@ -87,6 +87,7 @@ public class View
         switch (square.type)
         {
             case Square.Type.wall:
+                if (on && on.GetComponent<ActionerPleacer>()) return char.ToUpper(on.name[0]);
                 return on && on.name.StartsWith("obstacle") ? 'o' : '#';
             case Square.Type.door:
                 return '+';
