@@ -107,6 +107,7 @@ public class ActionerPleacer : MonoBehaviour
                 actioner.GetComponent<Square>().room.transform.parent.GetComponent<DungeonGen>().orange.GetComponent<Action>().triggerer = triggerer;
                 if(destroyWithAmount && amountOfPossibleUses <=0)
                 {
+                    foreach (Square actioners in actioners) actioners.type = Square.Type.empty;
                     Destroy(gameObject);
                     return;
                 }
