@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -11,11 +12,43 @@ public static class Game
     public static GameObject Player => GameObject.Find("player");
     public static DungeonGen Dungeon => GameObject.Find("Dungeon Generator").GetComponent<DungeonGen>();
 
-    // A new run, with its first level generated.
-    public static void Begin(int seed = 1)
+    // A new run, with its first level generated; setup runs on the built scene before its first frame.
+    public static void Begin(int seed = 1, System.Action setup = null)
     {
         SceneBuilder.Start(seed);
+        setup?.Invoke();
         EngineLoop.Run(240);
+    }
+
+    // The first level's room kind whose special's name starts so; it will stand in the level at least once.
+    public static void Ensure(string special)
+    {
+        DungeonPref level = Dungeon.dungeonPrefsHolder.transform.GetChild(0).GetComponent<DungeonPref>();
+        level.roomsPrefs.First(room => room.special && room.special.name.StartsWith(special)).minCount = 1;
+    }
+
+    // Walks from an empty room through one of its doors into the neighbouring room.
+    public static Room EnterNextRoom()
+    {
+        SquareMovement move = Player.GetComponent<SquareMovement>();
+        Room room = move.square.room;
+        int x = 0, y = 0, doorX = 0, doorY = 0;
+        for (int i = 0; i < room.wight; i++)
+        {
+            for (int j = 0; j < room.hight; j++)
+            {
+                if (room.squares[i, j] == move.square) { x = i; y = j; }
+                if (room.squares[i, j].type == Square.Type.door) { doorX = i; doorY = j; }
+            }
+        }
+        bool side = doorX == 0 || doorX == room.wight - 1;
+        for (int step = side ? doorY - y : doorX - x; step != 0; step -= System.Math.Sign(step))
+        {
+            Hold(side ? (step > 0 ? KeyCode.S : KeyCode.W) : (step > 0 ? KeyCode.D : KeyCode.A), 1);
+        }
+        KeyCode through = side ? (doorX == 0 ? KeyCode.A : KeyCode.D) : (doorY == 0 ? KeyCode.W : KeyCode.S);
+        for (int step = 0; step < 12 && move.square.room == room; step++) Hold(through, 1);
+        return move.square.room;
     }
 
     public static void Hold(KeyCode key, int frames)

@@ -36,8 +36,7 @@ public class NeedsTests
     {
         Begin();
         needs.senity = 80;
-        Game.Hold(KeyCode.W, 1);
-        Game.Hold(KeyCode.D, 120);
+        Game.EnterNextRoom();
         Assert.Equal(95, needs.fullnes);
         Assert.Equal(95, needs.stamina);
         Assert.Equal(85, needs.senity);

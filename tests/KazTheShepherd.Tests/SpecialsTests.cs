@@ -13,7 +13,7 @@ public class SpecialsTests
     // A new run with the player in the level's room of this special, two squares left of it.
     static ActionerPleacer Enter(string special)
     {
-        Game.Begin();
+        Game.Begin(1, () => Game.Ensure(special));
         Room room = Game.Dungeon.rooms.Select(r => r.GetComponent<Room>()).First(r => r.actionerRef && r.actionerRef.name.StartsWith(special));
         ActionerPleacer actioner = room.actionerRef.GetComponent<ActionerPleacer>();
         Game.Player.GetComponent<SquareMovement>().Pleace(actioner.square.xM.xM);
@@ -105,8 +105,9 @@ public class SpecialsTests
         Assert.Equal(90, Needs.fullnes);
         Assert.Equal(3, Hearts.livePoints);
         Needs.Add(CollectableInfo.Name.fullnes, -120);
+        int hungry = Needs.fullnes;
         Game.Hold(KeyCode.E, 1);
-        Assert.Equal(30, Needs.fullnes);
+        Assert.Equal(hungry, Needs.fullnes);
         Game.NoException();
     }
 

@@ -36,8 +36,7 @@ public class WalkTests
         Game.Hold(KeyCode.W, 1);
         Assert.Equal(start.yP, player.square);
         Room first = player.square.room;
-        Game.Hold(KeyCode.D, 120);
-        Room next = player.square.room;
+        Room next = Game.EnterNextRoom();
         Assert.NotEqual(first, next);
         Assert.NotEqual(Room.State.undiscovered, next.state);
         Assert.Equal(Room.State.discovered, first.state);
