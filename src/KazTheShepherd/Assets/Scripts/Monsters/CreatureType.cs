@@ -98,7 +98,7 @@ public class CreatureType : MonoBehaviour
 
     public void Demage(Vector3 demagerPose, float demagerSpeed, Square demagerSquare, Square demagerLastSquare, bool passImmortal)
     {
-        if(immortal)
+        if(immortal || state == State.immortal)
         {
             return;
         }
