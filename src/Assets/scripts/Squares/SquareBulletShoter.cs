@@ -15,7 +15,7 @@ public class SquareBulletShot : MonoBehaviour
     void Start()
     {
         explosiveAmmo = 0;
-        playerSkills = GetComponent<PlayerMovement>().orange.GetComponent<PlayerSkills>();
+        playerSkills = GameObject.Find("orange").GetComponent<PlayerSkills>();
         int lvl = GameObject.Find("orange").GetComponent<MainGameLoop>().dungeonGen.currnetLvl;
         speed = lvl;
         range = lvl;
