@@ -31,7 +31,7 @@ public class MagicHat : MonoBehaviour
     }
     public bool DoesItHaveHatOn()
     {
-        if (magicHat && magicHat.transform.parent.gameObject == gameObject) return true;
+        if (magicHat && magicHat.transform.parent == transform) return true;
         return false;
     }
     public void ThroughtHat(GameObject target)
