@@ -1,0 +1,220 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// Jobs: rooms spawn their monsters, monsters act, the player shoots, creatures are hurt and die,
+// a cleared room opens.
+public class MonsterTests
+{
+    static int seed;
+
+    static SquareMovement Player => Game.Player.GetComponent<SquareMovement>();
+
+    static int Hearts => Game.Player.GetComponent<Death>().livePoints;
+
+    static bool Markers(Room room) => room.squares.Cast<Square>().Any(s => s && s.type == Square.Type.spawn);
+
+    static bool Open(Room room)
+    {
+        for (int i = 1; i < room.wight - 1; i++)
+            for (int j = 1; j < room.hight - 1; j++)
+                if (room.squares[i, j].type == Square.Type.wall) return false;
+        return true;
+    }
+
+    // A run whose start room has an open monster room beside it (and more rooms beyond).
+    static Room FindMonsterRoom()
+    {
+        for (seed = seed == 0 ? 1 : seed; ; seed++)
+        {
+            Game.Begin(seed);
+            Room room = Player.square.room.neighbours.FirstOrDefault(r => Markers(r) && Open(r) && r.neighbours.Count > 1);
+            if (room) return room;
+        }
+    }
+
+    static Room EnterMonsterRoom()
+    {
+        Room room = FindMonsterRoom();
+        Cross(Player.square.room, room);
+        return room;
+    }
+
+    // Steps through the door of one room into the other, as the player would.
+    static void Cross(Room from, Room to)
+    {
+        Square door = from.squares.Cast<Square>().First(s => s && s.type == Square.Type.door && s.neighbourRoom == to);
+        Player.Pleace(door);
+        Game.Hold(Key(door, to), 15);
+    }
+
+    static KeyCode Key(Square door, Room to)
+    {
+        if (door.xP.room == to) return KeyCode.D;
+        if (door.xM.room == to) return KeyCode.A;
+        return door.yP.room == to ? KeyCode.W : KeyCode.S;
+    }
+
+    // The room's own monsters go; the player stands in the middle.
+    static Square Clear(Room room)
+    {
+        foreach (Monster monster in room.monsters.ToArray()) Object.Destroy(monster.gameObject);
+        EngineLoop.Run(1);
+        Player.Pleace(room.squares[room.wight / 2, room.hight / 2]);
+        return Player.square;
+    }
+
+    // A monster of the roster, put on a square by Square.SpawnMonster; after its Starts, its program runs or stops.
+    static GameObject Spawn(string name, Square square, bool program = false)
+    {
+        GameObject monster = square.SpawnMonster(Game.Dungeon.spawnerGen.monsters.First(m => m.name == name));
+        EngineLoop.Run(1);
+        foreach (EnemyExeciutioner exec in monster.GetComponent<EnemyPortal>().control.execs) exec.enabled = program;
+        return monster;
+    }
+
+    [Fact]
+    public void EnteringAMonsterRoomSpawnsItsMonstersAndLocksTheWayOn()
+    {
+        Room room = FindMonsterRoom();
+        int markers = room.squares.Cast<Square>().Count(s => s && s.type == Square.Type.spawn);
+        Cross(Player.square.room, room);
+        Assert.Equal(room, Player.square.room);
+        Assert.Equal(Room.State.active, room.state);
+        Assert.Equal(markers, room.monsters.Count);
+        Assert.All(room.monsters, m => Assert.Equal(m.gameObject, m.GetComponent<SquareMovement>().square.objOnIt));
+        Assert.False(Markers(room));
+        Room next = room.neighbours.First(r => r.state == Room.State.undiscovered);
+        Square door = room.squares.Cast<Square>().First(s => s && s.type == Square.Type.door && s.neighbourRoom == next);
+        Player.Pleace(door);
+        Game.Hold(Key(door, next), 30);
+        Assert.Equal(room, Player.square.room);
+        Assert.Equal(Room.State.undiscovered, next.state);
+        Game.NoException();
+    }
+
+    [Fact]
+    public void ABulletKillsAOneLifeMonsterAndTheLastDeathBeatsTheRoom()
+    {
+        Room room = EnterMonsterRoom();
+        Monster sheep = room.monsters[0];
+        foreach (Monster other in room.monsters.Skip(1).ToArray()) Object.Destroy(other.gameObject);
+        foreach (EnemyExeciutioner exec in sheep.GetComponent<EnemyPortal>().control.execs) exec.enabled = false;
+        EngineLoop.Run(1);
+        Assert.Equal(Room.State.active, room.state);
+        Player.Pleace(sheep.GetComponent<SquareMovement>().square.xM);
+        Game.Hold(KeyCode.RightArrow, 1);
+        Assert.False(sheep);
+        Assert.Empty(room.monsters);
+        Assert.Equal(Room.State.beaten, room.state);
+        Assert.All(room.doors, d => Assert.Equal(Square.Type.door, d.type));
+        Assert.Contains(EngineLoop.Objects, o => o.name == "bone(Clone)");
+        EngineLoop.Run(60);
+        Assert.Contains("Choose new skill:", GameObject.Find("Text").GetComponent<UnityEngine.UI.Text>().text);
+        Game.NoException();
+    }
+
+    [Fact]
+    public void AMonsterWithLivesLosesOnePerHit()
+    {
+        Square at = Clear(EnterMonsterRoom());
+        GameObject ram = Spawn("ram", at.xP.xP);
+        int lives = ram.GetComponent<Death>().livePoints;
+        Game.Hold(KeyCode.RightArrow, 1);
+        Assert.Equal(lives - 1, ram.GetComponent<Death>().livePoints);
+        EngineLoop.Run(60);
+        Game.Hold(KeyCode.RightArrow, 1);
+        Assert.Equal(lives - 2, ram.GetComponent<Death>().livePoints);
+        Assert.True(ram);
+        Game.NoException();
+    }
+
+    // Against a wall the knock-back cannot part them: the touch lasts, the immunity keeps it to one hit.
+    [Fact]
+    public void ContactCostsAHeartOncePerTouchWithAKnockBack()
+    {
+        Room room = EnterMonsterRoom();
+        Clear(room);
+        int row = Enumerable.Range(2, room.hight - 4).First(j => room.squares[room.wight - 1, j].type == Square.Type.wall);
+        Player.Pleace(room.squares[room.wight - 3, row]);
+        Game.Hold(KeyCode.D, 30);
+        int hearts = Hearts;
+        GameObject ram = Spawn("ram", Player.square.yP);
+        int lives = ram.GetComponent<Death>().livePoints;
+        ram.GetComponent<SquareMovement>().Move(Player.square);
+        for (int frame = 0; frame < 60 && Hearts == hearts; frame++) EngineLoop.Run(1);
+        Assert.Equal(SquareMovement.State.pushed, Player.state);
+        EngineLoop.Run(20);
+        Assert.Equal(hearts - 1, Hearts);
+        Assert.Equal(lives - 1, ram.GetComponent<Death>().livePoints);
+        Game.NoException();
+    }
+
+    [Fact]
+    public void AChasingProgramBringsTheMonsterNearer()
+    {
+        Room room = EnterMonsterRoom();
+        Square at = Clear(room);
+        Square far = room.squares.Cast<Square>().Where(s => s && s.type == Square.Type.empty).OrderByDescending(s => Vector2.Distance(s.transform.position, at.transform.position)).First();
+        GameObject farmer = Spawn("farmer", far, true);
+        float before = Vector2.Distance(farmer.transform.position, Game.Player.transform.position);
+        EngineLoop.Run(240);
+        Assert.True(Vector2.Distance(farmer.transform.position, Game.Player.transform.position) < before - 3);
+        Game.NoException();
+    }
+
+    [Fact]
+    public void ALinedUpShooterFiresAtThePlayer()
+    {
+        Square at = Clear(EnterMonsterRoom());
+        int hearts = Hearts;
+        GameObject alpaca = Spawn("alpaca", at.yM.yM.yM);
+        alpaca.GetComponent<EnemyPortal>().control.execs[0].enabled = true;
+        for (int frame = 0; frame < 180 && Hearts == hearts; frame++) EngineLoop.Run(1);
+        Assert.Equal(hearts - 1, Hearts);
+        Game.NoException();
+    }
+
+    [Fact]
+    public void FleeingResetsTheRoomAndComingBackSpawnsAgain()
+    {
+        Room room = EnterMonsterRoom();
+        Room start = Game.Dungeon.rooms[0].GetComponent<Room>();
+        Monster[] first = room.monsters.ToArray();
+        Cross(room, start);
+        Assert.Equal(start, Player.square.room);
+        Assert.Equal(Room.State.undiscovered, room.state);
+        Assert.All(first, m => Assert.False(m));
+        Assert.Equal(first.Length, room.squares.Cast<Square>().Count(s => s && s.type == Square.Type.spawn));
+        Cross(start, room);
+        Assert.Equal(Room.State.active, room.state);
+        Assert.Equal(first.Length, room.monsters.Count);
+        Assert.DoesNotContain(room.monsters, m => first.Contains(m));
+        Game.NoException();
+    }
+
+    [Fact]
+    public void TheShepherdHerdsTheSheepAndHisThrownHatMakesAnotherShepherd()
+    {
+        Square at = Clear(EnterMonsterRoom());
+        GameObject shepherd = Spawn("farmer", at.yM.yM);
+        GameObject sheep = Spawn("sheep", at.yM.yM.yM);
+        GameObject farmer = Spawn("farmer", at.yP.yP);
+        EnemyExecHolder program = shepherd.GetComponent<EnemyPortal>().control;
+        shepherd.GetComponent<CreatureType>().type = CreatureType.Type.shapheard;
+        program.execs[0].GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.becomeShapheard);
+        Assert.True(shepherd.GetComponent<MagicHat>().DoesItHaveHatOn());
+        SquareMovement herd = shepherd.GetComponent<SquareMovement>();
+        float x = sheep.transform.position.x;
+        herd.Move(herd.square.xM);
+        EngineLoop.Run(60);
+        Assert.True(sheep.transform.position.x < x - 1);
+        program.execs[1].GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.throwHat);
+        Assert.Equal(CreatureType.Type.shapheard, farmer.GetComponent<CreatureType>().type);
+        Assert.False(program.execs[1].GetComponent<EnemyConditioner>().Condition(EnemyConditioner.ConditionName.DoesItHasHatOn));
+        Assert.False(farmer.GetComponent<MagicHat>().DoesItHaveHatOn());
+        EngineLoop.Run(120);
+        Assert.True(farmer.GetComponent<MagicHat>().DoesItHaveHatOn());
+        Game.NoException();
+    }
+}
