@@ -152,35 +152,14 @@ public static partial class SceneBuilder
         return page;
     }
 
-    // What the skill parts need from the player, once he is built: the hearts his health skill
-    // sets, the bullet his shooting skills change, and the controls panel the menu shows.
+    // What the skill parts need once the player is built: the controls panel the menu shows.
     static void JoinSkills()
     {
-        Death death = player.GetComponent<Death>();
-        death.healthPoitsText = Make("hearts", camera, -10, 7, 1).AddComponent<Text>();
-        SquareBulletShot shot = player.GetComponent<SquareBulletShot>();
-        if (!shot.bullet) shot.bullet = PlayerBullet(); // unless the combat part gave him one
         ControlsSettings c = player.GetComponent<ControlsSettings>();
         Mesh(Make("controls", orange.GetComponent<Action>().control), string.Join("\n",
             "move " + c.moveUp + " " + c.moveLeft + " " + c.moveDown + " " + c.moveRight + ", shoot the arrows or the mouse",
             "skill " + c.skill1 + ", slots 1-5, skill book " + c.Inventory,
             "text " + c.textUp + " " + c.textDown + " " + c.textAccept + ", menu " + c.menu));
-    }
-
-    static GameObject PlayerBullet()
-    {
-        GameObject bullet = Prefab("player bullet");
-        Make("gore", bullet).AddComponent<Gore>();
-        Render(Make("sprite", bullet)); // child 1: takes child 0's place when the gore flies off
-        SquareMovement move = bullet.AddComponent<SquareMovement>();
-        move.type = Square.Type.bullet;
-        move.walkableTypes.AddRange(new[] { Square.Type.empty, Square.Type.wall, Square.Type.door, Square.Type.creature, Square.Type.bullet });
-        move.allowToLeaveRoom = true;
-        bullet.AddComponent<SquareBullet>().team = CreatureType.Team.player;
-        CreatureType creature = bullet.AddComponent<CreatureType>();
-        creature.type = CreatureType.Type.bullet;
-        creature.team = CreatureType.Team.player;
-        return bullet;
     }
 
     static GameObject CardPrefab()
