@@ -26,7 +26,8 @@ public static partial class SceneBuilder
         box.lvlIconPref = Prefab("level icon");
         Render(box.lvlIconPref);
         for (int i = 1; i <= 10; i++) box.lvlSprites.Add(new Sprite("level " + i));
-        for (int i = 0; i < 5; i++) box.skillsHudStartPose.Add(Make("skill slot " + (i + 1), camera, -4 + i * 2, -9.5f, 1));
+        // The HUD copies of prepared skills (scaled 1.4, the chosen one 1.15 more) stand right of the book's prepared row.
+        for (int i = 0; i < 5; i++) box.skillsHudStartPose.Add(Make("skill slot " + (i + 1), camera, 7 + i * 2.5f, -9, 1));
         box.skillsFrame = Make("skills frame", camera, 0, -9.5f, 1);
         Render(box.skillsFrame);
         box.skillsFrame.AddComponent<PleaceHolder>();

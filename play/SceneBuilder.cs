@@ -31,6 +31,7 @@ public static partial class SceneBuilder
         BuildPlayer();
         BuildDungeon();
         JoinSkills();
+        BuildActiveSkills();
     }
 
     static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0)
