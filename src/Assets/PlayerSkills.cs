@@ -86,6 +86,7 @@ public class PlayerSkills : MonoBehaviour {
                     if (obj.GetComponent<SkillCard>().skill == GetComponent<SkillsBox>().hudCards[index].skill)
                     {
                         GetComponent<SkillsBox>().RepleaceTwo(obj, skillcadrsPrepared[index]);
+                        return;
                     }
                 }
             }

@@ -26,7 +26,7 @@ public class Explosion : MonoBehaviour
         {
             if (square.objOnIt)
             {
-                if (square.type != Square.Type.door && square.type != Square.Type.action && square.type != Square.Type.wall)
+                if (square.type != Square.Type.door && square.type != Square.Type.action && square.type != Square.Type.wall && square.type != Square.Type.bullet)
                 {
                     if (square.objOnIt.GetComponent<CreatureType>())
                     {
