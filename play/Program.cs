@@ -33,7 +33,8 @@ public static class Program
     }
 
     // One input line: keys, buttons (name) and axes (name=value) held together for N frames,
-    // or a mouse command: "mouse X Y" (world coordinates), "press B", "release B", "click B", "scroll D".
+    // a mouse command: "mouse X Y" (world coordinates), "press B", "release B", "click B", "scroll D",
+    // or "skill NAME", which levels a skill as the Inspector's PlayerSkills.skillToAdd does.
     public static void Play(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
@@ -62,6 +63,10 @@ public static class Program
                 return;
             case "scroll":
                 Input.SetScrollDelta(new Vector2(0, Float(words[1])));
+                EngineLoop.Run(1);
+                return;
+            case "skill": // the Inspector's debug field: PlayerSkills levels skillToAdd in its next Update
+                GameObject.Find("orange").GetComponent<PlayerSkills>().skillToAdd = Enum.Parse<PlayerSkills.Skill>(words[1]);
                 EngineLoop.Run(1);
                 return;
         }

@@ -57,7 +57,7 @@ public class View
             }
             Collider2D collider = obj.GetComponent<Collider2D>();
             SpriteRenderer sprite = obj.GetComponent<SpriteRenderer>();
-            if (collider && collider.enabled && sprite && sprite.enabled && obj.transform.parent && obj.transform.parent.GetComponent<Camera>())
+            if (collider && collider.enabled && sprite && sprite.enabled && OnHud(obj.transform))
             {
                 Vector3 pos = obj.transform.position;
                 view.AppendLine("click " + obj.name + " at " + pos.x.ToString("0.0") + " " + pos.y.ToString("0.0") + Card(obj.GetComponent<SkillCard>()));
@@ -77,12 +77,29 @@ public class View
         return view.ToString();
     }
 
-    // A skill card: crossed while locked, else its skill and the level its icon shows.
+    // On the camera, or in a HUD anchor on it (the prepared skills' slots).
+    static bool OnHud(Transform obj)
+    {
+        Transform parent = obj.parent;
+        return parent && (parent.GetComponent<Camera>() || parent.parent && parent.parent.GetComponent<Camera>());
+    }
+
+    // A skill card: crossed while locked, else its skill and the level its icon shows; a prepared skill's
+    // HUD copy (in a slot) also tells whether it is the chosen one and its cooldown frame (full: ready; a toggle's: off).
     static string Card(SkillCard card)
     {
         if (!card) return "";
         if (card.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled) return " (crossed)";
-        return " (" + card.skill + (card.lvlIcon ? ", " + card.lvlIcon.GetComponent<SpriteRenderer>().sprite.name : "") + ")";
+        string hud = "";
+        if (!card.transform.parent.GetComponent<Camera>())
+        {
+            SkillsBox box = GameObject.Find("orange").GetComponent<SkillsBox>();
+            float frame = card.transform.GetChild(1).localScale.y;
+            hud = ", slot " + (card.index + 1) + (box.chosenCardIndex == card.index ? " chosen" : "")
+                  + (card.coolDown == SkillCard.CooldownType.togable ? (frame >= 1 ? ", off" : ", on")
+                     : frame >= 1 ? ", ready" : ", cooldown " + (int)(frame * 100) + "%");
+        }
+        return " (" + card.skill + (card.lvlIcon ? ", " + card.lvlIcon.GetComponent<SpriteRenderer>().sprite.name : "") + hud + ")";
     }
 
     static char Mark(Square square, GameObject player)
@@ -91,6 +108,8 @@ public class View
         GameObject on = square.objOnIt;
         if (on == player) on = null;
         if (on && on.GetComponent<Monster>()) return char.ToLower(on.name[0]);
+        if (on && on.GetComponent<EnemyPortal>()) return char.ToUpper(on.name[0]); // the player's companions
+        if (square.explosion) return '%';
         if (on && on.GetComponent<SquareBullet>()) return '*';
         switch (square.type)
         {
