@@ -97,9 +97,8 @@ public class MonsterTests
     public void ABulletKillsAOneLifeMonsterAndTheLastDeathBeatsTheRoom()
     {
         Room room = EnterMonsterRoom();
-        Monster sheep = room.monsters[0];
-        foreach (Monster other in room.monsters.Skip(1).ToArray()) Object.Destroy(other.gameObject);
-        foreach (EnemyExeciutioner exec in sheep.GetComponent<EnemyPortal>().control.execs) exec.enabled = false;
+        GameObject sheep = Spawn("sheep", room.GetRandomSquare());
+        foreach (Monster other in room.monsters.ToArray()) if (other.gameObject != sheep) Object.Destroy(other.gameObject);
         EngineLoop.Run(1);
         Assert.Equal(Room.State.active, room.state);
         Player.Pleace(sheep.GetComponent<SquareMovement>().square.xM);
