@@ -191,6 +191,7 @@ public static partial class SceneBuilder
         loop.tutorial = tutorial.AddComponent<Tutorial>();
         text.GetComponent<Texts>().tut = loop.tutorial;
         text.GetComponent<Texts>().newSkillsFrame = orange.GetComponent<PlayerSkills>().newSkillBox;
+        BuildSanity();
     }
 
     static GameObject IconPrefab(string name)
@@ -291,6 +292,7 @@ public static partial class SceneBuilder
         controls.menu = KeyCode.Escape;
         controls.Inventory = KeyCode.Tab;
         controls.doubleClickDur = 0.3f;
+        ControllerNames(controls);
         PlayerMovement movement = player.AddComponent<PlayerMovement>();
         movement.speed = 12;
         BuildNeeds();
@@ -327,6 +329,7 @@ public static partial class SceneBuilder
         dungeon.roomPrefCurrent = RoomPref(Prefab("start room"), 6, 6);
         BuildMonsters(dungeon);
         dungeon.dungeonPrefsHolder = BuildDungeonPrefs();
+        BuildMadness(dungeon);
         player.GetComponent<PlayerMovement>().depthExec = depth;
         orange.GetComponent<MainGameLoop>().dungeonGen = dungeon;
         orange.GetComponent<BoxWallSetUp>().dungeonGen = dungeon;

@@ -1,5 +1,5 @@
 // The start's text view: the player's room as a grid of squares, the HUD texts, the dialogue box,
-// the clickable HUD objects and the log lines written since the last view.
+// the clickable HUD objects, a glitching screen and the log lines written since the last view.
 using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
@@ -42,7 +42,7 @@ public class View
             if (!obj.activeInHierarchy) continue;
             TextMesh mesh = obj.GetComponent<TextMesh>();
             MeshRenderer render = obj.GetComponent<MeshRenderer>();
-            if (mesh && mesh.text != "" && (!render || render.enabled))
+            if (mesh && mesh.text != "" && (!render || render.enabled) && (!obj.GetComponent<EventHolder>() || obj.GetComponent<SpriteRenderer>().enabled))
             {
                 view.AppendLine("hud " + obj.name + ": " + mesh.text.Replace("\n", " / "));
             }
@@ -63,6 +63,8 @@ public class View
                 view.AppendLine("click " + obj.name + " at " + pos.x.ToString("0.0") + " " + pos.y.ToString("0.0") + Card(obj.GetComponent<SkillCard>()));
             }
         }
+        GameObject orange = GameObject.Find("orange");
+        if (orange && orange.GetComponent<Glitch>().state == Glitch.State.glitched) view.AppendLine("screen glitch");
         List<string> log = EngineLoop.Log;
         for (; logShown < log.Count; logShown++)
         {
