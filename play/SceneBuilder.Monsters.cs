@@ -91,7 +91,7 @@ public static partial class SceneBuilder
         GameObject sheep = Creature("sheep", CreatureType.Type.sheep, Monster.MonsterType.sheep, CreatureType.Team.sheep, 5, Square.Type.empty, Square.Type.player);
         Appears(sheep, 80, 80, Monster.Habit.day, Monster.Habit.night);
         State(Exec(sheep, "graze", 0.8f, 2), Wander);
-        Insane(sheep, new Vector2(2, 14), I.speed, I.timer);
+        Insane(sheep, new Vector2(2, 14), I.speed, I.timer, I.speed);
         return sheep;
     }
 
@@ -171,7 +171,7 @@ public static partial class SceneBuilder
         State(hunt, (A.target_creatureInRange, C.always), (A.doNothing, C.isThereTarget), (A.target_player, C.lastCondNot),
             (A.PM_AddNeighbourSquares, C.always), (A.PM_RemoveUnWalkableSquares, C.always), (A.PM2_nearTarget, C.always),
             (A.PM_PM2, C.possible2moreThen0), (A.choseRandom, C.always));
-        Insane(wolf, new Vector2(4, 18), I.speed, I.timer);
+        Insane(wolf, new Vector2(4, 18), I.speed, I.timer, I.speed);
         return wolf;
     }
 
@@ -196,7 +196,7 @@ public static partial class SceneBuilder
         GameObject lamb = Creature("lamb", CreatureType.Type.sheep, Monster.MonsterType.sheep, CreatureType.Team.sheep, 8, Square.Type.empty, Square.Type.player);
         lamb.GetComponent<Monster>().addItSelfOnStart = true;
         State(Exec(lamb, "chase", 0.4f, 0.8f), Chase);
-        Insane(lamb, new Vector2(4, 14), I.speed, I.timer);
+        Insane(lamb, new Vector2(4, 14), I.speed, I.timer, I.speed);
         return lamb;
     }
 
@@ -293,6 +293,8 @@ public static partial class SceneBuilder
         }
     }
 
+    // Madness: Room.ApplyInsenity gives every monster of a CreatureType.Type the recipe index drawn from one of
+    // them, and keeps it for the run, so every recipe has the same length (three).
     static void Insane(GameObject obj, Vector2 speed, params I[] recipe)
     {
         EnemyInsenity insanity = obj.GetComponent<EnemyInsenity>();
