@@ -34,12 +34,12 @@ public class EnemyInsenity : MonoBehaviour
     
     public void GoInsain()
     {
-        GetComponent<EnemyPortal>().render.GetComponent<DepthColoring>().baseColor = Color.green;
+        GetComponent<EnemyPortal>().render.GetComponent<DepthColoring>().extraColor = Color.green;
         InsenityComponentExec(insenityRecipe[UnityEngine.Random.Range(0, insenityRecipe.Count)]);
     }
     public void GoInsain(int insenityIndex)
     {
-        GetComponent<EnemyPortal>().render.GetComponent<DepthColoring>().baseColor = Color.green;
+        GetComponent<EnemyPortal>().render.GetComponent<DepthColoring>().extraColor = Color.green;
         InsenityComponentExec(insenityRecipe[insenityIndex]);
     }
 
