@@ -11,10 +11,12 @@ public class Tutorial : MonoBehaviour
     private List<EventName> shown = new List<EventName>();
     private List<EventName> waiting = new List<EventName>();
     private List<float> waitingTimers = new List<float>();
-    private EventHolder current;
+    private List<EventHolder> current = new List<EventHolder>();
+    private float currentTime = -1;
 
     void Start()
     {
+        PlayerPrefs.SetInt("tut", PlayerPrefs.GetInt("tut", 1));
         foreach (EventHolder hint in GetComponentsInChildren<EventHolder>(true))
         {
             ShowRenders(hint, false);
@@ -52,8 +54,9 @@ public class Tutorial : MonoBehaviour
             if (hint.name == name)
             {
                 shown.Add(name);
-                if (current) ShowRenders(current, false);
-                current = hint;
+                if (currentTime != Time.time) Hide(current.ToArray());
+                currentTime = Time.time;
+                current.Add(hint);
                 ShowRenders(hint, true);
                 if (hint.clip)
                 {
@@ -66,26 +69,30 @@ public class Tutorial : MonoBehaviour
 
     public void EndTut()
     {
-        if (current && !current.canBeShownWithText)
-        {
-            ShowRenders(current, false);
-            current = null;
-        }
+        Hide(current.FindAll(hint => !hint.canBeShownWithText).ToArray());
     }
 
     public void EnableTut(bool enable)
     {
         PlayerPrefs.SetInt("tut", enable ? 1 : 0);
-        if (!enable && current)
+        if (!enable)
         {
-            ShowRenders(current, false);
-            current = null;
+            Hide(current.ToArray());
         }
     }
 
     public void ResetTutorial()
     {
         shown.Clear();
+    }
+
+    private void Hide(EventHolder[] hints)
+    {
+        foreach (EventHolder hint in hints)
+        {
+            ShowRenders(hint, false);
+            current.Remove(hint);
+        }
     }
 
     private void ShowRenders(EventHolder hint, bool show)
