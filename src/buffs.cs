@@ -190,7 +190,7 @@ public class Buffs : MonoBehaviour {
 		if(IsThisInThis(name,blockedBuffs))
 			return false;
 
-		if(!GetBuffPage(name))
+		if(GetBuffPage(name))
 			GetComponent<MainGameLoop>().tutorial.InitTut(Tutorial.EventName.FistBuff_Buffs,1f);
 
 		for(int i = 0 ;i < buffs.Count; i++)
