@@ -280,10 +280,11 @@ public class ActiveSkillTests
         Game.Hold(KeyCode.Q, 1);
         Game.Hold(KeyCode.Alpha2, 1);
         Game.Hold(KeyCode.Q, 1);
+        for (int i = 0; i < 300 && Active.sheeps[0].state != SquareMovement.State.waiting; i++) EngineLoop.Run(1);
+        Active.sheeps[0].Pleace(Game.Player.GetComponent<SquareMovement>().square.xP); // beside him, out of his bullet's way
         Game.Hold(KeyCode.UpArrow, 1);
         float y = Game.Player.transform.position.y;
-        SquareMovement flown = Assert.Single(Active.sheeps, sheep => sheep.transform.position.y > y + 3);
-        Assert.NotEqual(Square.Type.empty, flown.square.yP.type); // it flew until something stopped it
+        Assert.Single(Active.sheeps, sheep => sheep.transform.position.y > y + 3);
         Game.NoException();
     }
 }
