@@ -31,12 +31,11 @@ public class MultipleHealthBar : MonoBehaviour
         {
             bars[k].UpIt(1);
         }
-        while (diff > singleBarLivePoints)
+        while (diff >= singleBarLivePoints)
         {
             diff -= singleBarLivePoints;
         }
-        if (diff > 0)bars[k].UpIt(diff * 100 / singleBarLivePoints);
-        k++;
+        if (diff > 0)bars[k++].UpIt(100 - diff * 100 / singleBarLivePoints);
         for (; k < bars.Count; k++)
         {
             bars[k].UpIt(100);

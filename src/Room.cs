@@ -118,7 +118,6 @@ public class Room : MonoBehaviour
                     dungeon.orange.GetComponent<Action>().actionsQueaue.Add(Action.Name.giveNewSkillInit);
                     dungeon.orange.GetComponent<Action>().actionsQueaue.Add(Action.Name.giveNewSkillInit);
                     dungeon.DestroyDungeon(this);
-                    dungeon.GenerateNextDungeon();              
                     bossFightActive = false;
                 }
                 state = State.beaten;

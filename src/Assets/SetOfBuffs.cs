@@ -22,7 +22,6 @@ public class SetOfBuffs : MonoBehaviour
         BuffPage page = bufs.GetBuffPage(buffs[index]);
         page.roomNumTillDisCur = 0;
         page.state = BuffPage.BuffState.permanent;
-        Destroy(this);
         return page;
     }
 }
