@@ -29,6 +29,7 @@ public static partial class SceneBuilder
         BuildOrange();
         BuildGenerators();
         BuildPlayer();
+        BuildBossHud();
         BuildDungeon();
         JoinSkills();
     }
@@ -183,9 +184,12 @@ public static partial class SceneBuilder
         walls.wallPrefs.Add(PackPrefab("wall"));
         orange.AddComponent<PadOfPowerControl>();
         orange.AddComponent<SpecialEventsInfo>();
+        // The HUDs before ScoreBoard: their Start keeps their start text, which ScoreBoard.Start writes after.
+        ChangeScoreOnHud scoreHud = Mesh(Make("score", camera, -8, 9, 1), "Score ").gameObject.AddComponent<ChangeScoreOnHud>();
+        ChangeScoreOnHud bestScoreHud = Mesh(Make("best score", camera, -8, 8, 1), "Best ").gameObject.AddComponent<ChangeScoreOnHud>();
         ScoreBoard score = orange.AddComponent<ScoreBoard>();
-        score.scoreHud = Mesh(Make("score", camera, -12, 9, 1), "Lvl ").gameObject.AddComponent<ChangeScoreOnHud>();
-        score.bestScoreHud = Mesh(Make("best score", camera, -12, 8, 1), "Best ").gameObject.AddComponent<ChangeScoreOnHud>();
+        score.scoreHud = scoreHud;
+        score.bestScoreHud = bestScoreHud;
         score.newBestColor = Color.green;
         GameObject tutorial = Make("Tutorial", camera, 0, 5, 1);
         loop.tutorial = tutorial.AddComponent<Tutorial>();
@@ -323,7 +327,7 @@ public static partial class SceneBuilder
         dungeon.timerDur = 0.3f;
         dungeon.generatingText = Mesh(Make("generating", camera, 0, 9, 1), "Generating...").gameObject;
         dungeon.lvlText = Make("level", camera, -12, 9, 1).AddComponent<Text>();
-        dungeon.bossBar = Make("boss bar holder", camera, 0, 9, 1);
+        dungeon.bossBar = bossBar;
         dungeon.roomPrefCurrent = RoomPref(Prefab("start room"), 6, 6);
         BuildMonsters(dungeon);
         dungeon.dungeonPrefsHolder = BuildDungeonPrefs();
@@ -361,11 +365,13 @@ public static partial class SceneBuilder
         List<RoomPref> rooms = new List<RoomPref> { plain, maze };
         rooms.AddRange(MonsterRooms());
         rooms.AddRange(SpecialRooms());
-        DungeonPref(holder, rooms, 1);
+        rooms.AddRange(BossRooms());
+        // Each level one room more, and one more plain room allowed, so the extras always reach roomsCount.
+        DungeonPref(holder, rooms, 1).roomMinMaxMod[0] = new Vector2(0, 1);
         holder.AddComponent<InfiniteRoomPrefs>();
         for (int level = 0; level < 3; level++)
         {
-            DungeonPref pref = DungeonPref(Make("level " + (level + 1), holder), rooms, 5 + level);
+            DungeonPref pref = DungeonPref(Make("level " + (level + 1), holder), rooms, 7 + level);
             pref.enemysCountMod = new Vector2(level, level);
         }
         return holder;

@@ -55,6 +55,11 @@ public class View
             {
                 view.AppendLine("hud " + obj.name + ": " + text.text.Replace("\n", " / "));
             }
+            MultipleHealthBar bars = obj.GetComponent<MultipleHealthBar>();
+            if (bars)
+            {
+                view.AppendLine("bar " + obj.name + ": " + string.Join(" ", bars.bars.ConvertAll(b => b.GetComponent<SpriteRenderer>().sprite.name)));
+            }
             Collider2D collider = obj.GetComponent<Collider2D>();
             SpriteRenderer sprite = obj.GetComponent<SpriteRenderer>();
             if (collider && collider.enabled && sprite && sprite.enabled && obj.transform.parent && obj.transform.parent.GetComponent<Camera>())
@@ -63,6 +68,9 @@ public class View
                 view.AppendLine("click " + obj.name + " at " + pos.x.ToString("0.0") + " " + pos.y.ToString("0.0") + Card(obj.GetComponent<SkillCard>()));
             }
         }
+        GameObject orange = GameObject.Find("orange");
+        AudioSource music = orange ? orange.GetComponent<AudioSource>() : null;
+        if (music && music.isPlaying) view.AppendLine("music: " + music.clip.name);
         List<string> log = EngineLoop.Log;
         for (; logShown < log.Count; logShown++)
         {
