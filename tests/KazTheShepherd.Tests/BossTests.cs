@@ -1,0 +1,202 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+// Jobs: fight the boss and go deeper; die and see the best score kept; the score gate and the golden sheep.
+public class BossTests : IDisposable
+{
+    static SquareMovement Player => Game.Player.GetComponent<SquareMovement>();
+    static Action Actions => Game.Orange.GetComponent<Action>();
+    static MultipleHealthBar Bar => GameObject.Find("boss bar holder").transform.GetChild(0).GetComponent<MultipleHealthBar>();
+    static string Hud(string name) => GameObject.Find(name).GetComponent<TextMesh>().text;
+
+    // Every test starts and ends with no best score, gate or gold kept: other tests must meet no golden sheep.
+    public BossTests() => Dispose();
+
+    public void Dispose()
+    {
+        foreach (string key in new[] { "bestScore", "scoreGate", "gold" }) PlayerPrefs.SetInt(key, 0);
+    }
+
+    // The level's boss room: its altar is still unused.
+    static Room BossRoom() => Game.Dungeon.rooms.Select(r => r.GetComponent<Room>()).First(r => r.actionerRef && r.actionerRef.GetComponent<ActionerPleacer>() && r.actionerRef.name.StartsWith("altar"));
+
+    // From a beaten neighbour the player walks into the boss room, then onto the altar's left action square.
+    static Room Trap()
+    {
+        Room room = BossRoom();
+        Square door = room.neighbours.SelectMany(n => n.squares.Cast<Square>()).First(s => s && s.type == Square.Type.door && s.neighbourRoom == room);
+        door.room.state = Room.State.beaten;
+        Game.Dungeon.GetComponent<DungeonDepthColorignExec>().UpdateDeapthColoring(door.room);
+        Player.Pleace(door);
+        Game.Hold(door.xP.room == room ? KeyCode.D : door.xM.room == room ? KeyCode.A : door.yP.room == room ? KeyCode.W : KeyCode.S, 15);
+        Assert.Equal(room, Player.square.room);
+        Player.Pleace(room.actionerRef.GetComponent<ActionerPleacer>().square.xM.xM);
+        Game.Hold(KeyCode.D, 1);
+        return room;
+    }
+
+    // The monster stands still two squares right of the player; one shot a second (the player's rate) while it lives.
+    static void Shoot(GameObject monster, System.Action afterEachShot = null)
+    {
+        foreach (EnemyExeciutioner exec in monster.GetComponent<EnemyPortal>().control.execs) exec.enabled = false;
+        Player.Pleace(monster.GetComponent<SquareMovement>().square.xM.xM);
+        for (int shot = 0; shot < 30 && monster; shot++)
+        {
+            Game.Hold(KeyCode.RightArrow, 1);
+            EngineLoop.Run(30);
+            afterEachShot?.Invoke();
+        }
+    }
+
+    static int BarFill => Bar.bars.Sum(b => int.Parse(b.GetComponent<SpriteRenderer>().sprite.name.Split('/')[0]));
+
+    static void KillPlayer()
+    {
+        Death death = Game.Player.GetComponent<Death>();
+        while (death.livePoints > 0) death.DemagePlayer();
+        EngineLoop.Run(1);
+    }
+
+    [Fact]
+    public void SteppingOnTheAltarTrapsThePlayerWithTheBossAndItsBar()
+    {
+        Game.Begin();
+        Room room = BossRoom();
+        Room[] neighbours = room.neighbours.ToArray();
+        Trap();
+        Assert.All(neighbours, n => Assert.False(n));
+        Assert.All(Game.Dungeon.rooms, r => Assert.True(r));
+        Assert.DoesNotContain(room.squares.Cast<Square>(), s => s && s.type == Square.Type.door);
+        Assert.True(room.bossFightActive);
+        Assert.Equal(1, Game.Dungeon.currnetLvl);
+        Assert.Equal("boss music", Game.Orange.GetComponent<AudioSource>().clip.name);
+        Monster boss = Assert.Single(room.monsters);
+        Assert.StartsWith("black ram", boss.name);
+        Assert.True(Bar.gameObject.activeInHierarchy);
+        Assert.Equal(Bar, boss.GetComponent<Death>().bar);
+        Assert.All(Bar.bars, b => Assert.Equal("18/18", b.GetComponent<SpriteRenderer>().sprite.name));
+        Game.NoException();
+    }
+
+    [Fact]
+    public void TheBossesDeathClearsTheLevelOnceAndTheNextGrowsFromTheBossRoom()
+    {
+        Game.Begin();
+        Room room = Trap();
+        GameObject boss = room.monsters[0].gameObject;
+        Game.Orange.GetComponent<Buffs>().AddBuff(Buffs.Name.ambitious);
+        PlayerNeeds needs = Game.Player.GetComponent<PlayerNeeds>();
+        needs.Add(CollectableInfo.Name.senity, -90);
+        int sanity = needs.senity, fill = BarFill;
+        Shoot(boss, () =>
+        {
+            if (!boss) return;
+            Assert.True(BarFill < fill);
+            fill = BarFill;
+        });
+        Assert.False(boss);
+        Assert.False(Bar.gameObject.activeInHierarchy);
+        Assert.Equal(new[] { room.gameObject }, Game.Dungeon.rooms);
+        Assert.Equal("Lvl 2", GameObject.Find("level").GetComponent<Text>().text);
+        Assert.Equal("Score 2", Hud("score"));
+        Assert.Equal(sanity + 30, needs.senity); // the ambitious buff's lift for one finished level
+        Assert.Equal(3, Actions.jurnal.Concat(Actions.actionsQueaue).Count(a => a == Action.Name.giveNewSkillInit));
+        EngineLoop.Run(300);
+        Assert.Equal(1 + Game.Dungeon.dungeonPrefs[1].roomsCount, Game.Dungeon.rooms.Count);
+        Assert.Equal(room.gameObject, Game.Dungeon.rooms[0]);
+        Assert.NotEmpty(room.neighbours);
+        Assert.NotEqual(room, BossRoom());
+        Game.NoException();
+    }
+
+    // A farmer chases the player when he dies: the monsters' programs lose their target.
+    [Fact]
+    public void ThePlayersDeathSavesTheBestScoreAndTwoSecondsLaterShowsTheDeathScreen()
+    {
+        Game.Begin();
+        Assert.Equal("Best 0", Hud("best score"));
+        Player.square.xP.xP.SpawnMonster(Game.Dungeon.spawnerGen.monsters.First(m => m.name == "farmer"));
+        EngineLoop.Run(60);
+        KillPlayer();
+        Assert.False(Game.Player);
+        Assert.Equal(1, PlayerPrefs.GetInt("bestScore"));
+        EngineLoop.Run(110);
+        Assert.False(Actions.deathScreen.activeSelf);
+        EngineLoop.Run(20);
+        Assert.True(Actions.deathScreen.activeSelf);
+        Assert.True(Actions.deathButtons.activeSelf);
+        Assert.False(Actions.restOfCanvas.activeSelf);
+        Assert.Equal("game over music", Game.Orange.GetComponent<AudioSource>().clip.name);
+        Game.NoException();
+    }
+
+    // A best of 3 from an earlier run: a run that dies on level 1 keeps it, and the next scene shows it.
+    [Fact]
+    public void TheBestScoreOutlivesTheSceneAndOnlyABetterRunRaisesIt()
+    {
+        PlayerPrefs.SetInt("bestScore", 3);
+        Game.Begin();
+        Assert.Equal("Best 3", Hud("best score"));
+        KillPlayer();
+        Assert.Equal(3, PlayerPrefs.GetInt("bestScore"));
+        SceneManager.LoadScene(0);
+        EngineLoop.Run(240);
+        Assert.True(Game.Player);
+        Assert.Equal("Best 3", Hud("best score"));
+        Assert.Equal("Score 1", Hud("score"));
+        Game.NoException();
+    }
+
+    // ScoreBoard.SaveScore is what the player's death calls; ChangeScoreGate what the pad combo calls.
+    [Fact]
+    public void GoldComesOnceTheBestScoreReachesTheGate()
+    {
+        Game.Begin();
+        ScoreBoard score = Game.Orange.GetComponent<ScoreBoard>();
+        score.ChangeScoreGate(1);
+        score.ChangeScoreGate(1);
+        score.SaveScore();
+        Assert.Equal(0, PlayerPrefs.GetInt("gold"));
+        score.ChangeScoreGate(-1);
+        score.SaveScore();
+        Assert.Equal(1, PlayerPrefs.GetInt("gold"));
+    }
+
+    // Killed as a bullet kills it (SquareMovement.ApplyDamage); fleeing first (Disactivate) would give nothing.
+    static BuffPage KillGoldenSheep(Room room)
+    {
+        Buffs buffs = Game.Orange.GetComponent<Buffs>();
+        GameObject sheep = room.goldenSheep;
+        Assert.Contains(sheep.GetComponent<Monster>(), room.monsters);
+        int count = buffs.buffs.Count;
+        sheep.GetComponent<CreatureType>().Demage(Game.Player.transform.position, 0, null, null, false);
+        EngineLoop.Run(1);
+        Assert.False(sheep);
+        Assert.Equal(count + 1, buffs.buffs.Count);
+        return buffs.GetBuffPage(buffs.buffs.Last());
+    }
+
+    // Each golden sheep of the run (up to three) gives one of the Buffs Holder's set, for good.
+    [Fact]
+    public void WithGoldGoldenSheepComeAndEachOnesDeathGivesAPermanentBuff()
+    {
+        PlayerPrefs.SetInt("gold", 1);
+        Game.Begin(1, () => Game.Dungeon.goldenSheepChance = 100);
+        var set = GameObject.Find("Buffs Holder").GetComponent<SetOfBuffs>().buffs;
+        for (int sheep = 0; sheep < 2; sheep++)
+        {
+            Room room = sheep == 0 ? Game.EnterNextRoom() : Game.Dungeon.rooms.Select(r => r.GetComponent<Room>()).First(r => r.state == Room.State.undiscovered);
+            if (sheep == 1) room.SpawnMonsters(); // what entering it does
+            EngineLoop.Run(1);
+            BuffPage page = KillGoldenSheep(room);
+            Assert.Equal("Golden Sheep", page.inducer);
+            Assert.Equal(BuffPage.BuffState.permanent, page.state);
+            Assert.Contains(page.name, set);
+        }
+        Game.NoException();
+    }
+}
