@@ -55,6 +55,11 @@ public class View
             {
                 view.AppendLine("hud " + obj.name + ": " + text.text.Replace("\n", " / "));
             }
+            MultipleHealthBar bars = obj.GetComponent<MultipleHealthBar>();
+            if (bars)
+            {
+                view.AppendLine("bar " + obj.name + ": " + string.Join(" ", bars.bars.ConvertAll(b => b.GetComponent<SpriteRenderer>().sprite.name)));
+            }
             Collider2D collider = obj.GetComponent<Collider2D>();
             SpriteRenderer sprite = obj.GetComponent<SpriteRenderer>();
             if (collider && collider.enabled && sprite && sprite.enabled && OnHud(obj.transform))
@@ -65,6 +70,8 @@ public class View
         }
         GameObject orange = GameObject.Find("orange");
         if (orange && orange.GetComponent<Glitch>().state == Glitch.State.glitched) view.AppendLine("screen glitch");
+        AudioSource music = orange ? orange.GetComponent<AudioSource>() : null;
+        if (music && music.isPlaying) view.AppendLine("music: " + music.clip.name);
         List<string> log = EngineLoop.Log;
         for (; logShown < log.Count; logShown++)
         {
