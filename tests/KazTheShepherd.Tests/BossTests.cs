@@ -196,6 +196,7 @@ public class BossTests : IDisposable
             Assert.Equal("Golden Sheep", page.inducer);
             Assert.Equal(BuffPage.BuffState.permanent, page.state);
             Assert.Contains(page.name, set);
+            set.Remove(page.name); // the next one draws a buff the player has not got yet
         }
         Game.NoException();
     }

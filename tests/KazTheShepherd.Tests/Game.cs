@@ -12,12 +12,15 @@ public static class Game
     public static GameObject Player => GameObject.Find("player");
     public static DungeonGen Dungeon => GameObject.Find("Dungeon Generator").GetComponent<DungeonGen>();
 
-    // A new run, with its first level generated; setup runs on the built scene before its first frame.
+    // A new run, with its whole first level generated; setup runs on the built scene before its first frame.
     public static void Begin(int seed = 1, System.Action setup = null)
     {
         SceneBuilder.Start(seed);
+        Orange.GetComponent<Senity>().glitchPower = 0; // the dialogue's letters keep still unless a test wants them to glitch
         setup?.Invoke();
-        EngineLoop.Run(240);
+        EngineLoop.Run(60);
+        for (int frame = 0; frame < 1200 && Dungeon.genereting; frame++) EngineLoop.Run(1);
+        EngineLoop.Run(30);
     }
 
     // The first level's room kind whose special's name starts so; it will stand in the level at least once.
