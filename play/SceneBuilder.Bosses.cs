@@ -88,14 +88,7 @@ public static partial class SceneBuilder
         GameObject ram = BossCreature("black ram", 7, 6, Square.Type.empty, Square.Type.player);
         EnemyExeciutioner butt = Exec(ram, "butt", 0.6f, 1);
         BossStart(butt);
-        butt.timerDurNew = new Vector2(0.15f, 0.25f);
-        butt.speed = 16;
-        butt.range = 1;
-        State(butt, (A.target_player, C.always), (A.TimerDurChange, C.isTargetInLine), (A.State1, C.lastCond),
-            (A.PM_AddNeighbourSquares, C.always), (A.PM_RemoveUnWalkableSquares, C.always), (A.PM2_nearTarget, C.always),
-            (A.PM_PM2, C.possible2moreThen0), (A.choseRandom, C.always), (A.resetSpeed, C.always));
-        State(butt, (A.PM_AddNeighbourSquares, C.always), (A.PM_RemoveUnWalkableSquares, C.always), (A.TimerDurChange, C.isNotMoveDirInPM),
-            (A.State0, C.lastCond), (A.moveInDir, C.always));
+        Charge(butt);
         State(Exec(ram, "rage", 2, 4), (A.blink, C.always));
         Insane(ram, new Vector2(4, 14), I.speed, I.timer);
         return ram;

@@ -147,6 +147,15 @@ public static partial class SceneBuilder
         Appears(ram, 50, 50, Monster.Habit.day, Monster.Habit.night);
         Lives(ram, 3);
         EnemyExeciutioner butt = Exec(ram, "butt", 0.6f, 1);
+        Charge(butt);
+        Insane(ram, new Vector2(3, 16), I.speed, I.changeState, I.timer);
+        ram.GetComponent<EnemyInsenity>().stateIndex = 1;
+        return ram;
+    }
+
+    // Closes in on the player; once lined up with him, runs at him along the line.
+    static void Charge(EnemyExeciutioner butt)
+    {
         butt.timerDurNew = new Vector2(0.15f, 0.25f);
         butt.speed = 16;
         butt.range = 1;
@@ -155,9 +164,6 @@ public static partial class SceneBuilder
             (A.PM_PM2, C.possible2moreThen0), (A.choseRandom, C.always), (A.resetSpeed, C.always));
         State(butt, (A.PM_AddNeighbourSquares, C.always), (A.PM_RemoveUnWalkableSquares, C.always), (A.TimerDurChange, C.isNotMoveDirInPM),
             (A.State0, C.lastCond), (A.moveInDir, C.always));
-        Insane(ram, new Vector2(3, 16), I.speed, I.changeState, I.timer);
-        ram.GetComponent<EnemyInsenity>().stateIndex = 1;
-        return ram;
     }
 
     // The wolves' team: hunts the sheep in range (hurting them on touch), else the player.
