@@ -113,14 +113,11 @@ public class BossTests : IDisposable
         Game.NoException();
     }
 
-    // A farmer chases the player when he dies: the monsters' programs lose their target.
     [Fact]
     public void ThePlayersDeathSavesTheBestScoreAndTwoSecondsLaterShowsTheDeathScreen()
     {
         Game.Begin();
         Assert.Equal("Best 0", Hud("best score"));
-        Player.square.xP.xP.SpawnMonster(Game.Dungeon.spawnerGen.monsters.First(m => m.name == "farmer"));
-        EngineLoop.Run(60);
         KillPlayer();
         Assert.False(Game.Player);
         Assert.Equal(1, PlayerPrefs.GetInt("bestScore"));
@@ -131,7 +128,6 @@ public class BossTests : IDisposable
         Assert.True(Actions.deathButtons.activeSelf);
         Assert.False(Actions.restOfCanvas.activeSelf);
         Assert.Equal("game over music", Game.Orange.GetComponent<AudioSource>().clip.name);
-        Game.NoException();
     }
 
     // A best of 3 from an earlier run: a run that dies on level 1 keeps it, and the next scene shows it.

@@ -221,7 +221,7 @@ public class MainGameLoop : MonoBehaviour
 
     void Update()
     {
-        if (player && texts.state == Texts.State.invisible)
+        if (texts.state == Texts.State.invisible)
         {
             if (Input.GetKeyDown(player.GetComponent<ControlsSettings>().menu) || (Input.GetButtonDown(player.GetComponent<ControlsSettings>().menuC) && GetComponent<MonstersHolder>().IsItSafe()))
             {

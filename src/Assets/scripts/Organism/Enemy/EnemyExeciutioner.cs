@@ -83,7 +83,7 @@ public class EnemyExeciutioner : MonoBehaviour
 
             square = GetComponent<EnemyActioner>().movement.square;
             
-            if (square && GameObject.Find("player"))
+            if (square)
             {
                 possibleMoves.Clear();
                 index = 0;
