@@ -43,9 +43,8 @@ public static partial class SceneBuilder
     {
         Make("gore", body).AddComponent<Gore>();
         GameObject sprite = Make("sprite", body);
-        Render(sprite);
+        Depth(sprite);
         sprite.AddComponent<Animator>();
-        sprite.AddComponent<DepthColoring>().movable = true;
         SquareMovement move = body.AddComponent<SquareMovement>();
         move.type = Square.Type.creature;
         move.walkableTypes.AddRange(walkable);
@@ -77,20 +76,20 @@ public static partial class SceneBuilder
         health.live = death;
         EnemyExeciutioner fight = SkillExec(control, "fight", 0.3f, 0.5f);
         fight.onStart.Add(Act.target_player);
-        SkillState(fight, "fight", (Act.jumpX, Cond.isBehInState), (Act.resetSpeed, Cond.always), (Act.companionAttactingTargeting, Cond.always),
+        State(fight, (Act.jumpX, Cond.isBehInState), (Act.resetSpeed, Cond.always), (Act.companionAttactingTargeting, Cond.always),
             (Act.PM_AddNeighbourSquares, Cond.always), (Act.PM_RemoveUnWalkableSquares, Cond.always), (Act.PM2_nearTarget, Cond.always),
             (Act.PM_PM2, Cond.possible2moreThen0), (Act.choseRandom, Cond.always));
         EnemyExeciutioner catchUp = SkillExec(control, "catch up", 0.4f, 0.6f);
         catchUp.range = 8;
         catchUp.speed = 8;
-        SkillState(catchUp, "catch up", (Act.jumpX, Cond.isBehInState), (Act.target_player, Cond.always), (Act.jumpX, Cond.isTargetInRange),
+        State(catchUp, (Act.jumpX, Cond.isBehInState), (Act.target_player, Cond.always), (Act.jumpX, Cond.isTargetInRange),
             (Act.PM_AddNeighbourSquares, Cond.always), (Act.PM_RemoveUnWalkableSquares, Cond.always), (Act.PM2_nearTarget, Cond.always),
             (Act.PM_PM2, Cond.possible2moreThen0), (Act.choseRandom, Cond.always));
         EnemyExeciutioner thrown = SkillExec(control, "thrown", 0.05f, 0.05f);
         thrown.speed = 20;
         thrown.specialActions.Add(Act.State1);
-        SkillState(thrown, "carried", (Act.doNothing, Cond.always));
-        SkillState(thrown, "flying", (Act.PM_AddNeighbourSquares, Cond.always), (Act.PM_RemoveUnWalkableSquares, Cond.always),
+        State(thrown, (Act.doNothing, Cond.always));
+        State(thrown, (Act.PM_AddNeighbourSquares, Cond.always), (Act.PM_RemoveUnWalkableSquares, Cond.always),
             (Act.State0, Cond.isNotMoveDirInPM), (Act.moveInDir, Cond.always));
         foreach (EnemyConditioner ifThrown in new[] { fight.GetComponent<EnemyConditioner>(), catchUp.GetComponent<EnemyConditioner>() })
         {
@@ -108,7 +107,7 @@ public static partial class SceneBuilder
         ghost.AddComponent<Monster>().type = Monster.MonsterType.sheep;
         EnemyExeciutioner follow = SkillExec(control, "follow", 0.8f, 1.2f);
         follow.onStart.Add(Act.target_player);
-        SkillState(follow, "follow", (Act.PM_AddNeighbourSquares, Cond.always), (Act.PM_RemoveUnWalkableSquares, Cond.always),
+        State(follow, (Act.PM_AddNeighbourSquares, Cond.always), (Act.PM_RemoveUnWalkableSquares, Cond.always),
             (Act.PM2_nearTarget, Cond.always), (Act.PM_PM2, Cond.possible2moreThen0), (Act.choseRandom, Cond.always));
         return ghost;
     }
@@ -123,16 +122,5 @@ public static partial class SceneBuilder
         obj.AddComponent<EnemyStater>();
         exec.timerDur = new Vector2(min, max);
         return exec;
-    }
-
-    // A state of an exec: each action runs when its condition holds.
-    static void SkillState(EnemyExeciutioner exec, string name, params (Act action, Cond condition)[] steps)
-    {
-        EnemyBehaiviorer state = Make(name, exec.gameObject).AddComponent<EnemyBehaiviorer>();
-        foreach ((Act action, Cond condition) in steps)
-        {
-            state.actions.Add(action);
-            state.conditions.Add(condition);
-        }
     }
 }

@@ -100,8 +100,7 @@ public static partial class SceneBuilder
         GameObject ewe = BossCreature("mother ewe", 13, 5, Square.Type.empty);
         EnemyExeciutioner flee = Exec(ewe, "flee", 0.6f, 1.2f);
         BossStart(flee);
-        State(flee, (A.target_player, C.always), (A.PM_AddNeighbourSquares, C.always), (A.PM_RemoveUnWalkableSquares, C.always),
-            (A.PM2_farTarget, C.always), (A.PM_PM2, C.possible2moreThen0), (A.choseRandom, C.always));
+        State(flee, Flee);
         EnemyExeciutioner lambing = Exec(ewe, "lambing", 2, 3);
         lambing.pref = Lamb();
         lambing.maxCreatred = 5;
@@ -133,7 +132,7 @@ public static partial class SceneBuilder
         Insane(hydra, new Vector2(3, 12), I.speed, I.timer);
         MultiheadedSheep heads = hydra.AddComponent<MultiheadedSheep>();
         heads.sheepHeadpref = Prefab(name + " extra head");
-        Depth(heads.sheepHeadpref, true);
+        Depth(heads.sheepHeadpref);
         heads.sheepsNum = 2;
         heads.minMaxHeadPoseX = new Vector2(-0.4f, 0.4f);
         heads.minMaxHeadPoseY = new Vector2(0.2f, 0.6f);
@@ -145,8 +144,7 @@ public static partial class SceneBuilder
     {
         GameObject sheep = Creature("golden sheep", CreatureType.Type.sheep, Monster.MonsterType.sheep, CreatureType.Team.sheep, 7, Square.Type.empty);
         sheep.GetComponent<EnemyPortal>().render.GetComponent<SpriteRenderer>().color = new Color(1, 0.85f, 0, 1);
-        State(Exec(sheep, "flee", 0.5f, 1), (A.target_player, C.always), (A.PM_AddNeighbourSquares, C.always),
-            (A.PM_RemoveUnWalkableSquares, C.always), (A.PM2_farTarget, C.always), (A.PM_PM2, C.possible2moreThen0), (A.choseRandom, C.always));
+        State(Exec(sheep, "flee", 0.5f, 1), Flee);
         Insane(sheep, new Vector2(3, 14), I.speed, I.timer);
         sheep.AddComponent<SetOfBuffsActivator>();
         return sheep;

@@ -20,6 +20,13 @@ public static partial class SceneBuilder
         (A.PM2_nearTarget, C.always), (A.PM_PM2, C.possible2moreThen0), (A.choseRandom, C.always),
     };
 
+    // Walk to a square farther from the player.
+    static readonly (A, C)[] Flee =
+    {
+        (A.target_player, C.always), (A.PM_AddNeighbourSquares, C.always), (A.PM_RemoveUnWalkableSquares, C.always),
+        (A.PM2_farTarget, C.always), (A.PM_PM2, C.possible2moreThen0), (A.choseRandom, C.always),
+    };
+
     static readonly (A, C)[] Wander =
     {
         (A.PM_AddNeighbourSquares, C.always), (A.PM_RemoveUnWalkableSquares, C.always), (A.choseRandom, C.always),
@@ -32,8 +39,7 @@ public static partial class SceneBuilder
         dungeon.spawnerGen.monsters.AddRange(new[] { Sheep(), Farmer(), Alpaca(), Ram(), Wolf(), Ewe() });
         GameObject marker = Prefab("spawn marker");
         marker.AddComponent<SquareMonsterSpawn>();
-        DepthColoring depth = Depth(marker, true);
-        marker.AddComponent<DepthColoringPackHolder>().depths.Add(depth);
+        Pack(marker);
         dungeon.roomsPrefs[0].GetComponent<Room>().monsterSpawnerPref = marker;
         Bestiary bestiary = orange.GetComponent<Bestiary>();
         foreach (GameObject monster in EngineLoop.Objects)
@@ -47,19 +53,11 @@ public static partial class SceneBuilder
         BuildPlayerCombat();
     }
 
-    // The player's bullets and the hearts on the HUD.
+    // The player's bullet (the active-skills part makes its explosive copy) and the hearts on the HUD.
     static void BuildPlayerCombat()
     {
         SquareBulletShot shot = player.GetComponent<SquareBulletShot>();
         shot.bullet = Bullet("bullet", CreatureType.Team.player);
-        shot.explosiveBullet = Bullet("explosive bullet", CreatureType.Team.player);
-        GameObject explosion = Prefab("explosion");
-        Render(explosion);
-        Explosion blast = explosion.AddComponent<Explosion>();
-        blast.timerDur = 0.1f;
-        blast.explosionPref = explosion;
-        explosion.AddComponent<AutoDestruct>().timerDur = 0.5f;
-        shot.explosiveBullet.AddComponent<Explosive>().explosionPref = explosion;
         Text hearts = Make("hearts", camera, -12, 7, 1).AddComponent<Text>();
         hearts.text = "";
         player.GetComponent<Death>().healthPoitsText = hearts;
@@ -107,7 +105,7 @@ public static partial class SceneBuilder
         MagicHat hat = farmer.AddComponent<MagicHat>();
         hat.magicHatPleaceHolder = Make("hat place", farmer, 0, 1);
         hat.magicHatPref = Prefab("magic hat");
-        Depth(hat.magicHatPref, true);
+        Depth(hat.magicHatPref);
         hat.magicHatPref.AddComponent<Animator>();
         Sound(hat.magicHatPref, 8);
         hat.speed = 8;
@@ -186,8 +184,7 @@ public static partial class SceneBuilder
     {
         GameObject ewe = Creature("ewe", CreatureType.Type.sheep, Monster.MonsterType.sheep, CreatureType.Team.sheep, 4, Square.Type.empty);
         Appears(ewe, 40, 40, Monster.Habit.night);
-        State(Exec(ewe, "flee", 0.8f, 1.5f), (A.target_player, C.always), (A.PM_AddNeighbourSquares, C.always),
-            (A.PM_RemoveUnWalkableSquares, C.always), (A.PM2_farTarget, C.always), (A.PM_PM2, C.possible2moreThen0), (A.choseRandom, C.always));
+        State(Exec(ewe, "flee", 0.8f, 1.5f), Flee);
         EnemyExeciutioner lambing = Exec(ewe, "lambing", 3, 5);
         lambing.pref = Lamb();
         lambing.maxCreatred = 3;
@@ -228,7 +225,7 @@ public static partial class SceneBuilder
         gore.furPrefs.Add(furStain);
         gore.partsPrefs.AddRange(goreParts);
         GameObject sprite = Make("sprite", obj);
-        Depth(sprite, true);
+        Depth(sprite);
         sprite.AddComponent<Animator>();
         EnemyPortal portal = obj.AddComponent<EnemyPortal>();
         portal.render = sprite;
@@ -325,7 +322,7 @@ public static partial class SceneBuilder
         creature.type = CreatureType.Type.bullet;
         creature.team = team;
         Make("gore", bullet).AddComponent<Gore>();
-        Depth(Make("sprite", bullet), true);
+        Depth(Make("sprite", bullet));
         return bullet;
     }
 
@@ -342,7 +339,7 @@ public static partial class SceneBuilder
         foreach (string name in new[] { "bone", "guts" })
         {
             GameObject part = Prefab(name);
-            Depth(part, true);
+            Depth(part);
             part.AddComponent<Rigidbody2D>();
             part.AddComponent<BoxCollider2D>();
             part.AddComponent<PseudoCollision>();

@@ -8,17 +8,9 @@ public static partial class SceneBuilder
     static void BuildSpecialEvents()
     {
         GameObject events = Make("special events", orange);
-        SingelEvent sleep = SpecialEvent(events, SingelEvent.Name.openDoor, "You are tired. Sleep here?", "Yes.", "No.");
+        SingelEvent sleep = Event(events, SingelEvent.Name.openDoor, "You are tired. Sleep here?", "Yes.", "No.");
         sleep.options.AddRange(new[] { Action.Name.sleep, Action.Name.none });
-        SpecialEvent(events, SingelEvent.Name.notSleepy, "You are not sleepy.");
-    }
-
-    static SingelEvent SpecialEvent(GameObject holder, SingelEvent.Name name, params string[] lines)
-    {
-        SingelEvent eve = Make(name.ToString(), holder).AddComponent<SingelEvent>();
-        eve.name = name;
-        eve.text.AddRange(lines);
-        return eve;
+        Event(events, SingelEvent.Name.notSleepy, "You are not sleepy.");
     }
 
     // The special rooms of every level: always a bed and a person, food by chance.
@@ -46,7 +38,7 @@ public static partial class SceneBuilder
     static ActionerPleacer Special(string name, Action.Name onEnter, Color color)
     {
         GameObject special = Prefab(name);
-        Depth(special, true);
+        Depth(special);
         ActionerPleacer actioner = special.AddComponent<ActionerPleacer>();
         actioner.positions = new List<Vector2> { new Vector2(-1, 0), new Vector2(1, 0), new Vector2(0, -1), new Vector2(0, 1) };
         actioner.triggerers = new List<Square.Type> { Square.Type.player };

@@ -77,12 +77,21 @@ public static partial class SceneBuilder
         return obj.AddComponent<AudioSourcer>();
     }
 
-    static DepthColoring Depth(GameObject obj, bool movable)
+    // Movable: a DepthColoring that is not (and has no grass below it) destroys its object.
+    static DepthColoring Depth(GameObject obj)
     {
         Render(obj);
         DepthColoring depth = obj.AddComponent<DepthColoring>();
-        depth.movable = movable;
+        depth.movable = true;
         return depth;
+    }
+
+    // A depth pack: the object's own DepthColoring in its DepthColoringPackHolder.
+    static GameObject Pack(GameObject obj)
+    {
+        DepthColoring depth = Depth(obj);
+        obj.AddComponent<DepthColoringPackHolder>().depths.Add(depth);
+        return obj;
     }
 
     static void BuildCamera()
@@ -209,17 +218,12 @@ public static partial class SceneBuilder
 
     static GameObject PackPrefab(string name)
     {
-        GameObject pack = Prefab(name);
-        DepthColoring depth = Depth(pack, true);
-        pack.AddComponent<DepthColoringPackHolder>().depths.Add(depth);
-        return pack;
+        return Pack(Prefab(name));
     }
 }
 
 public static partial class SceneBuilder
 {
-    static GameObject squarePrefab;
-
     static void BuildGenerators()
     {
         GameObject forest = Make("forest", Make("generators", orange));
@@ -227,7 +231,7 @@ public static partial class SceneBuilder
         grass.AddComponent<GenTypeHolder>().type = MainGameLoop.GenType.forest;
         GrassGenerator grassGen = grass.AddComponent<GrassGenerator>();
         grassGen.curveGrass = true;
-        grassGen.grassPref = squarePrefab = SquarePrefab();
+        grassGen.grassPref = SquarePrefab();
         GameObject maze = Make("maze generator", forest);
         maze.AddComponent<GenTypeHolder>().type = MainGameLoop.GenType.forest;
         MazeGenerator mazeGen = maze.AddComponent<MazeGenerator>();
@@ -242,9 +246,8 @@ public static partial class SceneBuilder
     {
         GameObject square = Prefab("square");
         square.AddComponent<Square>();
-        DepthColoring depth = Depth(square, true);
-        square.AddComponent<DepthColoringPackHolder>().depths.Add(depth);
-        DepthColoring door = Depth(Make("door", square), true);
+        Pack(square);
+        DepthColoring door = Depth(Make("door", square));
         door.door = true;
         door.unenableOnStart = true;
         return square;
@@ -260,9 +263,8 @@ public static partial class SceneBuilder
         player.tag = "Player";
         Make("gore", player).AddComponent<Gore>();
         GameObject sprite = Make("sprite", player);
-        Render(sprite);
+        Depth(sprite);
         sprite.AddComponent<Animator>();
-        sprite.AddComponent<DepthColoring>().movable = true;
         GameObject sheeps = Make("sheeps", player);
         sheeps.AddComponent<PlayerSheepsHolder>();
         sheeps.AddComponent<SheepCompanionsTaker>();
