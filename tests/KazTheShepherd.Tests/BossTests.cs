@@ -32,7 +32,7 @@ public class BossTests : IDisposable
         door.room.state = Room.State.beaten;
         Game.Dungeon.GetComponent<DungeonDepthColorignExec>().UpdateDeapthColoring(door.room);
         Player.Pleace(door);
-        Game.Hold(door.xP.room == room ? KeyCode.D : door.xM.room == room ? KeyCode.A : door.yP.room == room ? KeyCode.W : KeyCode.S, 15);
+        Game.Hold(Game.Toward(door, room), 15);
         Assert.Equal(room, Player.square.room);
         Player.Pleace(room.actionerRef.GetComponent<ActionerPleacer>().square.xM.xM);
         Game.Hold(KeyCode.D, 1);

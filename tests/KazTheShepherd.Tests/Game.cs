@@ -62,6 +62,25 @@ public static class Game
         EngineLoop.Run(30);
     }
 
+    // Whether monsters wait in the room: its spawn markers.
+    public static bool Markers(Room room) => room.squares.Cast<Square>().Any(s => s && s.type == Square.Type.spawn);
+
+    // Steps from the door of one room into the other, as the player would.
+    public static void Cross(Room from, Room to)
+    {
+        Square door = from.squares.Cast<Square>().First(s => s && s.type == Square.Type.door && s.neighbourRoom == to);
+        Player.GetComponent<SquareMovement>().Pleace(door);
+        Hold(Toward(door, to), 15);
+    }
+
+    // The key that walks from a door square into the room beyond it.
+    public static KeyCode Toward(Square door, Room to)
+    {
+        if (door.xP.room == to) return KeyCode.D;
+        if (door.xM.room == to) return KeyCode.A;
+        return door.yP.room == to ? KeyCode.W : KeyCode.S;
+    }
+
     public static void NoException()
     {
         Assert.DoesNotContain(EngineLoop.Log, line => line.Contains("Exception"));

@@ -12,8 +12,6 @@ public class MonsterTests
 
     static int Hearts => Game.Player.GetComponent<Death>().livePoints;
 
-    static bool Markers(Room room) => room.squares.Cast<Square>().Any(s => s && s.type == Square.Type.spawn);
-
     static bool Open(Room room)
     {
         for (int i = 1; i < room.wight - 1; i++)
@@ -28,7 +26,7 @@ public class MonsterTests
         for (seed = seed == 0 ? 1 : seed; ; seed++)
         {
             Game.Begin(seed);
-            Room room = Player.square.room.neighbours.FirstOrDefault(r => Markers(r) && Open(r) && r.neighbours.Count > 1);
+            Room room = Player.square.room.neighbours.FirstOrDefault(r => Game.Markers(r) && Open(r) && r.neighbours.Count > 1);
             if (room) return room;
         }
     }
@@ -36,23 +34,8 @@ public class MonsterTests
     static Room EnterMonsterRoom()
     {
         Room room = FindMonsterRoom();
-        Cross(Player.square.room, room);
+        Game.Cross(Player.square.room, room);
         return room;
-    }
-
-    // Steps through the door of one room into the other, as the player would.
-    static void Cross(Room from, Room to)
-    {
-        Square door = from.squares.Cast<Square>().First(s => s && s.type == Square.Type.door && s.neighbourRoom == to);
-        Player.Pleace(door);
-        Game.Hold(Key(door, to), 15);
-    }
-
-    static KeyCode Key(Square door, Room to)
-    {
-        if (door.xP.room == to) return KeyCode.D;
-        if (door.xM.room == to) return KeyCode.A;
-        return door.yP.room == to ? KeyCode.W : KeyCode.S;
     }
 
     // The room's own monsters go; the player stands in the middle.
@@ -78,16 +61,16 @@ public class MonsterTests
     {
         Room room = FindMonsterRoom();
         int markers = room.squares.Cast<Square>().Count(s => s && s.type == Square.Type.spawn);
-        Cross(Player.square.room, room);
+        Game.Cross(Player.square.room, room);
         Assert.Equal(room, Player.square.room);
         Assert.Equal(Room.State.active, room.state);
         Assert.Equal(markers, room.monsters.Count);
         Assert.All(room.monsters, m => Assert.Equal(m.gameObject, m.GetComponent<SquareMovement>().square.objOnIt));
-        Assert.False(Markers(room));
+        Assert.False(Game.Markers(room));
         Room next = room.neighbours.First(r => r.state == Room.State.undiscovered);
         Square door = room.squares.Cast<Square>().First(s => s && s.type == Square.Type.door && s.neighbourRoom == next);
         Player.Pleace(door);
-        Game.Hold(Key(door, next), 30);
+        Game.Hold(Game.Toward(door, next), 30);
         Assert.Equal(room, Player.square.room);
         Assert.Equal(Room.State.undiscovered, next.state);
         Game.NoException();
@@ -180,12 +163,12 @@ public class MonsterTests
         Room room = EnterMonsterRoom();
         Room start = Game.Dungeon.rooms[0].GetComponent<Room>();
         Monster[] first = room.monsters.ToArray();
-        Cross(room, start);
+        Game.Cross(room, start);
         Assert.Equal(start, Player.square.room);
         Assert.Equal(Room.State.undiscovered, room.state);
         Assert.All(first, m => Assert.False(m));
         Assert.Equal(first.Length, room.squares.Cast<Square>().Count(s => s && s.type == Square.Type.spawn));
-        Cross(start, room);
+        Game.Cross(start, room);
         Assert.Equal(Room.State.active, room.state);
         Assert.Equal(first.Length, room.monsters.Count);
         Assert.DoesNotContain(room.monsters, m => first.Contains(m));

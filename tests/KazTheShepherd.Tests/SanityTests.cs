@@ -14,8 +14,6 @@ public class SanityTests
     static (CreatureType.Type type, bool mad) Madness(Monster monster) =>
         (monster.GetComponent<CreatureType>().type, monster.GetComponent<EnemyPortal>().render.GetComponent<DepthColoring>().extraColor == Color.green);
 
-    static bool Monsters(Room room) => room.squares.Cast<Square>().Any(s => s && s.type == Square.Type.spawn);
-
     // A run whose start room has a room of this kind beside it.
     static Room Beside(System.Func<Room, bool> kind)
     {
@@ -32,15 +30,11 @@ public class SanityTests
     static bool Shows(Hint name) => Tutorial.GetComponentsInChildren<EventHolder>(true).Single(h => h.name == name).renders[0].enabled;
 
     // A quiet room beside the start: no monsters to hurt the player, no hint of its own.
-    static Room Quiet() => Beside(r => !Monsters(r) && !r.activateEventOnStart);
+    static Room Quiet() => Beside(r => !Game.Markers(r) && !r.activateEventOnStart);
 
-    // Steps through the door of one room into the other, as the player would.
     static void Cross(Room from, Room to)
     {
-        Square door = from.squares.Cast<Square>().First(s => s && s.type == Square.Type.door && s.neighbourRoom == to);
-        Player.Pleace(door);
-        KeyCode key = door.xP.room == to ? KeyCode.D : door.xM.room == to ? KeyCode.A : door.yP.room == to ? KeyCode.W : KeyCode.S;
-        Game.Hold(key, 15);
+        Game.Cross(from, to);
         Assert.Equal(to, Player.square.room);
     }
 
@@ -60,7 +54,7 @@ public class SanityTests
     [Fact]
     public void LowSanityDrivesARoomsMonstersMadAndDeepMadnessStaysForLaterRooms()
     {
-        Room room = Beside(Monsters);
+        Room room = Beside(Game.Markers);
         Room start = Player.square.room;
         DungeonGen dungeon = Game.Dungeon;
         Assert.DoesNotContain(Visit(start, room, 60), m => m.mad);
