@@ -76,7 +76,8 @@ public static partial class SceneBuilder
         return eve;
     }
 
-    // A page for every skill. Passive skills act through their level where the code reads it; active
+    // A page for every skill that acts in the dungeon (nothing there reads triple shot, sheep push, explosives resistance
+    // or the sheep formations: they have none). Passive skills act through their level where the code reads it; active
     // ones are very random cards (cost, prepare condition and cooldown drawn per run) for the HUD.
     static void BuildSkillPages()
     {
@@ -90,26 +91,18 @@ public static partial class SceneBuilder
         Page(book, Skill.shootingRange, "Shooting range", "Bullets fly one square further.", 5, passive, false, shooting);
         Page(book, Skill.bulletSpeed, "Bullet speed", "Faster bullets.", 5, passive, false, shooting);
         Needs(Page(book, Skill.pircingShot, "Piercing shot", "Bullets go through one more creature.", 3, passive, false, shooting), Skill.shootingRange, 2);
-        Needs(Page(book, Skill.tripleShot, "Triple shot", "Three bullets at once.", 1, passive, false, shooting), Skill.shootingSpeed, 3);
         Page(book, Skill.mindStrengh, "Mind strength", "You lose less sanity.", 5, passive, false, body).unlockConditions.Add(Gain.senityLose);
         Page(book, Skill.stomachStrengh, "Stomach strength", "You lose less fullness.", 5, passive, false, body).unlockConditions.Add(Gain.fullnessLose);
         Page(book, Skill.bodyStrengh, "Body strength", "You lose less stamina.", 5, passive, false, body).unlockConditions.Add(Gain.staminaLose);
         Page(book, Skill.divisibleAttention, "Divisible attention", "One more slot to prepare a skill in.", 4, passive, false, mind);
         Page(book, Skill.sheepCompanion, "Sheep companion", "Sheep that fight for you: twice as many each level.", 4, timer, true, sheep);
-        Needs(Page(book, Skill.sheepPush, "Sheep push", "Your sheep push harder.", 3, passive, false, sheep), Skill.sheepCompanion, 1);
         Needs(Page(book, Skill.sheepSpeed, "Sheep speed", "Your sheep run faster.", 5, passive, false, sheep), Skill.sheepCompanion, 1);
         Needs(Page(book, Skill.sheepLive, "Sheep life", "Your sheep take more hits.", 5, passive, false, sheep), Skill.sheepCompanion, 1);
         Needs(Page(book, Skill.sheepShield, "Sheep shield", "While prepared, your sheep keep close around you.", 3, passive, true, sheep), Skill.sheepCompanion, 1);
-        Needs(Page(book, Skill.sheepFormationCircle, "Circle formation", "Your sheep stand in a circle around you.", 3, timer, true, sheep), Skill.sheepCompanion, 2)
-            .unlockConditions.Add(Gain.playerSheepAlive);
-        Needs(Page(book, Skill.sheepFormationWall, "Wall formation", "Your sheep make a wall where you shoot.", 3, togable, true, sheep), Skill.sheepCompanion, 2)
-            .unlockConditions.Add(Gain.playerSheepAlive);
         Needs(Page(book, Skill.sheepThrow, "Sheep throw", "Your sheep fly where you shoot.", 3, togable, true, sheep), Skill.sheepCompanion, 1)
             .unlockConditions.Add(Gain.playerSheepAlive);
         Page(book, Skill.explosion, "Explosion", "Blast the squares around you.", 3, timer, true, blast);
         Needs(Page(book, Skill.explosiveShot, "Explosive shot", "Your next bullets explode.", 5, rooms, true, blast), Skill.explosion, 1);
-        Needs(Page(book, Skill.explosivesResistance, "Explosives resistance", "Explosions hurt you less.", 3, passive, false, blast), Skill.explosion, 1)
-            .unlockConditions.Add(Gain.explosion);
         Page(book, Skill.shield, "Shield", "Nothing hurts you for a while.", 5, timer, true, guard).unlockConditions.Add(Gain.playerDamaged);
         Page(book, Skill.heal, "Heal", "Get hearts back.", 5, rooms, true, Color.red).unlockConditions.Add(Gain.playerDamaged);
         Page(book, Skill.partyTime, "Party time", "Music! Sanity comes back.", 3, rooms, true, party);

@@ -156,7 +156,6 @@ public static partial class SceneBuilder
         orange.AddComponent<PlayerActions>();
         orange.AddComponent<MonstersHolder>();
         orange.AddComponent<LvlInfo>();
-        orange.AddComponent<SheepFormation>().formationTImerDuration = 0.2f;
         orange.AddComponent<GamePhase>().phase = GamePhase.Phase.bloody;
         orange.AddComponent<Properties>().lightRangeGame = 10;
         orange.AddComponent<Bestiary>();

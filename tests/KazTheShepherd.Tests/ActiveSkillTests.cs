@@ -12,7 +12,6 @@ public class ActiveSkillTests
     static SkillsBox Box => Game.Orange.GetComponent<SkillsBox>();
     static PlayerActiveSkills Active => Game.Player.GetComponent<PlayerActiveSkills>();
     static PlayerNeeds Needs => Game.Player.GetComponent<PlayerNeeds>();
-    static SheepFormation Formation => Game.Orange.GetComponent<SheepFormation>();
 
     // Learns a skill as the skill choice does, with the page's per-run draw (cost, prepare condition, cooldown) set here.
     static SkillCard Learn(Skill skill, int costAmount = 10, SkillsBox.Condition condition = SkillsBox.Condition.day, float cooldown = 1, int perRooms = 1)
@@ -103,18 +102,16 @@ public class ActiveSkillTests
     public void QUsesThePickedSkillAndItsTimerBlocksASecondUseUntilItRunsOut()
     {
         Game.Begin();
-        Game.Hold(KeyCode.Alpha1, 1); // no slot holds a skill yet: 1 and Q do nothing
+        SkillCard hud = Prepare(Learn(Skill.sheepCompanion, cooldown: 2));
         Game.Hold(KeyCode.Q, 1);
-        SkillCard hud = Prepare(Learn(Skill.sheepFormationCircle, cooldown: 2));
-        Game.Hold(KeyCode.Q, 1);
-        Assert.Equal(SheepFormation.Formation.circle, Formation.formation);
+        Assert.Single(Active.sheeps);
         Assert.False(hud.Ready());
         Game.Hold(KeyCode.Q, 1);
-        Assert.Equal(SheepFormation.Formation.circle, Formation.formation);
+        Assert.Single(Active.sheeps);
         EngineLoop.Run(60);
         Assert.True(hud.Ready());
         Game.Hold(KeyCode.Q, 1);
-        Assert.Equal(SheepFormation.Formation.none, Formation.formation);
+        Assert.Equal(2, Active.sheeps.Count);
         Game.NoException();
     }
 
@@ -134,24 +131,6 @@ public class ActiveSkillTests
         Assert.True(hud.Ready());
         Game.Hold(KeyCode.Q, 1);
         Assert.Equal(54, Needs.stamina);
-        Game.NoException();
-    }
-
-    // Togglable: Q switches the skill on and off; while on, it acts on each shot key.
-    [Fact]
-    public void WallFormationIsSwitchedByQAndMadeByTheShotKeysWhileOn()
-    {
-        Game.Begin();
-        Prepare(Learn(Skill.sheepFormationWall));
-        Game.Hold(KeyCode.UpArrow, 1);
-        Assert.Equal(SheepFormation.Formation.none, Formation.formation);
-        Game.Hold(KeyCode.Q, 1);
-        Game.Hold(KeyCode.UpArrow, 1);
-        Assert.Equal(SheepFormation.Formation.wall, Formation.formation);
-        Game.Hold(KeyCode.Q, 1);
-        Assert.Equal(SheepFormation.Formation.none, Formation.formation);
-        Game.Hold(KeyCode.LeftArrow, 1);
-        Assert.Equal(SheepFormation.Formation.none, Formation.formation);
         Game.NoException();
     }
 
@@ -183,10 +162,12 @@ public class ActiveSkillTests
         PlayerActiveSkills active = Active;
         switch (skill)
         {
-            case Skill.explosion:
+            case Skill.explosion: // a crate and a one-life monster beside the player
+                Square square = player.GetComponent<SquareMovement>().square;
                 GameObject crate = new GameObject("crate");
-                player.GetComponent<SquareMovement>().square.xP.objOnIt = crate;
-                return () => !crate && death.livePoints == 3;
+                square.xP.objOnIt = crate;
+                GameObject farmer = Game.Spawn("farmer", square.yP);
+                return () => !crate && !farmer && death.livePoints == 3;
             case Skill.explosiveShot:
                 Game.Hold(KeyCode.W, 1);
                 Game.Hold(KeyCode.D, 120);

@@ -54,6 +54,15 @@ public static class Game
         return move.square.room;
     }
 
+    // A monster of the roster, put on a square by Square.SpawnMonster; after its Starts, its program runs or stops.
+    public static GameObject Spawn(string name, Square square, bool program = false)
+    {
+        GameObject monster = square.SpawnMonster(Dungeon.spawnerGen.monsters.First(m => m.name == name));
+        EngineLoop.Run(1);
+        foreach (EnemyExeciutioner exec in monster.GetComponent<EnemyPortal>().control.execs) exec.enabled = program;
+        return monster;
+    }
+
     public static void Hold(KeyCode key, int frames)
     {
         Input.SetKey(key, true);

@@ -47,15 +47,6 @@ public class MonsterTests
         return Player.square;
     }
 
-    // A monster of the roster, put on a square by Square.SpawnMonster; after its Starts, its program runs or stops.
-    static GameObject Spawn(string name, Square square, bool program = false)
-    {
-        GameObject monster = square.SpawnMonster(Game.Dungeon.spawnerGen.monsters.First(m => m.name == name));
-        EngineLoop.Run(1);
-        foreach (EnemyExeciutioner exec in monster.GetComponent<EnemyPortal>().control.execs) exec.enabled = program;
-        return monster;
-    }
-
     [Fact]
     public void EnteringAMonsterRoomSpawnsItsMonstersAndLocksTheWayOn()
     {
@@ -80,7 +71,7 @@ public class MonsterTests
     public void ABulletKillsAOneLifeMonsterAndTheLastDeathBeatsTheRoom()
     {
         Room room = EnterMonsterRoom();
-        GameObject sheep = Spawn("sheep", room.GetRandomSquare());
+        GameObject sheep = Game.Spawn("sheep", room.GetRandomSquare());
         foreach (Monster other in room.monsters.ToArray()) if (other.gameObject != sheep) Object.Destroy(other.gameObject);
         EngineLoop.Run(1);
         Assert.Equal(Room.State.active, room.state);
@@ -100,7 +91,7 @@ public class MonsterTests
     public void AMonsterWithLivesLosesOnePerHit()
     {
         Square at = Clear(EnterMonsterRoom());
-        GameObject ram = Spawn("ram", at.xP.xP);
+        GameObject ram = Game.Spawn("ram", at.xP.xP);
         int lives = ram.GetComponent<Death>().livePoints;
         Game.Hold(KeyCode.RightArrow, 1);
         Assert.Equal(lives - 1, ram.GetComponent<Death>().livePoints);
@@ -121,7 +112,7 @@ public class MonsterTests
         Player.Pleace(room.squares[room.wight - 3, row]);
         Game.Hold(KeyCode.D, 30);
         int hearts = Hearts;
-        GameObject ram = Spawn("ram", Player.square.yP);
+        GameObject ram = Game.Spawn("ram", Player.square.yP);
         int lives = ram.GetComponent<Death>().livePoints;
         ram.GetComponent<SquareMovement>().Move(Player.square);
         for (int frame = 0; frame < 60 && Hearts == hearts; frame++) EngineLoop.Run(1);
@@ -138,7 +129,7 @@ public class MonsterTests
         Room room = EnterMonsterRoom();
         Square at = Clear(room);
         Square far = room.squares.Cast<Square>().Where(s => s && s.type == Square.Type.empty).OrderByDescending(s => Vector2.Distance(s.transform.position, at.transform.position)).First();
-        GameObject farmer = Spawn("farmer", far, true);
+        GameObject farmer = Game.Spawn("farmer", far, true);
         float before = Vector2.Distance(farmer.transform.position, Game.Player.transform.position);
         EngineLoop.Run(240);
         Assert.True(Vector2.Distance(farmer.transform.position, Game.Player.transform.position) < before - 3);
@@ -150,7 +141,7 @@ public class MonsterTests
     {
         Square at = Clear(EnterMonsterRoom());
         int hearts = Hearts;
-        GameObject alpaca = Spawn("alpaca", at.yM.yM.yM);
+        GameObject alpaca = Game.Spawn("alpaca", at.yM.yM.yM);
         alpaca.GetComponent<EnemyPortal>().control.execs[0].enabled = true;
         for (int frame = 0; frame < 180 && Hearts == hearts; frame++) EngineLoop.Run(1);
         Assert.Equal(hearts - 1, Hearts);
@@ -179,9 +170,9 @@ public class MonsterTests
     public void TheShepherdHerdsTheSheepAndHisThrownHatMakesAnotherShepherd()
     {
         Square at = Clear(EnterMonsterRoom());
-        GameObject shepherd = Spawn("farmer", at.yM.yM);
-        GameObject sheep = Spawn("sheep", at.yM.yM.yM);
-        GameObject farmer = Spawn("farmer", at.yP.yP);
+        GameObject shepherd = Game.Spawn("farmer", at.yM.yM);
+        GameObject sheep = Game.Spawn("sheep", at.yM.yM.yM);
+        GameObject farmer = Game.Spawn("farmer", at.yP.yP);
         EnemyExecHolder program = shepherd.GetComponent<EnemyPortal>().control;
         shepherd.GetComponent<CreatureType>().type = CreatureType.Type.shapheard;
         program.execs[0].GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.becomeShapheard);

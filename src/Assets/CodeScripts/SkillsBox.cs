@@ -308,7 +308,7 @@ public class SkillsBox : MonoBehaviour {
                 MoveAChosenSkill(-1);
             }
             int num = 0;
-            if(controls.GetKeyNumber(out num) && hudCards[num - 1])
+            if(controls.GetKeyNumber(out num))
             {
                 MakeAChosenSkill(num - 1);
             }

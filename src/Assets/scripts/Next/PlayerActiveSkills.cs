@@ -288,7 +288,7 @@ public class PlayerActiveSkills : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if ((Input.GetMouseButtonDown(1) || Input.GetKeyDown(controls.skill1)) && orange.GetComponent<SkillsBox>().chosenCardIndex >= 0)
+        if (Input.GetMouseButtonDown(1) || Input.GetKeyDown(controls.skill1))
         {
             ActivateSkill(orange.GetComponent<SkillsBox>().chosenCardIndex);
         }

@@ -157,7 +157,8 @@ public class CreatureType : MonoBehaviour
     public void Demage()
     {
         transform.GetChild(0).GetComponent<Gore>().Activate((positionOfLastDemager - (Vector2)transform.position).normalized, false, false);
-        health.Demage();
+        if (health) health.Demage();
+        else Destroy(gameObject);
     }
     private void OnDestroy()
     {
