@@ -32,7 +32,7 @@ public static class Program
         return 0;
     }
 
-    // One input line: keys, buttons (name) and axes (name=value) held together for N frames,
+    // One input line: keys, buttons (name) and axes (name=value) held together for N frames, then released for one,
     // a mouse command: "mouse X Y" (world coordinates), "press B", "release B", "click B", "scroll D",
     // or "skill NAME", which levels a skill as the Inspector's PlayerSkills.skillToAdd does.
     public static void Play(string line)
@@ -74,6 +74,7 @@ public static class Program
         foreach (string word in words) Hold(word, true, ref frames);
         EngineLoop.Run(frames);
         foreach (string word in words) Hold(word, false, ref frames);
+        EngineLoop.Run(1); // the keys go up, so that the next line's keys are new presses
     }
 
     static void Hold(string word, bool held, ref int frames)

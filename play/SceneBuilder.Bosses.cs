@@ -2,6 +2,8 @@
 // bosses and their programs, the boss bar, the golden sheep) and game over (death screen, buttons, music).
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using A = EnemyActioner.ActionName;
 using C = EnemyConditioner.ConditionName;
 using I = EnemyInsenity.InsanityComponent;
@@ -34,10 +36,21 @@ public static partial class SceneBuilder
         action.deathScreen.AddComponent<GameOverMusicActivator>().clip = new AudioClip("game over music", 60);
         action.deathScreen.SetActive(false);
         action.deathButtons = Make("death buttons", camera, 0, -2, 1);
-        Mesh(Make("try again", action.deathButtons, 0, 0), "Try again").gameObject.AddComponent<LoadTargetSceneButton>();
-        Mesh(Make("leave", action.deathButtons, 0, -1), "Leave to the menu").gameObject.AddComponent<LoadTargetSceneButton>();
+        DeathButton(Make("try again", action.deathButtons, 0, 0), "Try again");
+        DeathButton(Make("leave", action.deathButtons, 0, -1), "Leave to the menu");
         action.deathButtons.SetActive(false);
         action.restOfCanvas = hud;
+        Make("EventSystem").AddComponent<EventSystem>();
+    }
+
+    // Its OnClick, as the Inspector held it, loads scene 0 through its LoadTargetSceneButton.
+    static void DeathButton(GameObject button, string text)
+    {
+        Mesh(button, text);
+        Render(button);
+        button.AddComponent<BoxCollider2D>().size = new Vector2(4, 0.8f);
+        LoadTargetSceneButton loader = button.AddComponent<LoadTargetSceneButton>();
+        button.AddComponent<Button>().onClick.AddListener(() => loader.LoadSceneNum(0));
     }
 
     // The boss room of every level (one each), Bosses with its bosses, and the golden sheep.

@@ -58,7 +58,7 @@ public static partial class SceneBuilder
     {
         SquareBulletShot shot = player.GetComponent<SquareBulletShot>();
         shot.bullet = Bullet("bullet", CreatureType.Team.player);
-        Text hearts = Make("hearts", camera, -12, 7, 1).AddComponent<Text>();
+        Text hearts = Make("hearts", hud, -12, 7, 0).AddComponent<Text>();
         hearts.text = "";
         player.GetComponent<Death>().healthPoitsText = hearts;
     }

@@ -222,13 +222,13 @@ public static partial class SceneBuilder
     static void BuildDay()
     {
         DayTimeCounter day = orange.AddComponent<DayTimeCounter>();
-        day.dayText = Make("Day", camera, 12, 9, 1).AddComponent<Text>();
+        day.dayText = Make("Day", hud, 12, 9, 0).AddComponent<Text>();
         day.dayText.text = "Day 1";
         day.counter = 0;
         day.counterAdder = 10;
-        GameObject hud = Make("day night hud", camera, 12, 8, 1);
-        Render(hud);
-        day.hud = hud.AddComponent<DayNightHud>();
+        GameObject dial = Make("day night hud", hud, 12, 8, 0);
+        Render(dial);
+        day.hud = dial.AddComponent<DayNightHud>();
         // One sprite a room of the 20-room cycle (counter 0, 10 .. 100, 90 .. 10), mirrored on the way back.
         day.hud.sprites = Sprites("day night", 20);
         for (int i = 0; i < 20; i++) day.hud.rotated.Add(i > 10);
@@ -252,9 +252,9 @@ public static partial class SceneBuilder
         needs.fullnesBar = NeedBar("fullness bar", 6);
         needs.senityBar = NeedBar("sanity bar", 5);
         needs.staminaBar = NeedBar("stamina bar", 4);
-        needs.fullnesText = Mesh(Make("fullness", camera, -10, 6, 1), "100");
-        needs.senityText = Mesh(Make("sanity", camera, -10, 5, 1), "100");
-        needs.staminaText = Mesh(Make("stamina", camera, -10, 4, 1), "100");
+        needs.fullnesText = Mesh(Make("fullness", hud, -10, 6, 0), "100");
+        needs.senityText = Mesh(Make("sanity", hud, -10, 5, 0), "100");
+        needs.staminaText = Mesh(Make("stamina", hud, -10, 4, 0), "100");
         foreach (CollectableInfo.Name name in System.Enum.GetValues(typeof(CollectableInfo.Name)))
         {
             needs.names.Add(name);

@@ -147,7 +147,7 @@ public static partial class SceneBuilder
             collect.cost.Add(1);
             collect.prefs.Add(Prefab(name + " item"));
         }
-        collect.textEditor = Mesh(Make("food count", camera, 12, 7, 1), "");
+        collect.textEditor = Mesh(Make("food count", hud, 12, 7, 0), "");
         BuildSkills();
         BuildBuffs();
         BuildDay();
@@ -194,8 +194,8 @@ public static partial class SceneBuilder
         orange.AddComponent<PadOfPowerControl>();
         orange.AddComponent<SpecialEventsInfo>();
         // The HUDs before ScoreBoard: their Start keeps their start text, which ScoreBoard.Start writes after.
-        ChangeScoreOnHud scoreHud = Mesh(Make("score", camera, -8, 9, 1), "Score ").gameObject.AddComponent<ChangeScoreOnHud>();
-        ChangeScoreOnHud bestScoreHud = Mesh(Make("best score", camera, -8, 8, 1), "Best ").gameObject.AddComponent<ChangeScoreOnHud>();
+        ChangeScoreOnHud scoreHud = Mesh(Make("score", hud, -8, 9, 0), "Score ").gameObject.AddComponent<ChangeScoreOnHud>();
+        ChangeScoreOnHud bestScoreHud = Mesh(Make("best score", hud, -8, 8, 0), "Best ").gameObject.AddComponent<ChangeScoreOnHud>();
         ScoreBoard score = orange.AddComponent<ScoreBoard>();
         score.scoreHud = scoreHud;
         score.bestScoreHud = bestScoreHud;
@@ -329,8 +329,8 @@ public static partial class SceneBuilder
         room.AddComponent<Room>();
         dungeon.roomsPrefs.Add(room);
         dungeon.timerDur = 0.3f;
-        dungeon.generatingText = Mesh(Make("generating", camera, 0, 9, 1), "Generating...").gameObject;
-        dungeon.lvlText = Make("level", camera, -12, 9, 1).AddComponent<Text>();
+        dungeon.generatingText = Mesh(Make("generating", hud, 0, 9, 0), "Generating...").gameObject;
+        dungeon.lvlText = Make("level", hud, -12, 9, 0).AddComponent<Text>();
         dungeon.bossBar = bossBar;
         dungeon.roomPrefCurrent = RoomPref(Prefab("start room"), 6, 6);
         BuildMonsters(dungeon);

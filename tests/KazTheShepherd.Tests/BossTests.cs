@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -113,8 +112,9 @@ public class BossTests : IDisposable
         Game.NoException();
     }
 
+    // "Try again" is clicked as the program clicks: the mouse to the button, then a click of the left button.
     [Fact]
-    public void ThePlayersDeathSavesTheBestScoreAndTwoSecondsLaterShowsTheDeathScreen()
+    public void ThePlayersDeathSavesTheBestScoreShowsTheDeathScreenAndTryAgainStartsANewRun()
     {
         Game.Begin();
         Assert.Equal("Best 0", Hud("best score"));
@@ -126,39 +126,32 @@ public class BossTests : IDisposable
         EngineLoop.Run(20);
         Assert.True(Actions.deathScreen.activeSelf);
         Assert.True(Actions.deathButtons.activeSelf);
-        Assert.False(Actions.restOfCanvas.activeSelf);
+        Assert.Null(GameObject.Find("score"));
         Assert.Equal("game over music", Game.Orange.GetComponent<AudioSource>().clip.name);
+        Vector3 button = GameObject.Find("try again").transform.position;
+        Program.Play(FormattableString.Invariant($"mouse {button.x} {button.y}"));
+        Program.Play("click 0");
+        EngineLoop.Run(240);
+        Assert.True(Game.Player);
+        Assert.Equal("Best 1", Hud("best score"));
+        Assert.Equal("Score 1", Hud("score"));
     }
 
-    // A best of 3 from an earlier run: a run that dies on level 1 keeps it, and the next scene shows it.
+    // The pad moves the gate a step a press, on two lines of the program as well; a death keeps the better best
+    // score, and gold comes once that reaches the gate.
     [Fact]
-    public void TheBestScoreOutlivesTheSceneAndOnlyABetterRunRaisesIt()
+    public void GoldComesOnceTheBestScoreReachesTheGateThePadMoves()
     {
         PlayerPrefs.SetInt("bestScore", 3);
         Game.Begin();
-        Assert.Equal("Best 3", Hud("best score"));
+        for (int i = 0; i < 4; i++) Program.Play("CLJoy Skill2 1");
+        Assert.Equal(4, PlayerPrefs.GetInt("scoreGate"));
         KillPlayer();
         Assert.Equal(3, PlayerPrefs.GetInt("bestScore"));
-        SceneManager.LoadScene(0);
-        EngineLoop.Run(240);
-        Assert.True(Game.Player);
-        Assert.Equal("Best 3", Hud("best score"));
-        Assert.Equal("Score 1", Hud("score"));
-        Game.NoException();
-    }
-
-    // ScoreBoard.SaveScore is what the player's death calls; ChangeScoreGate what the pad combo calls.
-    [Fact]
-    public void GoldComesOnceTheBestScoreReachesTheGate()
-    {
-        Game.Begin();
-        ScoreBoard score = Game.Orange.GetComponent<ScoreBoard>();
-        score.ChangeScoreGate(1);
-        score.ChangeScoreGate(1);
-        score.SaveScore();
         Assert.Equal(0, PlayerPrefs.GetInt("gold"));
-        score.ChangeScoreGate(-1);
-        score.SaveScore();
+        Game.Begin();
+        Program.Play("CLJoy Skill1 1");
+        KillPlayer();
         Assert.Equal(1, PlayerPrefs.GetInt("gold"));
     }
 

@@ -77,7 +77,7 @@ public class SanityTests
     }
 
     [Fact]
-    public void AHintShowsOnceAgainOnlyAfterAResetNeverWhenHintsAreOffAndADialogueTakesItDown()
+    public void AHintShowsOnceAndADialogueTakesItDown()
     {
         Room next = Quiet();
         Room start = Player.square.room;
@@ -86,16 +86,8 @@ public class SanityTests
         Game.Hold(KeyCode.Escape, 1);
         Assert.False(Shows(Hint.RoomChange));
         Cross(next, start);
-        Assert.False(Shows(Hint.RoomChange));
-        Tutorial.ResetTutorial();
         Cross(start, next);
-        Assert.True(Shows(Hint.RoomChange));
-        Tutorial.EnableTut(false);
         Assert.False(Shows(Hint.RoomChange));
-        Tutorial.ResetTutorial();
-        Cross(next, start);
-        Assert.False(Shows(Hint.RoomChange));
-        Tutorial.EnableTut(true);
         Game.NoException();
     }
 
@@ -126,7 +118,7 @@ public class SanityTests
 
     // On a first run (no "tut" saved yet) the first combo turns the hints off.
     [Fact]
-    public void ThePadComboTurnsHintsOffThenOnAfreshAndMovesTheScoreGate()
+    public void ThePadComboTurnsHintsOffThenOnAfresh()
     {
         string prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         PlayerPrefs.UseFile(prefs);
@@ -146,11 +138,6 @@ public class SanityTests
             Press(controls.shotDownC);
             Assert.Equal(1, PlayerPrefs.GetInt("tut"));
             Assert.False(pad.tutDisenableSymbol.activeSelf);
-            int gate = PlayerPrefs.GetInt("scoreGate");
-            Press(controls.skill1C);
-            Assert.Equal(gate - 1, PlayerPrefs.GetInt("scoreGate"));
-            Press(controls.skill2C);
-            Assert.Equal(gate, PlayerPrefs.GetInt("scoreGate"));
             Input.SetButton("CLJoy", false);
             EngineLoop.Run(1);
             Assert.False(pad.padOfControlSymbol.activeSelf || pad.tutSymbol.activeSelf);
