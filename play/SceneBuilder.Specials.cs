@@ -131,7 +131,7 @@ public static partial class SceneBuilder
 
         NPC stranger = Person("stranger", 1, 1000);
         Line fleece = Say(stranger.gameObject, null, "A stranger in a sheep's fleece.", "\"Come closer...\"");
-        Say(fleece.gameObject, "Come closer.", "It was a wolf!").creatureToSpawn = dungeonGenerator.GetComponent<DungeonGen>().spawnerGen.monsters[0];
+        Say(fleece.gameObject, "Come closer.", "It was a wolf!").creatureToSpawn = dungeonGenerator.GetComponent<DungeonGen>().spawnerGen.monsters[4];
         Say(fleece.gameObject, "Back away.", "\"Another time, then.\"").doNotChangeThisNPC = true;
 
         holder.NPCs = new List<NPC> { cook, traveller, shaman, ghost, elder, stranger };

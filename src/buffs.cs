@@ -353,7 +353,7 @@ public class Buffs : MonoBehaviour {
 
 	public void UpBuffs()
 	{
-		for(int i = 0; i < buffs.Count; i++)
+		for(int i = buffs.Count - 1; i >= 0; i--)
 		{
 			int index = GetIndexOfName(buffs[i]);
 			if(pages[index])

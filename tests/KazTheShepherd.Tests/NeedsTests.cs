@@ -112,22 +112,24 @@ public class NeedsTests
         Assert.DoesNotContain(buffs.bodys, icon => icon.GetComponent<BuffIcon>().myBuffPage.name == buff);
     }
 
-    [Theory]
-    [InlineData(Buffs.Name.indigestion, false)]
-    [InlineData(Buffs.Name.bulimia, true)]
-    public void ABuffCountsDownItsRoomsThenIsCuredOrStays(Buffs.Name buff, bool stays)
+    // The buff after a cured one counts that room too.
+    [Fact]
+    public void BuffsCountDownTheirRoomsThenAreCuredOrStayAndEachCountsEveryRoom()
     {
         Begin();
-        BuffPage page = buffs.GetBuffPage(buff);
-        buffs.AddBuff(buff);
-        Rooms(page.roomNumTillDis - 1);
-        Assert.Equal(1, page.roomNumTillDisCur);
-        Assert.True(buffs.DoesItHasBuff(buff));
+        BuffPage cured = buffs.GetBuffPage(Buffs.Name.indigestion), stays = buffs.GetBuffPage(Buffs.Name.bulimia);
+        buffs.AddBuff(cured.name);
+        buffs.AddBuff(stays.name);
+        Rooms(cured.roomNumTillDis - 1);
+        Assert.Equal(1, cured.roomNumTillDisCur);
+        Assert.True(buffs.DoesItHasBuff(cured.name));
         Rooms(1);
-        Assert.Equal(stays, buffs.DoesItHasBuff(buff));
-        Assert.Equal(stays, page.state == BuffPage.BuffState.permanent);
+        Assert.False(buffs.DoesItHasBuff(cured.name));
+        Assert.Equal(stays.roomNumTillDis - cured.roomNumTillDis, stays.roomNumTillDisCur);
+        Rooms(stays.roomNumTillDisCur);
+        Assert.Equal(BuffPage.BuffState.permanent, stays.state);
         Rooms(1);
-        Assert.Equal(stays, buffs.DoesItHasBuff(buff));
+        Assert.True(buffs.DoesItHasBuff(stays.name));
     }
 
     [Fact]

@@ -133,6 +133,17 @@ public class SpecialsTests
     }
 
     [Fact]
+    public void TheStrangersCloserLookBringsOutAWolf()
+    {
+        ActionerPleacer person = Enter("person");
+        Meet(person, "stranger");
+        StepOn();
+        Box.singelEvent.ChooseOption(0);
+        Assert.Equal("wolf(Clone)", person.square.objOnIt.name);
+        Game.NoException();
+    }
+
+    [Fact]
     public void DisappearingPersonFadesOutAndFreesItsSquares()
     {
         ActionerPleacer person = Enter("person");
