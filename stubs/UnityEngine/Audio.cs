@@ -14,25 +14,18 @@ namespace UnityEngine
     {
         [SerializeField] AudioClip m_Clip;
         [SerializeField] float m_Volume = 1, m_Pitch = 1;
-        [SerializeField] bool m_Loop;
         [NonSerialized] bool playing;
         [NonSerialized] double startedAt;
 
         public AudioClip clip { get => m_Clip; set => m_Clip = value; }
         public float volume { get => m_Volume; set => m_Volume = Mathf.Clamp(value, 0, 1); } // Unity keeps volume within 0..1
         public float pitch { get => m_Pitch; set => m_Pitch = value; }
-        public bool loop { get => m_Loop; set => m_Loop = value; }
 
-        public bool isPlaying => playing && clip != null && (loop || Time.now - startedAt < clip.length);
+        public bool isPlaying => playing && clip != null && Time.now - startedAt < clip.length;
 
         public float time
         {
-            get
-            {
-                if (!isPlaying) return 0;
-                double t = Time.now - startedAt;
-                return (float)(loop && clip.length > 0 ? t % clip.length : t);
-            }
+            get => isPlaying ? (float)(Time.now - startedAt) : 0;
             set => startedAt = Time.now - value;
         }
 

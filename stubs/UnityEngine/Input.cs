@@ -38,31 +38,9 @@ namespace UnityEngine
         static Vector3 mouse;
         static Vector2 scroll;
 
-        static readonly Dictionary<string, KeyCode> keyNames = new Dictionary<string, KeyCode>
-        {
-            ["up"] = KeyCode.UpArrow, ["down"] = KeyCode.DownArrow, ["left"] = KeyCode.LeftArrow, ["right"] = KeyCode.RightArrow,
-            ["space"] = KeyCode.Space, ["return"] = KeyCode.Return, ["enter"] = KeyCode.KeypadEnter, ["escape"] = KeyCode.Escape,
-            ["tab"] = KeyCode.Tab, ["backspace"] = KeyCode.Backspace, ["delete"] = KeyCode.Delete,
-            ["left shift"] = KeyCode.LeftShift, ["right shift"] = KeyCode.RightShift,
-            ["left ctrl"] = KeyCode.LeftControl, ["right ctrl"] = KeyCode.RightControl,
-            ["left alt"] = KeyCode.LeftAlt, ["right alt"] = KeyCode.RightAlt,
-        };
-
         public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetKeyDown(KeyCode key) => keys.Contains(key) && !lastKeys.Contains(key);
-        public static bool GetKeyUp(KeyCode key) => !keys.Contains(key) && lastKeys.Contains(key);
-        public static bool GetKeyDown(string name) => KeyOf(name) is KeyCode k && GetKeyDown(k);
-
-        static KeyCode? KeyOf(string name)
-        {
-            if (string.IsNullOrEmpty(name)) return null;
-            name = name.ToLowerInvariant();
-            if (name.Length == 1 && name[0] >= 'a' && name[0] <= 'z') return KeyCode.A + (name[0] - 'a');
-            if (name.Length == 1 && name[0] >= '0' && name[0] <= '9') return KeyCode.Alpha0 + (name[0] - '0');
-            if (name.Length > 1 && name[0] == 'f' && int.TryParse(name.Substring(1), out int f) && f >= 1 && f <= 15) return KeyCode.F1 + (f - 1);
-            if (name.StartsWith("mouse ") && int.TryParse(name.Substring(6), out int m) && m >= 0 && m <= 6) return KeyCode.Mouse0 + m;
-            return keyNames.TryGetValue(name, out var k) ? k : (KeyCode?)null;
-        }
+        public static bool GetKeyDown(string name) => name.Length == 1 && name[0] >= 'a' && name[0] <= 'z' && GetKeyDown(KeyCode.A + (name[0] - 'a'));
 
         public static float GetAxis(string axisName) => axisName != null && axes.TryGetValue(axisName, out float v) ? v : 0;
 
@@ -72,7 +50,7 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
-        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonUp(int button) => !keys.Contains(KeyCode.Mouse0 + button) && lastKeys.Contains(KeyCode.Mouse0 + button);
 
         public static Vector3 mousePosition => mouse;
         public static Vector2 mouseScrollDelta => scroll;
@@ -84,14 +62,6 @@ namespace UnityEngine
         public static void SetMouseButton(int button, bool held) => SetKey(KeyCode.Mouse0 + button, held);
         public static void SetScrollDelta(Vector2 delta) => scroll = delta;
 
-        public static void ReleaseAll()
-        {
-            keys.Clear();
-            buttons.Clear();
-            axes.Clear();
-            scroll = Vector2.zero;
-        }
-
         internal static void EndFrame()
         {
             lastKeys.Clear(); lastKeys.UnionWith(keys);
@@ -101,7 +71,10 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            ReleaseAll();
+            keys.Clear();
+            buttons.Clear();
+            axes.Clear();
+            scroll = Vector2.zero;
             lastKeys.Clear();
             lastButtons.Clear();
             mouse = Vector3.zero;

@@ -62,8 +62,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => EngineLoop.AddLog(message);
-        public static void LogWarning(object message) => EngineLoop.AddLog(message);
-        public static void LogError(object message) => EngineLoop.AddLog(message);
     }
 
     [AttributeUsage(AttributeTargets.Field)]

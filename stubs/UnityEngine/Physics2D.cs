@@ -6,14 +6,10 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         [SerializeField] bool m_IsTrigger;
-        [SerializeField] Vector2 m_Offset;
 
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
-        public Vector2 offset { get => m_Offset; set => m_Offset = value; }
 
         internal virtual bool Contains(Vector2 p) => false;
-
-        internal Vector2 Center(Vector3 s) => (Vector2)go.tr.position + new Vector2(offset.x * s.x, offset.y * s.y);
     }
 
     public sealed class BoxCollider2D : Collider2D
@@ -24,23 +20,12 @@ namespace UnityEngine
         internal override bool Contains(Vector2 p)
         {
             Vector3 s = go.tr.localScale;
-            Vector2 c = Center(s);
+            Vector2 c = go.tr.position;
             return Math.Abs(p.x - c.x) <= Math.Abs(size.x * s.x) / 2 && Math.Abs(p.y - c.y) <= Math.Abs(size.y * s.y) / 2;
         }
     }
 
-    public sealed class CircleCollider2D : Collider2D
-    {
-        [SerializeField] float m_Radius = 0.5f;
-        public float radius { get => m_Radius; set => m_Radius = value; }
-
-        internal override bool Contains(Vector2 p)
-        {
-            Vector3 s = go.tr.localScale;
-            float r = radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
-            return (p - Center(s)).sqrMagnitude <= r * r;
-        }
-    }
+    public sealed class CircleCollider2D : Collider2D { }
 
     [Flags]
     public enum RigidbodyConstraints2D
@@ -73,7 +58,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider { get; internal set; }
-        public Vector2 point { get; internal set; }
         public Transform transform => collider ? collider.transform : null;
 
         public static implicit operator bool(RaycastHit2D hit) => hit.collider;
@@ -91,7 +75,7 @@ namespace UnityEngine
                 float z = c.go.tr.position.z;
                 if (best == null || z <= bestZ) { best = c; bestZ = z; }
             }
-            return best == null ? default : new RaycastHit2D { collider = best, point = origin };
+            return best == null ? default : new RaycastHit2D { collider = best };
         }
     }
 }

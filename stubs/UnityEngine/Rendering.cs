@@ -43,9 +43,8 @@ namespace UnityEngine
 
         public RuntimeAnimatorController runtimeAnimatorController { get => m_Controller; set => m_Controller = value; }
         public float speed { get => m_Speed; set => m_Speed = value; }
-        public string CurrentState { get; private set; }
 
-        public void Play(string stateName) => CurrentState = stateName;
+        public void Play(string stateName) { }
     }
 
     public sealed class Camera : Behaviour
