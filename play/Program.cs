@@ -8,6 +8,7 @@ using UnityEngine.SceneManagement;
 public static class Program
 {
     public const int EmptyLineFrames = 60;
+    static bool keysUp;
 
     public static int Main(string[] args)
     {
@@ -32,11 +33,13 @@ public static class Program
         return 0;
     }
 
-    // One input line: keys, buttons (name) and axes (name=value) held together for N frames, then released for one,
+    // One input line: keys, buttons (name) and axes (name=value) held together for N frames, then released for one at the next line's start,
     // a mouse command: "mouse X Y" (world coordinates), "press B", "release B", "click B", "scroll D",
     // or "skill NAME", which levels a skill as the Inspector's PlayerSkills.skillToAdd does.
     public static void Play(string line)
     {
+        if (keysUp) EngineLoop.Run(1); // the last line's keys go up, so that this line's keys are new presses
+        keysUp = false;
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
         {
@@ -74,7 +77,7 @@ public static class Program
         foreach (string word in words) Hold(word, true, ref frames);
         EngineLoop.Run(frames);
         foreach (string word in words) Hold(word, false, ref frames);
-        EngineLoop.Run(1); // the keys go up, so that the next line's keys are new presses
+        keysUp = true;
     }
 
     static void Hold(string word, bool held, ref int frames)

@@ -108,14 +108,6 @@ public class SanityTests
         Game.NoException();
     }
 
-    static void Press(string button)
-    {
-        Input.SetButton(button, true);
-        EngineLoop.Run(1);
-        Input.SetButton(button, false);
-        EngineLoop.Run(1);
-    }
-
     // On a first run (no "tut" saved yet) the first combo turns the hints off.
     [Fact]
     public void ThePadComboTurnsHintsOffThenOnAfresh()
@@ -130,16 +122,15 @@ public class SanityTests
             PadOfPowerControl pad = Game.Orange.GetComponent<PadOfPowerControl>();
             Cross(start, next);
             Assert.True(Shows(Hint.RoomChange));
-            Input.SetButton("CLJoy", true);
-            Press(controls.shotDownC);
+            Program.Play("CLJoy " + controls.shotDownC + " 1");
             Assert.Equal(0, PlayerPrefs.GetInt("tut"));
             Assert.False(Shows(Hint.RoomChange));
             Assert.True(pad.padOfControlSymbol.activeSelf && pad.tutSymbol.activeSelf && pad.tutDisenableSymbol.activeSelf);
-            Press(controls.shotDownC);
+            Program.Play("CLJoy " + controls.shotDownC + " 1");
             Assert.Equal(1, PlayerPrefs.GetInt("tut"));
+            Assert.True(pad.padOfControlSymbol.activeSelf && pad.tutSymbol.activeSelf);
             Assert.False(pad.tutDisenableSymbol.activeSelf);
-            Input.SetButton("CLJoy", false);
-            EngineLoop.Run(1);
+            Program.Play("");
             Assert.False(pad.padOfControlSymbol.activeSelf || pad.tutSymbol.activeSelf);
             Cross(next, start);
             Assert.True(Shows(Hint.RoomChange));
