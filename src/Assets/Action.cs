@@ -288,7 +288,7 @@ public class Action : MonoBehaviour
             case Name.buy:
                 CollectableInfo farmerInfo = triggerer.transform.parent.GetComponent<CollectableInfo>();
                 CollectableInfo playerInfo = orange.GetComponent<CollectableInfo>();
-                if(playerInfo.GetCount(CollectableInfo.Name.fur) >= farmerInfo.cost[choosenPose])
+                if(playerInfo.GetCount(CollectableInfo.Name.fur) >= farmerInfo.cost[choosenPose] && farmerInfo.counters[choosenPose] > 0)
                 {
                     if (orange.GetComponent<ReputationInfo>().farmerReputation < 12)
                     {
@@ -428,7 +428,7 @@ public class Action : MonoBehaviour
                 eventsHolder.EventInit(SingelEvent.Name.howlingFromYourFarm);
                 break;
             case Name.keepSleeping:
-                name = Name.sleep;
+                this.name = Name.sleep;
                 texts.EventEnd();
                 break;
             case Name.showPossibleRoutes:
@@ -556,7 +556,7 @@ public class Action : MonoBehaviour
                 GetComponent<DepthColoringHolder>().FadeIntoDark();
                 player.GetComponent<PlayerMovement>().enabled = true;
                 GetComponent<DayTimeCounter>().sleeping = false;
-                name = Name.none;
+                this.name = Name.none;
                 player.GetComponent<PlayerNeeds>().EventHandler(PlayerNeeds.Event.sleep);
                 texts.EventEnd();
                 break;

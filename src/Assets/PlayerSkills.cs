@@ -289,6 +289,7 @@ public class PlayerSkills : MonoBehaviour {
                     }
 
                     SpecialAction(name);
+                    camera.GetComponent<CameraMovement>().RestoreSize();
 
                     GetComponent<Action>().texts.EventEnd();
                     GetComponent<ScoreBoard>().CheckForHighScore();
@@ -297,6 +298,7 @@ public class PlayerSkills : MonoBehaviour {
             }
             if (name == Skill.dummy)
             {
+                camera.GetComponent<CameraMovement>().RestoreSize();
                 return;
             }
 
@@ -346,16 +348,16 @@ public class PlayerSkills : MonoBehaviour {
         {
             for (int i = 0; i < skillBook.Count; i++)
             {
-                if (!IsAvaiable(skillBook[i].name) && GetSkillLevel(skillBook[i].name) == 0)
+                if (!IsAvaiable(skillBook[i].name) && !isLearned(skillBook[i].name))
                 {
                     for (int j = 0; j < skillBook[i].skillsNeeded.Count; j++)
                     {
-                        if (skillBook[i].skillsNeeded[j] == name && skillBook[i].skillsNeededLevels[j] <= GetSkillLevel(name))
+                        if (skillBook[i].skillsNeeded[j] == name && skillBook[i].skillsNeededLevels[j] <= skillsLevels[skillsNames.IndexOf(name)])
                         {
                             bool creatable = false;
                             for (int k = 0; k < skillBook[i].skillsNeeded.Count; k++)
                             {
-                                if (!isLearned(skillBook[i].skillsNeeded[k]) || GetSkillLevel(skillBook[i].skillsNeeded[k]) < skillBook[i].skillsNeededLevels[k])
+                                if (!isLearned(skillBook[i].skillsNeeded[k]) || skillsLevels[skillsNames.IndexOf(skillBook[i].skillsNeeded[k])] < skillBook[i].skillsNeededLevels[k])
                                 {
                                     creatable = true;
                                     break;

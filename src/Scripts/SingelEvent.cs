@@ -184,7 +184,7 @@ public class SingelEvent : MonoBehaviour
                         singelEventOptions[0].Init();
                     }
                 }
-                else if (options[0] != Action.Name.skip)
+                else if (options[1] != Action.Name.skip)
                 {
                     actionRef.Init(options[1]);
                 }

@@ -367,7 +367,7 @@ public class SkillCard : MonoBehaviour
 
     private void OnDestroy()
     {
-        if (skillBoxRef.chosenCardIndex >= 0)
+        if (skillBoxRef.chosenCardIndex >= 0 && !skillBoxRef.hudCards[skillBoxRef.chosenCardIndex])
         {
             skillBoxRef.MakeAChosenSkill();
         }

@@ -154,6 +154,20 @@ public class ActiveSkillTests
         Game.NoException();
     }
 
+    [Fact]
+    public void APickedSkillGoneBackToTheBookLeavesItsArrowForTheNextOneAndAnEmptySlotsKeyPicksNothing()
+    {
+        Game.Begin();
+        Prepare(Learn(Skill.shield, condition: SkillsBox.Condition.night));
+        Game.EnterNextRoom();
+        SkillCard hud = Prepare(Learn(Skill.heal));
+        Assert.Equal(hud.transform, Box.arrow.transform.parent);
+        Assert.True(Box.arrow.enabled);
+        Game.Hold(KeyCode.Alpha2, 1);
+        Assert.Equal(0, Box.chosenCardIndex);
+        Game.NoException();
+    }
+
     // Arranges what the skill acts on; returns the check of its effect after Q.
     static Func<bool> Effect(Skill skill)
     {
@@ -195,6 +209,10 @@ public class ActiveSkillTests
                 return () => Needs.senity == 55 && music.clip == active.partyClip && music.isPlaying;
             case Skill.eat:
                 Needs.fullnes = 50;
+                GameObject killed = active.SpawnCompanion(active.sheep, false, 0, 1);
+                active.sheeps.Add(killed.GetComponent<SquareMovement>());
+                UnityEngine.Object.Destroy(killed); // the first companion was killed elsewhere
+                EngineLoop.Run(1);
                 SquareMovement companion = active.SpawnCompanion(active.sheep, false, 0, 1).GetComponent<SquareMovement>();
                 active.sheeps.Add(companion);
                 return () => Needs.fullnes == 57 && !companion;

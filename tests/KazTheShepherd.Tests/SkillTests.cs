@@ -156,6 +156,9 @@ public class SkillTests
         Game.Begin();
         SkillsBox book = Game.Orange.GetComponent<SkillsBox>();
         Game.Hold(KeyCode.Tab, 1);
+        Input.SetAxis("Submit", 1); // the pad's accept before any card is selected
+        EngineLoop.Run(1);
+        Input.SetAxis("Submit", 0);
         SkillCard health = book.GetSkillCard(PlayerSkills.Skill.health);
         Assert.True(health.GetComponent<SpriteRenderer>().enabled);
         Assert.False(health.transform.GetChild(0).GetComponent<SpriteRenderer>().enabled);
@@ -168,6 +171,15 @@ public class SkillTests
         Input.SetMouseButton(0, false);
         EngineLoop.Run(30);
         Assert.Equal(Skills.GetSkillPage(PlayerSkills.Skill.health).textDes, Box.texts);
+        Game.NoException();
+    }
+
+    [Fact]
+    public void ADialoguesEmptyLineIsTypedAndTheBoxWaitsAtItsEnd()
+    {
+        Game.Begin();
+        new SingelEvent(new List<string> { "You hear steps.", "", "Then silence." }).Init();
+        Assert.Equal(Texts.State.wait, Read().state);
         Game.NoException();
     }
 

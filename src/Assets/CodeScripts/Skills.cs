@@ -37,7 +37,10 @@ public class Skills : MonoBehaviour {
 	void Update () {
         if (state == State.readyToEvolve && Vector2.Distance(transform.position, player.transform.position) < 8)
         {
-            GiveNewSkill();
+            if (skillsAvaiable.Count > 0)
+            {
+                GiveNewSkill();
+            }
             orange.GetComponent<Music>().ChangeClip(Random.Range(2, 4), false);
             transform.GetChild(1).GetComponent<ObjectGlitch>().enabled = true;
             transform.GetChild(1).GetComponent<ObjectGlitch>().Activate();

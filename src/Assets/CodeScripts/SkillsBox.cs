@@ -308,7 +308,7 @@ public class SkillsBox : MonoBehaviour {
                 MoveAChosenSkill(-1);
             }
             int num = 0;
-            if(controls.GetKeyNumber(out num))
+            if(controls.GetKeyNumber(out num) && hudCards[num - 1])
             {
                 MakeAChosenSkill(num - 1);
             }
@@ -322,6 +322,7 @@ public class SkillsBox : MonoBehaviour {
                     if ((++selectedCard) >= skillCards.Count)
                     {
                         selectedCard = lastSelectedCard;
+                        break;
                     }
                 }
                 while (!skillCards[selectedCard].unlocked);
@@ -331,11 +332,11 @@ public class SkillsBox : MonoBehaviour {
             {
                 do
                 {
-                    if ((--selectedCard) < 0) { selectedCard = 0; }
+                    if ((--selectedCard) < 0) { selectedCard = lastSelectedCard; break; }
                 } while (!skillCards[selectedCard].unlocked) ;
                 lastSelectedCard = selectedCard;
             }
-            else if(Input.GetAxis(controls.textAcceptC) > 0.1 && !blockArrowRight)
+            else if(Input.GetAxis(controls.textAcceptC) > 0.1 && !blockArrowRight && selectedCard >= 0)
             {
                 SkillCard card = skillCards[selectedCard];
                 SkillCard firstEmptySkillCard = skillCards[0];
@@ -542,6 +543,7 @@ public class SkillsBox : MonoBehaviour {
             }
             if(hudCards[prepIndex])
             {
+                if(prepIndex == chosenCardIndex) { arrow.transform.parent = null; chosenCardIndex = -1; }
                 skillCards.Remove(hudCards[prepIndex]);
                 Destroy(hudCards[prepIndex].gameObject);
                 hudCards[prepIndex] = null;
@@ -571,6 +573,7 @@ public class SkillsBox : MonoBehaviour {
         {
             if (hudCards[prepIndex])
             {
+                if (prepIndex == chosenCardIndex) { arrow.transform.parent = null; }
                 skillCards.Remove(hudCards[prepIndex]);
                 Destroy(hudCards[prepIndex].gameObject);
                 hudCards[prepIndex] = null;

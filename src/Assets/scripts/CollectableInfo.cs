@@ -52,8 +52,9 @@ public class CollectableInfo : MonoBehaviour {
 				return;
 			}
 		}
-		counters.Add (1);
+		counters.Add (num);
 		names.Add (name);
+		prefs.Add (null);
 		SpecialActions(name);
 		UpText ();
 	}
@@ -67,14 +68,20 @@ public class CollectableInfo : MonoBehaviour {
 				GetComponent<Buffs>().AddSudoBuff(Buffs.Name.foodLess);
 			break;
 		case Name.fur:
+			if (strings.Count >= names.Count)
+				break;
 			strings.Add("fur");
 			cost.Add (1);
 			break;
 		case Name.hay:
+			if (strings.Count >= names.Count)
+				break;
 			strings.Add("hay");
 			cost.Add (2);
 			break;
 		case Name.sheep:
+			if (strings.Count >= names.Count)
+				break;
 			strings.Add("sheep");
 			cost.Add (6);
 			break;

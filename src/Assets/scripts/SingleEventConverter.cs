@@ -91,7 +91,7 @@ public class SingleEventConverter : MonoBehaviour {
         if (line.transform.childCount > 0) {
             singleEvent.text.Add("...");
             possibleLines = CreateListOfPossibleLines(line.gameObject);
-            if (line.randomizeOne) {
+            if (line.randomizeOne && possibleLines.Count > 0) {
                 if (line.keepOne && line.theOne) {
                     possibleLines.Clear();
                     possibleLines.Add(line.theOne);

@@ -166,6 +166,7 @@ public class Texts : MonoBehaviour {
 
         texts.Clear();
         texts.Add(newText);
+        this.speed = speed;
 
         DisplayIt(optionsNum, specialSymbols);
     }
@@ -185,6 +186,7 @@ public class Texts : MonoBehaviour {
         {
             texts.Add(newTexts[i]);
         }
+        this.speed = speed;
 
         DisplayIt(optionsNum, specialSymbols);
     }
@@ -403,7 +405,7 @@ public class Texts : MonoBehaviour {
                         }
 
                         //end of line setter
-                        if (typeingCounter == texts[currentLineCounter].Length)
+                        if (typeingCounter >= texts[currentLineCounter].Length)
                         {
                             if (currentLineCounter + 1 == startLine + maxLineNum)
                             {

@@ -129,7 +129,7 @@ public class PlayerActiveSkills : MonoBehaviour
                         i--;
                     }
                 }
-                while (times > 0 && sheeps.Count <= maxSheepsNum)
+                while (times > 0 && sheeps.Count < maxSheepsNum)
                 {
                     --times;
                     Square squ = GetComponent<SquareMovement>().square;
@@ -190,6 +190,7 @@ public class PlayerActiveSkills : MonoBehaviour
                 break;
             case PlayerSkills.Skill.eat:
                 GetComponent<PlayerNeeds>().Add(CollectableInfo.Name.fullnes, orange.GetComponent<PlayerSkills>().GetSkillLevel(PlayerSkills.Skill.eat) * 10);
+                sheeps.RemoveAll(sheep => !sheep);
                 if (sheeps.Count > 0)
                 {
                     Destroy(sheeps[0].gameObject);
