@@ -29,6 +29,26 @@ public class WalkTests
     }
 
     [Fact]
+    public void LevelBuildsWhatItsRoomsAllowAndMazeWallsKeepTheMap()
+    {
+        Game.Begin(1, () => Game.Dungeon.dungeonPrefsHolder.transform.GetChild(0).GetComponent<DungeonPref>().roomsCount = 100);
+        DungeonGen dungeon = Game.Dungeon;
+        Assert.InRange(dungeon.dungeonPrefs[0].roomsCount, 8, 99);
+        Assert.Equal(dungeon.dungeonPrefs[0].roomsCount + 1, dungeon.rooms.Count);
+        Game.NoException();
+        // A maze wall that runs into another takes back only its own last piece.
+        MapHolder map = Game.Orange.GetComponent<MapHolder>();
+        Random.InitState(3);
+        GameObject.Find("maze generator").GetComponent<MazeGenerator>().Generate(12);
+        EngineLoop.Run(1);
+        foreach (MapHolder.Block block in map.blocks)
+        {
+            if (block.type == MapHolder.BlockType.wall) Assert.True(block.body && block.ground.GetComponent<Square>().type == Square.Type.wall);
+        }
+        Game.NoException();
+    }
+
+    [Fact]
     public void KeysMoveOneSquareAStepWallsStopAndDoorsLeadOn()
     {
         SquareMovement player = Begin();

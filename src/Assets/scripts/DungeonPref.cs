@@ -38,7 +38,7 @@ public class DungeonPref : MonoBehaviour {
             }
         }
         int rand = 0;
-        while (roomsList.Count < roomsCount)
+        while (roomsList.Count < roomsCount && roomForChance.Exists(room => room.chance > 0))
         {
             rand = Random.Range(0, roomForChance.Count);
             if (Random.Range(0, 100) < roomForChance[rand].chance)
@@ -47,6 +47,7 @@ public class DungeonPref : MonoBehaviour {
                 roomForChance.RemoveAt(rand);
             }
         }
+        if (roomsList.Count < roomsCount) roomsCount = roomsList.Count;
     }
 
 }

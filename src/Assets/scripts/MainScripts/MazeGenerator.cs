@@ -88,9 +88,10 @@ public class MazeGenerator : MonoBehaviour
                     map.blocks[next.x, next.y].body = wall;
                 }
                 else
-                if (index > 0)
+                if (index > 0 && past.type == MapHolder.BlockType.free)
                 {
                     map.blocks[past.x, past.y].ground.GetComponent<Square>().type = Square.Type.empty;
+                    map.blocks[past.x, past.y].type = MapHolder.BlockType.free;
                     Destroy(map.blocks[past.x, past.y].body);
                 }
             }
