@@ -295,7 +295,7 @@ public class Room : MonoBehaviour
         {
             for(int j = 0; j < hight; j++)
             {
-                if (!squares[i, j].objOnIt.gameObject) squares[i, j].type = Square.Type.empty;
+                if (!squares[i, j].objOnIt) squares[i, j].type = Square.Type.empty;
             }
         }
     }
