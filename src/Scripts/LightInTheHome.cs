@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LightInTheHouse : MonoBehaviour {
+public class LightInTheHome : MonoBehaviour {
     SpriteRenderer rend;
     public float darkValue;
     float nextValueChange;

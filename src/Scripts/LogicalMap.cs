@@ -73,6 +73,7 @@ public class LogicalMap : MonoBehaviour {
                 LogicalMapBlock g = LogicalMapHolder.AddComponent<LogicalMapBlock>();
                 block.neighbours.Add(g);
                 block.neighbours[i].neighbours.Add(block);
+                float r = Random.Range(0, 100);
 
                 for (int j = 0; j < info.neighbours.Count; j++)
                 {
@@ -81,7 +82,6 @@ public class LogicalMap : MonoBehaviour {
                     {
                         c += info.chances[k];
                     }
-                    float r = Random.Range(0, 101);
                     MonoBehaviour.print("current - " + c + " rand - " + r);
                     if (r < c)
                     {

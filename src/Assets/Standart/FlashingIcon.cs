@@ -8,6 +8,7 @@ public class FlashingIcon : MonoBehaviour {
 
     public void Activate(bool active) {
         GetComponent<SpriteRenderer>().enabled = active;
+        enabled = active;
     }
 
     // Use this for initialization

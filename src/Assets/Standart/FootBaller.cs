@@ -34,6 +34,8 @@ public class FootBaller : MonoBehaviour {
         realFarmer.GetComponent<FarmerMovement>().enabled = true;
         realFarmer.transform.GetChild(2).GetComponent<CircleCollider2D>().enabled = true;
         realFarmer.transform.GetChild(1).GetComponent<DepthColoring>().enabled = true;
+        realFarmer.transform.GetChild(1).GetComponent<SpriteRenderer>().enabled = true;
+        realFarmer.GetComponent<BoxCollider2D>().enabled = true;
         GetComponent<Rigidbody2D>().velocity = new Vector3(0, 0, 0);
         GetComponent<FarmerShooting>().enabled = false;
     }

@@ -14,8 +14,8 @@ public class ForestGenerator : MonoBehaviour {
 	}
 
     public void Generate() {
-        int i = 0;
         for (int j = 0; j < treeCount; j++) {
+            int i = 0;
             Vector2 center = new Vector2();
             MapHolder.Block block = new MapHolder.Block();
             do {

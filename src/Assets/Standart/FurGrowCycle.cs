@@ -73,14 +73,14 @@ public class FurGrowCycle : MonoBehaviour {
                 }
                 int hungierPeoples = 0;
                 if (GetComponent<Buffs>().DoesItHasBuff(Buffs.Name.sheepsDeppresed)) {
-                    for (int i = 0; i < sheepCount; i++) {
+                    for (int i = hungrySheepsCount; i < sheepCount; i++) {
                         if (Random.Range(0, 2) < 1) {
                             hungrySheepsCount++;
                             hungierPeoples++;
                         }
                     }
                 }
-                GetComponent<CollectableInfo>().Add(CollectableInfo.Name.hay, -(sheepCount-hungierPeoples));
+                GetComponent<CollectableInfo>().Add(CollectableInfo.Name.hay, -(sheepCount-hungrySheepsCount));
             }
             if (!GetComponent<Buffs>().DoesItHasBuff(Buffs.Name.sheepsDeppresed)) {
                 GetComponent<CollectableInfo>().Add(CollectableInfo.Name.sheep, sheepCount / 2);

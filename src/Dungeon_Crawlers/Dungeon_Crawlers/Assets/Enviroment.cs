@@ -118,7 +118,7 @@ public class EnviramentGenerator : MonoBehaviour
         }
     }
 
-    void CreateIt(GameObject pref, Vector2 pose, float rot)
+    void CreateIt(GameObject pref, Vector3 pose, float rot)
     {
         RaycastHit2D result = Physics2D.Raycast((Vector3)pose - new Vector3(0, 0, -15), Vector2.zero);
         if (result)
@@ -126,7 +126,7 @@ public class EnviramentGenerator : MonoBehaviour
             return;
         }
 
-        Instantiate(pref, new Vector3(pose.x, pose.y), Quaternion.Euler(0, rot, 0));
+        Instantiate(pref, pose, Quaternion.Euler(0, rot, 0));
 
     }
 
