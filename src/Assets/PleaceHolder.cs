@@ -6,14 +6,16 @@ public class PleaceHolder : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-        pleaceHolder = (GameObject)Instantiate(new GameObject(), transform.position, Quaternion.identity);
+        pleaceHolder = new GameObject();
+        pleaceHolder.transform.position = transform.position;
         pleaceHolder.transform.parent = transform.parent;
 	}
 
     public void MakeNewPleaceHolder()
     {
         Destroy(pleaceHolder);
-          pleaceHolder = (GameObject)Instantiate(new GameObject(), transform.position, Quaternion.identity);
+          pleaceHolder = new GameObject();
+          pleaceHolder.transform.position = transform.position;
           pleaceHolder.transform.parent = transform.parent;
     }
 

@@ -22,6 +22,7 @@ public class LightInTheHome : MonoBehaviour {
         {
             darkValue += changeDiretion * speed;
             rend.color = new Color(1 - darkValue, 1 - darkValue, 1 - darkValue, 1);
+            nextValueChange = Time.time + Random.Range(nextValueDuration.x, nextValueDuration.y);
         }
         if (darkValue > 0.3f||darkValue<0)
         {

@@ -84,7 +84,7 @@ public class SheepMovement : MonoBehaviour
         nextMoveChange = Time.time + 0.2f;
         startSpeed = speed;
         target = GameObject.Find("farmer");
-        target = GameObject.Find("farmer(clone)");
+        if (!target) target = GameObject.Find("farmer(Clone)");
     }
 
     private void Update()

@@ -22,7 +22,7 @@ public class FarmerSheepThrow : MonoBehaviour {
                 nearSheeps[index].GetComponent<SheepMovement>().Fly(transform.parent.GetComponent<FarmerShooting>().lastShotDir);
                 nearSheeps.Remove(nearSheeps[index]);
                 nextThrow = Time.time + Random.Range(0f, 3f-skills.GetLevelOfSkill(Skills.SkillName.sheepThrow));
-            } catch { }
+            } catch { nearSheeps.RemoveAll(sheep => !sheep || !sheep.GetComponent<SheepMovement>()); }
         }
     }
 

@@ -26,6 +26,7 @@ public class FurGrowCycle : MonoBehaviour {
         sheepsSenity += value;
         if (sheepsSenity > 90) {
             GetComponent<Buffs>().AddBuff(Buffs.Name.sheepsHappy);
+            GetComponent<Buffs>().DeBuff(Buffs.Name.sheepsDeppresed);
             if (sheepsSenity > 100) {
                 sheepsSenity = 100;
             }
