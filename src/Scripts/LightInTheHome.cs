@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LightInTheHouse : MonoBehaviour {
+public class LightInTheHome : MonoBehaviour {
     SpriteRenderer rend;
     public float darkValue;
     float nextValueChange;
@@ -22,6 +22,7 @@ public class LightInTheHouse : MonoBehaviour {
         {
             darkValue += changeDiretion * speed;
             rend.color = new Color(1 - darkValue, 1 - darkValue, 1 - darkValue, 1);
+            nextValueChange = Time.time + Random.Range(nextValueDuration.x, nextValueDuration.y);
         }
         if (darkValue > 0.3f||darkValue<0)
         {

@@ -26,6 +26,7 @@ public class FurGrowCycle : MonoBehaviour {
         sheepsSenity += value;
         if (sheepsSenity > 90) {
             GetComponent<Buffs>().AddBuff(Buffs.Name.sheepsHappy);
+            GetComponent<Buffs>().DeBuff(Buffs.Name.sheepsDeppresed);
             if (sheepsSenity > 100) {
                 sheepsSenity = 100;
             }
@@ -73,14 +74,14 @@ public class FurGrowCycle : MonoBehaviour {
                 }
                 int hungierPeoples = 0;
                 if (GetComponent<Buffs>().DoesItHasBuff(Buffs.Name.sheepsDeppresed)) {
-                    for (int i = 0; i < sheepCount; i++) {
+                    for (int i = hungrySheepsCount; i < sheepCount; i++) {
                         if (Random.Range(0, 2) < 1) {
                             hungrySheepsCount++;
                             hungierPeoples++;
                         }
                     }
                 }
-                GetComponent<CollectableInfo>().Add(CollectableInfo.Name.hay, -(sheepCount-hungierPeoples));
+                GetComponent<CollectableInfo>().Add(CollectableInfo.Name.hay, -(sheepCount-hungrySheepsCount));
             }
             if (!GetComponent<Buffs>().DoesItHasBuff(Buffs.Name.sheepsDeppresed)) {
                 GetComponent<CollectableInfo>().Add(CollectableInfo.Name.sheep, sheepCount / 2);
