@@ -72,6 +72,32 @@ public class NeedsTests
         Game.NoException();
     }
 
+    // A description's blank lines part its variants: it shows its first part and one variant, the last one too.
+    [Theory]
+    [InlineData("Food sits badly.|Eating costs sanity.")]
+    [InlineData("Food sits badly.|Eating costs sanity.|It hurts.")]
+    public void ABuffsDescriptionShowsItsFirstPartAndOneVariant(string parts)
+    {
+        Begin();
+        buffs.AddBuff(Buffs.Name.indigestion);
+        buffs.GetBuffPage(Buffs.Name.indigestion).des = parts.Replace("|", "||").Split('|').ToList();
+        Rooms(1);
+        Game.Hold(KeyCode.Escape, 1);
+        EngineLoop.Run(120);
+        Input.SetMousePosition(Camera.main.WorldToScreenPoint(buffs.bodys[0].transform.position));
+        EngineLoop.Run(60);
+        Input.SetMouseButton(0, true);
+        EngineLoop.Run(1);
+        Input.SetMouseButton(0, false);
+        EngineLoop.Run(300);
+        string text = string.Join("\n", GameObject.Find("Text").GetComponent<Texts>().texts);
+        string[] variants = parts.Split('|').Skip(1).ToArray();
+        Assert.Single(text.Split("Food sits badly.").Skip(1));
+        Assert.Single(variants, variant => text.Contains(variant));
+        Assert.Single(variants.SelectMany(variant => text.Split(variant).Skip(1)));
+        Game.NoException();
+    }
+
     [Theory]
     [InlineData("", 5, 0)]
     [InlineData("hungry", 0, 0)]

@@ -90,10 +90,10 @@ public class BuffIcon : MonoBehaviour {
                 text.Add(eve.text[i]);
             }
             
-            text = eve.text;
-            int roll = Random.Range(0, _emptys.Count - 1);
+            if (_emptys.Count > 0) text.Clear();
+            int roll = Random.Range(0, _emptys.Count);
             if (_emptys.Count > 0) {
-                for (int i = _emptys[roll] + 1; i < _emptys[roll + 1]; i++) {
+                for (int i = _emptys[roll] + 1; i < (roll + 1 < _emptys.Count ? _emptys[roll + 1] : _eveText.Count); i++) {
                     text.Add(_eveText[i]);
                 }
                 for(int i = 0; _eveText[i] != string.Empty; i++) {

@@ -112,7 +112,7 @@ public class BuffPage : MonoBehaviour {
         if (type == BuffType.possitive) {
             eve.text.Insert(0, "This buff is possitive.");
         }
-        else
+        else if (type == BuffType.negative)
             eve.text.Insert(0, "This buff is negative.");
         
         switch (condOfDis) {
