@@ -72,7 +72,7 @@ public class HealthBar : MonoBehaviour {
         if (blinkColorCounter-- > 0)
         {
             
-            GetComponent<SpriteRenderer>().color = blinkColorCounter / 100 * blinkColor + (100 - blinkColorCounter) / 100 * (amount/100*fullColor )+ ((1 - amount/100))*emptyColor;
+            GetComponent<SpriteRenderer>().color = blinkColorCounter / 100 * blinkColor + (100 - blinkColorCounter) / 100 * (amount/100*fullColor + ((1 - amount/100))*emptyColor);
         }
         
     }

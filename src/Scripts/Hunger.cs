@@ -70,7 +70,7 @@ public class Hunger : MonoBehaviour {
                 {
                     if (redShaderMax > 0)
                     {
-                        redShaderDir = -redShaderDir;
+                        redShaderDir = redShader >= redShaderMax ? -1 : 1;
                     }
                 }
                 redShaderTimer = Time.time + redShaderDuration - (redShaderMax - redShader);

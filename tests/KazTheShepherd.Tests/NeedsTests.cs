@@ -98,6 +98,26 @@ public class NeedsTests
         Game.NoException();
     }
 
+    // The red pulse of low health runs between nothing and its top, and a lower top brings it down.
+    [Fact]
+    public void TheRedPulseOfLowHealthFallsUnderALowerTop()
+    {
+        Begin();
+        Death death = Game.Player.GetComponent<Death>();
+        Hunger hunger = Game.Orange.GetComponent<Hunger>();
+        Game.Orange.GetComponent<PlayerSkills>().LevelSkill(PlayerSkills.Skill.health);
+        Assert.Equal(4, death.livePoints);
+        for (int i = 0; i < 3; i++) death.DemagePlayer();
+        for (int frame = 0; frame < 600 && hunger.redShader < hunger.redShaderMax; frame++) EngineLoop.Run(1);
+        EngineLoop.Run(10);
+        death.Heal(2);
+        death.DemagePlayer();
+        Assert.Equal(0.2f, hunger.redShaderMax, 3);
+        for (int frame = 0; frame < 1800 && hunger.redShader > hunger.redShaderMax; frame++) EngineLoop.Run(1);
+        EngineLoop.Run(120);
+        Assert.InRange(hunger.redShader, -0.02f, 0.22f);
+    }
+
     [Theory]
     [InlineData("", 5, 0)]
     [InlineData("hungry", 0, 0)]
