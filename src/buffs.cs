@@ -425,6 +425,9 @@ public class Buffs : MonoBehaviour {
 					case Name.slowThinking:
 						Time.timeScale = 1f;
 						break;
+					case Name.christmasSpirit:
+						GetComponent<MainGameLoop>().player.GetComponent<PlayerNeeds>().onRoomChange-=ChristmasSpiritSpawn;
+						break;
 				}
 
 				if(i < buffs.Count -1)

@@ -158,6 +158,28 @@ public class NeedsTests
         Assert.DoesNotContain(buffs.bodys, icon => icon.GetComponent<BuffIcon>().myBuffPage.name == buff);
     }
 
+    // The Christmas spirit's buff brings its spirit back in each room while it lasts, and no more once it is gone.
+    [Fact]
+    public void TheChristmasSpiritComesBackOnlyWhileItsBuffLasts()
+    {
+        Begin();
+        Func<GameObject> spirit = () => EngineLoop.Objects.FirstOrDefault(o => o && o.name == "christmas spirit(Clone)");
+        buffs.AddBuff(Buffs.Name.christmasSpirit);
+        EngineLoop.Run(1);
+        UnityEngine.Object.Destroy(spirit());
+        EngineLoop.Run(1);
+        Rooms(1);
+        EngineLoop.Run(1);
+        Assert.NotNull(spirit());
+        buffs.DeBuff(Buffs.Name.christmasSpirit);
+        UnityEngine.Object.Destroy(spirit());
+        EngineLoop.Run(1);
+        Rooms(1);
+        EngineLoop.Run(1);
+        Assert.Null(spirit());
+        Game.NoException();
+    }
+
     // The buff after a cured one counts that room too.
     [Fact]
     public void BuffsCountDownTheirRoomsThenAreCuredOrStayAndEachCountsEveryRoom()
