@@ -316,6 +316,10 @@ public class PlayerNeeds : MonoBehaviour
                 {
                     buffs.DeBuff(Buffs.Name.sad);
                 }
+                if (senity > 50)
+                    buffs.DeBuff(Buffs.Name.depressed);
+                if (senity > 20)
+                    buffs.DeBuff(Buffs.Name.insain);
                 if (senity > 100)
                 {
                     senity = 100;

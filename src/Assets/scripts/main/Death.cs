@@ -152,7 +152,7 @@ public class Death : MonoBehaviour {
 			if (Random.Range (0, 2) < 1)
 				orange.GetComponent<CollectableInfo> ().Add (CollectableInfo.Name.hay, 1);
 			if (Random.Range (0, 5) < 1) {
-				Instantiate(GetComponent<CollectableInfo> ().GetPref(CollectableInfo.Name.scissors),transform.position, Quaternion.identity);
+				Instantiate(orange.GetComponent<CollectableInfo> ().GetPref(CollectableInfo.Name.scissors),transform.position, Quaternion.identity);
 			}
 			orange.GetComponent<ReputationInfo> ().farmerReputation --;
 			ClasicDeath(killer.transform.position);
