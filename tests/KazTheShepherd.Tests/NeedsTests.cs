@@ -72,6 +72,52 @@ public class NeedsTests
         Game.NoException();
     }
 
+    // A description's blank lines part its variants: it shows its first part and one variant, the last one too.
+    [Theory]
+    [InlineData("Food sits badly.|Eating costs sanity.")]
+    [InlineData("Food sits badly.|Eating costs sanity.|It hurts.")]
+    public void ABuffsDescriptionShowsItsFirstPartAndOneVariant(string parts)
+    {
+        Begin();
+        buffs.AddBuff(Buffs.Name.indigestion);
+        buffs.GetBuffPage(Buffs.Name.indigestion).des = parts.Replace("|", "||").Split('|').ToList();
+        Rooms(1);
+        Game.Hold(KeyCode.Escape, 1);
+        EngineLoop.Run(120);
+        Input.SetMousePosition(Camera.main.WorldToScreenPoint(buffs.bodys[0].transform.position));
+        EngineLoop.Run(60);
+        Input.SetMouseButton(0, true);
+        EngineLoop.Run(1);
+        Input.SetMouseButton(0, false);
+        EngineLoop.Run(300);
+        string text = string.Join("\n", GameObject.Find("Text").GetComponent<Texts>().texts);
+        string[] variants = parts.Split('|').Skip(1).ToArray();
+        Assert.Single(text.Split("Food sits badly.").Skip(1));
+        Assert.Single(variants, variant => text.Contains(variant));
+        Assert.Single(variants.SelectMany(variant => text.Split(variant).Skip(1)));
+        Game.NoException();
+    }
+
+    // The red pulse of low health runs between nothing and its top, and a lower top brings it down.
+    [Fact]
+    public void TheRedPulseOfLowHealthFallsUnderALowerTop()
+    {
+        Begin();
+        Death death = Game.Player.GetComponent<Death>();
+        Hunger hunger = Game.Orange.GetComponent<Hunger>();
+        Game.Orange.GetComponent<PlayerSkills>().LevelSkill(PlayerSkills.Skill.health);
+        Assert.Equal(4, death.livePoints);
+        for (int i = 0; i < 3; i++) death.DemagePlayer();
+        for (int frame = 0; frame < 600 && hunger.redShader < hunger.redShaderMax; frame++) EngineLoop.Run(1);
+        EngineLoop.Run(10);
+        death.Heal(2);
+        death.DemagePlayer();
+        Assert.Equal(0.2f, hunger.redShaderMax, 3);
+        for (int frame = 0; frame < 1800 && hunger.redShader > hunger.redShaderMax; frame++) EngineLoop.Run(1);
+        EngineLoop.Run(120);
+        Assert.InRange(hunger.redShader, -0.02f, 0.22f);
+    }
+
     [Theory]
     [InlineData("", 5, 0)]
     [InlineData("hungry", 0, 0)]
@@ -110,6 +156,28 @@ public class NeedsTests
         Set(stat, back);
         Assert.False(buffs.DoesItHasBuff(buff));
         Assert.DoesNotContain(buffs.bodys, icon => icon.GetComponent<BuffIcon>().myBuffPage.name == buff);
+    }
+
+    // The Christmas spirit's buff brings its spirit back in each room while it lasts, and no more once it is gone.
+    [Fact]
+    public void TheChristmasSpiritComesBackOnlyWhileItsBuffLasts()
+    {
+        Begin();
+        Func<GameObject> spirit = () => EngineLoop.Objects.FirstOrDefault(o => o && o.name == "christmas spirit(Clone)");
+        buffs.AddBuff(Buffs.Name.christmasSpirit);
+        EngineLoop.Run(1);
+        UnityEngine.Object.Destroy(spirit());
+        EngineLoop.Run(1);
+        Rooms(1);
+        EngineLoop.Run(1);
+        Assert.NotNull(spirit());
+        buffs.DeBuff(Buffs.Name.christmasSpirit);
+        UnityEngine.Object.Destroy(spirit());
+        EngineLoop.Run(1);
+        Rooms(1);
+        EngineLoop.Run(1);
+        Assert.Null(spirit());
+        Game.NoException();
     }
 
     // The buff after a cured one counts that room too.
