@@ -360,9 +360,9 @@ public class SquareMovement : MonoBehaviour
 
     void ApplyDamage(CreatureType creature1, CreatureType creature2, Vector3 poseCol, float speedCol, Square squareCol, Square squareLastCol)
     {
-        if (GetComponent<Monster>())
+        if (creature1.GetComponent<Monster>())
         {
-            GetComponent<Monster>().lastDamageType = creature2.type;
+            creature1.GetComponent<Monster>().lastDamageType = creature2.type;
         }
         if (!creature1.IsItImmortalTo(creature2.team))
         {

@@ -95,6 +95,7 @@ public class MonsterTests
         int lives = ram.GetComponent<Death>().livePoints;
         Game.Hold(KeyCode.RightArrow, 1);
         Assert.Equal(lives - 1, ram.GetComponent<Death>().livePoints);
+        Assert.Equal(CreatureType.Type.bullet, ram.GetComponent<Monster>().lastDamageType);
         EngineLoop.Run(60);
         Game.Hold(KeyCode.RightArrow, 1);
         Assert.Equal(lives - 2, ram.GetComponent<Death>().livePoints);
