@@ -149,6 +149,31 @@ public class MonsterTests
         Game.NoException();
     }
 
+    // The player's bullet passes beside the alpaca, above it and to its left (on its first step it is still
+    // lifted, as it leaves his hand): the dodge program steps away from its line.
+    [Fact]
+    public void TheAlpacaDodgesAwayFromABulletPassingBesideIt()
+    {
+        Square at = Clear(EnterMonsterRoom());
+        GameObject alpaca = Game.Spawn("alpaca", at.xP.xP);
+        Square square = alpaca.GetComponent<SquareMovement>().square;
+        EnemyExeciutioner dodge = alpaca.GetComponent<EnemyPortal>().control.execs[1];
+        foreach ((Square from, KeyCode key, Square beside, Square away) in new[] { (square.yP.xM, KeyCode.RightArrow, square.yP, square.yM), (square.xM.yM.yM, KeyCode.UpArrow, square.xM, square.xP) })
+        {
+            Player.Pleace(from);
+            Input.SetKey(key, true);
+            for (int frame = 0; frame < 10 && beside.type != Square.Type.bullet; frame++) EngineLoop.Run(1);
+            Input.SetKey(key, false);
+            dodge.square = square;
+            dodge.squareRef = beside;
+            dodge.possibleMoves.Clear();
+            dodge.GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.PM_choseDodgeSquare);
+            Assert.Equal(new[] { away }, dodge.possibleMoves);
+            EngineLoop.Run(60);
+        }
+        Game.NoException();
+    }
+
     [Fact]
     public void FleeingResetsTheRoomAndComingBackSpawnsAgain()
     {

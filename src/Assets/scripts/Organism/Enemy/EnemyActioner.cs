@@ -220,6 +220,7 @@ public class EnemyActioner : MonoBehaviour
 
             case ActionName.setDirAsRandomPM:
 
+                if (exec.possibleMoves.Count > 0)
                 exec.dir = exec.square.ReturnDirOfNeighbour(exec.possibleMoves[UnityEngine.Random.Range(0, exec.possibleMoves.Count)]);
 
                 break;
@@ -266,6 +267,7 @@ public class EnemyActioner : MonoBehaviour
 
             case ActionName.PM_ShotBullet:
 
+                if (exec.possibleMoves.Count > 0)
                 parent.GetComponent<SquareBulletShot>().Shot(exec.possibleMoves[UnityEngine.Random.Range(0, exec.possibleMoves.Count)]);
 
                 break;
@@ -292,7 +294,7 @@ public class EnemyActioner : MonoBehaviour
                     {
                         exec.possibleMoves.Add(exec.square.yP);
                     }
-                    if(exec.target.transform.position.y <= parent.transform.position.y)
+                    if(exec.target.transform.position.y >= parent.transform.position.y)
                     {
                         exec.possibleMoves.Add(exec.square.yM);
                     }
@@ -304,7 +306,7 @@ public class EnemyActioner : MonoBehaviour
                     {
                         exec.possibleMoves.Add(exec.square.xP);
                     }
-                    if(exec.target.transform.position.x <= parent.transform.position.x)
+                    if(exec.target.transform.position.x >= parent.transform.position.x)
                     {
                         exec.possibleMoves.Add(exec.square.xM);
                     }
@@ -386,7 +388,7 @@ public class EnemyActioner : MonoBehaviour
                 {
                     foreach (Square square in exec.possibleMoves)
                     {
-                        if (square.type == Square.Type.empty)
+                        if (square.type == Square.Type.empty && exec.createdObjst.Count < exec.maxCreatred)
                         {
                             GameObject created = UnityEngine.Object.Instantiate(exec.pref, square.transform.position, Quaternion.identity);
                             created.GetComponent<SquareMovement>().squareLast = square;
@@ -437,7 +439,7 @@ public class EnemyActioner : MonoBehaviour
 
                 exec.createdObjst = new List<GameObject>();
 
-                foreach (GameObject create in transform.parent.GetComponent<EnemyExecHolder>().execs[exec.index].createdObjst)
+                foreach (GameObject create in transform.parent.GetComponent<EnemyExecHolder>().execs[exec.actionIndex].createdObjst)
                 {
                     exec.createdObjst.Add(create);
 

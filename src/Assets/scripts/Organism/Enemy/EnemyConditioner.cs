@@ -91,7 +91,7 @@ public class EnemyConditioner : MonoBehaviour
 
             case ConditionName.isTargetEnemyTeam:
 
-                return (exec.target.GetComponent<CreatureType>().team != GetComponent<EnemyActioner>().parent.GetComponent<CreatureType>().team);
+                return (exec.target && exec.target.GetComponent<CreatureType>().team != GetComponent<EnemyActioner>().parent.GetComponent<CreatureType>().team);
 
             case ConditionName.isPM_Empty:
 
@@ -136,7 +136,7 @@ public class EnemyConditioner : MonoBehaviour
 
             case ConditionName.isTargetInRange:
                 
-                    return (UnityEngine.Vector2.Distance(GetComponent<EnemyActioner>().parent.transform.position,exec.target.transform.position) < exec.range);
+                    return (exec.target && UnityEngine.Vector2.Distance(GetComponent<EnemyActioner>().parent.transform.position,exec.target.transform.position) < exec.range);
 
             case ConditionName.isTargetInLine:
 
