@@ -174,6 +174,25 @@ public class MonsterTests
         Game.NoException();
     }
 
+    // The wolf's hunt: the sheep that has left its range is no longer its prey.
+    [Fact]
+    public void AWolfHuntsOnlyTheSheepInItsRange()
+    {
+        Room room = EnterMonsterRoom();
+        Square at = Clear(room);
+        GameObject wolf = Game.Spawn("wolf", at.yP);
+        GameObject sheep = Game.Spawn("sheep", at.yP.xP.xP);
+        EnemyExeciutioner hunt = wolf.GetComponent<EnemyPortal>().control.execs[0];
+        hunt.GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.target_creatureInRange);
+        Assert.Equal(sheep, hunt.target);
+        Square far = room.squares.Cast<Square>().Where(s => s && s.type == Square.Type.empty).OrderByDescending(s => Vector2.Distance(s.transform.position, at.transform.position)).First();
+        sheep.GetComponent<SquareMovement>().Pleace(far);
+        EngineLoop.Run(1);
+        hunt.GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.target_creatureInRange);
+        Assert.False(hunt.target);
+        Game.NoException();
+    }
+
     [Fact]
     public void FleeingResetsTheRoomAndComingBackSpawnsAgain()
     {

@@ -339,6 +339,7 @@ public class Square : MonoBehaviour
 
     public GameObject ReturnCreatureInRangeOfType(CreatureType.Type type, int range)
     {
+        objetsList.Clear();
         ActionOnSquaresInRange(range, SquareAction.addToList);
         print("Square0 - " + objetsList.Count);
         List<GameObject> newList = new List<GameObject>();
