@@ -155,6 +155,35 @@ public class BossTests : IDisposable
         Assert.Equal(1, PlayerPrefs.GetInt("gold"));
     }
 
+    // In each corner of the start room a level 2 hydra dies beside just two free squares: it parts into two
+    // hydras of level 1, one on each.
+    [Fact]
+    public void AKilledHydraPartsIntoTwoOfALevelLessEachOnASquareOfItsOwn()
+    {
+        Game.Begin();
+        Room room = Player.square.room;
+        Player.Pleace(room.squares[2, 2]);
+        GameObject prefab = Game.Dungeon.bossesManager.transform.GetChild(0).GetComponent<Boss>().prefs[0];
+        foreach (Square corner in new[] { room.squares[1, 1], room.squares[room.wight - 2, 1], room.squares[1, room.hight - 2], room.squares[room.wight - 2, room.hight - 2] })
+        {
+            GameObject hydra = corner.SpawnMonster(prefab);
+            EngineLoop.Run(1);
+            hydra.GetComponent<MultiheadedSheep>().sheepLvl = 2;
+            UnityEngine.Object.Destroy(hydra);
+            EngineLoop.Run(1);
+            MultiheadedSheep[] parts = corner.neighbours.Where(s => s.objOnIt && s.objOnIt.GetComponent<MultiheadedSheep>()).Select(s => s.objOnIt.GetComponent<MultiheadedSheep>()).ToArray();
+            Assert.Equal(2, parts.Length);
+            Assert.All(parts, part => Assert.Equal(1, part.sheepLvl));
+            foreach (MultiheadedSheep part in parts)
+            {
+                part.sheepLvl = 0;
+                UnityEngine.Object.Destroy(part.gameObject);
+            }
+            EngineLoop.Run(1);
+        }
+        Game.NoException();
+    }
+
     // Killed as a bullet kills it (SquareMovement.ApplyDamage); fleeing first (Disactivate) would give nothing.
     static BuffPage KillGoldenSheep(Room room)
     {

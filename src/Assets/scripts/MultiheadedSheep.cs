@@ -16,7 +16,7 @@ public class MultiheadedSheep : MonoBehaviour
         for (int i = 0; i < GetComponent<SquareMovement>().square.squaresList.Count; i++)
         {
             Square square = GetComponent<SquareMovement>().square.squaresList[i];
-            if (square.type == Square.Type.wall || square.room != GetComponent<SquareMovement>().square.room || square.type == Square.Type.door)
+            if (square.type == Square.Type.wall || square.room != GetComponent<SquareMovement>().square.room || square.type == Square.Type.door || GetComponent<SquareMovement>().square.squaresList.IndexOf(square) < i)
             {
                 GetComponent<SquareMovement>().square.squaresList.RemoveAt(i--);
                 continue;
@@ -28,13 +28,14 @@ public class MultiheadedSheep : MonoBehaviour
             {
                 --sheepsNum;
                 Square square = GetComponent<SquareMovement>().square.squaresList[Random.Range(0, GetComponent<SquareMovement>().square.squaresList.Count)];
+                GetComponent<SquareMovement>().square.squaresList.Remove(square);
 
                 GameObject newShepp = Instantiate(pref, square.transform.position, Quaternion.identity);
                 newShepp.GetComponent<SquareMovement>().squareLast = square;
                 newShepp.GetComponent<SquareMovement>().squareCur = square;
                 newShepp.GetComponent<SquareMovement>().square = square;
                 newShepp.GetComponent<EnemyPortal>().control.Prepare();
-                newShepp.GetComponent<MultiheadedSheep>().sheepLvl = --sheepLvl;
+                newShepp.GetComponent<MultiheadedSheep>().sheepLvl = sheepLvl - 1;
                 square.objOnIt = newShepp;
                 square.type = Square.Type.creature;
             }
