@@ -29,6 +29,7 @@ public class SquareBullet : MonoBehaviour
         {
             transform.GetChild(0).GetComponent<Gore>().Activate(new Vector2(0f, 0f), true, false);
             Destroy(gameObject);
+            return;
         }
         GetComponent<SquareMovement>().Move(dir);
         if (GetComponent<SquareMovement>().square.type == Square.Type.wall || (GetComponent<SquareMovement>().square.type == Square.Type.bullet && GetComponent<SquareMovement>().square.objOnIt.GetComponent<SquareBullet>().team != team) || GetComponent<SquareMovement>().square.room.state == Room.State.undiscovered || GetComponent<SquareMovement>().square.room.state == Room.State.discovered)

@@ -39,6 +39,7 @@ public class SquareFarmer : MonoBehaviour
             if (squareNei.type == Square.Type.empty)
             {
                 GetComponent<SquareMovement>().Move(squareNei);
+                timer = Time.time + Random.Range(0f, timerDur);
                 return;
             }
             state = State.normal;

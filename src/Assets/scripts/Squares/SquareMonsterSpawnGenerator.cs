@@ -58,7 +58,7 @@ public class SquareMonsterSpawnGenerator : MonoBehaviour
             }
         }
         int maxCount = 3;
-        for (int j = 0; j < maxCount; j++)
+        for (int j = 0; j < maxCount && onLvlMonsters.Count > 0; j++)
         {
             Monster monster = onLvlMonsters[Random.Range(0, onLvlMonsters.Count)].GetComponent<Monster>();
 
@@ -87,7 +87,9 @@ public class SquareMonsterSpawnGenerator : MonoBehaviour
                     newOne.GetComponent<SquareMonsterSpawn>().spawnChance.Add(monster.sroomRarityChance);
                     continue;
                 }
+                if (chanceToSpawn <= 0) onLvlMonsters.Remove(monster.gameObject);
             }
+            else if (monster.sdungeonRarityChance <= 0) onLvlMonsters.Remove(monster.gameObject);
             j--;
         }
 
