@@ -45,7 +45,7 @@ public class ThrowUp : MonoBehaviour {
 
                     nextThrowUpTimer = Time.time + Random.Range(0.5f, 7 - sheepsInBelly.Count);
                 }
-                catch{}
+                catch{ nextThrowUpTimer = Time.time + Random.Range(0.5f, 7 - sheepsInBelly.Count); }
             }
 
             if (freezeWaitTimer < Time.time)
@@ -66,7 +66,7 @@ public class ThrowUp : MonoBehaviour {
                 if (!lastTrowUpHolder.GetComponent<Gore>().active)
                 {
                     Destroy(lastTrowUpHolder);
-                    sheepsInBelly.RemoveAt(sheepsInBelly.Count - 1);
+                    sheepsInBelly.Remove(lastTrowUpHolder);
 
                     transform.GetChild(1).GetComponent<Animator>().Play("wolf anim");
                 }
@@ -127,7 +127,7 @@ public class ThrowUp : MonoBehaviour {
     public void Damage() {
         if (GetComponent<Skills>().DoesItHaveSkill(Skills.SkillName.explode)) {
             SpownGore(sheepsInBelly.Count - 1, false, new Vector2(0, 0));
-            SpownGore(sheepsInBelly.Count - 1, false, new Vector2(0, 0));
+            SpownGore(sheepsInBelly.Count - 2, false, new Vector2(0, 0));
         }
 
 
