@@ -14,7 +14,7 @@ public class MultipleHealthBar : MonoBehaviour
         gameObject.SetActive(true);
         live.bar = this;
         this.live = live.livePoints;
-        singleBarLivePoints = this.live / bars.Count;
+        singleBarLivePoints = Mathf.Max(1, this.live / bars.Count);
         UpdateBar(live.livePoints);
     }
 

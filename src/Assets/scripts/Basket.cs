@@ -19,6 +19,7 @@ public class Basket : MonoBehaviour {
 		if (orange.GetComponent<MainGameLoop> ().phase == MainGameLoop.Phase.room) {
 			collect.Add (CollectableInfo.Name.food, count);
 			count = 0;
+			tag = "Untagged";
 		}
 	}
 	

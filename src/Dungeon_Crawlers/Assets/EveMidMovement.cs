@@ -86,7 +86,8 @@ public class EveMidMovement : MonoBehaviour
             {
                 if (Random.Range(0, 2) < 1)
                 {
-                    target = (Vector2)transform.parent.position + new Vector2(Mathf.Sin(Random.Range(0, 2 * Mathf.PI)), Mathf.Cos(Random.Range(0, 2 * Mathf.PI))) * radius;
+                    float angle = Random.Range(0, 2 * Mathf.PI);
+                    target = (Vector2)transform.parent.position + new Vector2(Mathf.Sin(angle), Mathf.Cos(angle)) * radius;
                     distracted = true;
                 }
                 else

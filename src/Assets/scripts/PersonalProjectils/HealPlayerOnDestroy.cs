@@ -4,6 +4,7 @@ public class HealPlayerOnDestroy : MonoBehaviour
 {
     private void OnDestroy()
     {
-        GameObject.Find("player").GetComponent<Death>().Heal(1);
+        GameObject player = GameObject.Find("player");
+        if (player) player.GetComponent<Death>().Heal(1);
     }
 }
