@@ -95,6 +95,7 @@ public class MonsterTests
         int lives = ram.GetComponent<Death>().livePoints;
         Game.Hold(KeyCode.RightArrow, 1);
         Assert.Equal(lives - 1, ram.GetComponent<Death>().livePoints);
+        Assert.Equal(CreatureType.Type.bullet, ram.GetComponent<Monster>().lastDamageType);
         EngineLoop.Run(60);
         Game.Hold(KeyCode.RightArrow, 1);
         Assert.Equal(lives - 2, ram.GetComponent<Death>().livePoints);
@@ -145,6 +146,50 @@ public class MonsterTests
         alpaca.GetComponent<EnemyPortal>().control.execs[0].enabled = true;
         for (int frame = 0; frame < 180 && Hearts == hearts; frame++) EngineLoop.Run(1);
         Assert.Equal(hearts - 1, Hearts);
+        Game.NoException();
+    }
+
+    // The player's bullet passes beside the alpaca, above it and to its left (on its first step it is still
+    // lifted, as it leaves his hand): the dodge program steps away from its line.
+    [Fact]
+    public void TheAlpacaDodgesAwayFromABulletPassingBesideIt()
+    {
+        Square at = Clear(EnterMonsterRoom());
+        GameObject alpaca = Game.Spawn("alpaca", at.xP.xP);
+        Square square = alpaca.GetComponent<SquareMovement>().square;
+        EnemyExeciutioner dodge = alpaca.GetComponent<EnemyPortal>().control.execs[1];
+        foreach ((Square from, KeyCode key, Square beside, Square away) in new[] { (square.yP.xM, KeyCode.RightArrow, square.yP, square.yM), (square.xM.yM.yM, KeyCode.UpArrow, square.xM, square.xP) })
+        {
+            Player.Pleace(from);
+            Input.SetKey(key, true);
+            for (int frame = 0; frame < 10 && beside.type != Square.Type.bullet; frame++) EngineLoop.Run(1);
+            Input.SetKey(key, false);
+            dodge.square = square;
+            dodge.squareRef = beside;
+            dodge.possibleMoves.Clear();
+            dodge.GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.PM_choseDodgeSquare);
+            Assert.Equal(new[] { away }, dodge.possibleMoves);
+            EngineLoop.Run(60);
+        }
+        Game.NoException();
+    }
+
+    // The wolf's hunt: the sheep that has left its range is no longer its prey.
+    [Fact]
+    public void AWolfHuntsOnlyTheSheepInItsRange()
+    {
+        Room room = EnterMonsterRoom();
+        Square at = Clear(room);
+        GameObject wolf = Game.Spawn("wolf", at.yP);
+        GameObject sheep = Game.Spawn("sheep", at.yP.xP.xP);
+        EnemyExeciutioner hunt = wolf.GetComponent<EnemyPortal>().control.execs[0];
+        hunt.GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.target_creatureInRange);
+        Assert.Equal(sheep, hunt.target);
+        Square far = room.squares.Cast<Square>().Where(s => s && s.type == Square.Type.empty).OrderByDescending(s => Vector2.Distance(s.transform.position, at.transform.position)).First();
+        sheep.GetComponent<SquareMovement>().Pleace(far);
+        EngineLoop.Run(1);
+        hunt.GetComponent<EnemyActioner>().Action(EnemyActioner.ActionName.target_creatureInRange);
+        Assert.False(hunt.target);
         Game.NoException();
     }
 
