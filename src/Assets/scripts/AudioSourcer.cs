@@ -39,7 +39,7 @@ public class AudioSourcer : MonoBehaviour {
 
 	public void PlayDamage(){
 		if (playOnDamaged) {
-			GameObject s = Instantiate(soundsBoard.sounder, transform.position, Quaternion.identity) as GameObject;
+			GameObject s = Instantiate(soundsBoard.sounder, transform.position, Quaternion.identity);
 			s.GetComponent<AudioSourcer>().soundsBoardIndexStart = demageSound;
 		}
 	}
@@ -57,7 +57,7 @@ public class AudioSourcer : MonoBehaviour {
 
 	void OnDestroy() {
 		if(playOnDestroy){
-			GameObject s = Instantiate(soundsBoard.sounder, transform.position, Quaternion.identity) as GameObject;
+			GameObject s = Instantiate(soundsBoard.sounder, transform.position, Quaternion.identity);
 			s.GetComponent<AudioSourcer>().soundsBoardIndexStart = soundsBoardIndexDestory;
 		}
 	}

@@ -15,7 +15,7 @@ public class NPCsHolder : MonoBehaviour {
     void CopyNPCs() {
         List<NPC> copy = new List<NPC>();
         foreach (NPC pref in NPCs) {
-            copy.Add(Instantiate(pref, transform.position, Quaternion.identity) as NPC);
+            copy.Add(Instantiate(pref, transform.position, Quaternion.identity));
         }
         NPCs = copy;
     }

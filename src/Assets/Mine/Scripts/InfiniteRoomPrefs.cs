@@ -9,7 +9,7 @@ public class InfiniteRoomPrefs : MonoBehaviour {
         GameObject clone = transform.GetChild(2).gameObject;
 	    for(int i = 1; i < 100; i++)
         {
-           DungeonPref clonePref = (Instantiate(clone, transform.position, Quaternion.identity) as GameObject).GetComponent< DungeonPref >();
+           DungeonPref clonePref = Instantiate(clone, transform.position, Quaternion.identity).GetComponent< DungeonPref >();
            clonePref.gameObject.transform.parent = this.transform;
            clonePref.roomsCount += modificationScheme.roomsCount * i;
            clonePref.enemysCountMod += modificationScheme.enemysCountMod * i;

@@ -42,7 +42,7 @@ public class RoomPref : MonoBehaviour
         int x = (int)Random.Range(5, room.wight - 5 - specialSize.x);
         int y = (int)Random.Range(5, room.hight - 5 - specialSize.y);
         Square s = room.squares[x, y];
-        GameObject clone = Instantiate(special, s.transform.position, Quaternion.identity) as GameObject;
+        GameObject clone = Instantiate(special, s.transform.position, Quaternion.identity);
         room.actionerRef = clone;
 
         for (int i = 0; i < specialSize.x; i++)
@@ -111,7 +111,7 @@ public class RoomPref : MonoBehaviour
                 }
                 if (make && UnityEngine.Random.Range(0, 100) < 100 - obstaclesSmoother)
                 {
-                    GameObject clone = Instantiate(obstacle, randSquare.transform.position + new Vector3(0, 0, -1), Quaternion.identity) as GameObject;
+                    GameObject clone = Instantiate(obstacle, randSquare.transform.position + new Vector3(0, 0, -1), Quaternion.identity);
                     randSquare.type = Square.Type.wall;
                     randSquare.objOnIt = clone;
                 }
