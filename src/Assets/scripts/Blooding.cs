@@ -38,10 +38,10 @@ public class Blooding : MonoBehaviour {
 						if(GetComponent<DepthColoring>()){
 							GetComponent<DepthColoring>().baseColor = new Color(0.5f,0.5f,0,0);
 						}
-						GameObject temp = Instantiate(stainsBlood[Random.Range (0,stainsBlood.Count)], transform.position + new Vector3(0,0,-0.5f) + new Vector3 (Random.Range(-spread,spread),Random.Range(-spread,spread)), Quaternion.Euler(0,0,Random.Range(0,5)*90)) as GameObject;
+						Instantiate(stainsBlood[Random.Range (0,stainsBlood.Count)], transform.position + new Vector3(0,0,-0.5f) + new Vector3 (Random.Range(-spread,spread),Random.Range(-spread,spread)), Quaternion.Euler(0,0,Random.Range(0,5)*90));
 					}
 					else{
-						GameObject temp = Instantiate(stainsBlood[Random.Range (0,stainsBlood.Count)], transform.position + new Vector3(0,0,-1f) + new Vector3 (Random.Range(-spread,spread),Random.Range(-spread,spread)), Quaternion.Euler(0,0,Random.Range(0,5)*90)) as GameObject;
+						Instantiate(stainsBlood[Random.Range (0,stainsBlood.Count)], transform.position + new Vector3(0,0,-1f) + new Vector3 (Random.Range(-spread,spread),Random.Range(-spread,spread)), Quaternion.Euler(0,0,Random.Range(0,5)*90));
 						GetComponent<DepthColoring>().baseColor = new Color(0,0,0,0);
 						if(GetComponent<DepthColoring>()){
 							GetComponent<Deadly>().deadly = false;
@@ -50,7 +50,7 @@ public class Blooding : MonoBehaviour {
 					}
 				}
 				else{
-					GameObject temp = Instantiate(stainsFur[Random.Range (0,stainsFur.Count)], transform.position + new Vector3(0,0,1f), Quaternion.Euler(0,0,Random.Range(0,5)*90)) as GameObject;
+					Instantiate(stainsFur[Random.Range (0,stainsFur.Count)], transform.position + new Vector3(0,0,1f), Quaternion.Euler(0,0,Random.Range(0,5)*90));
 				}
 			}
 		}
@@ -64,7 +64,7 @@ public class Blooding : MonoBehaviour {
 
 	public void SpreadBlood(){
 		for(int i = 0; i < 1; i++){
-			GameObject temp = Instantiate(stainsBlood[Random.Range (0,stainsBlood.Count)], transform.position + new Vector3(0,0,-0.5f) + 2f * new Vector3 (Random.Range(-spread,spread),Random.Range(-spread,spread)), Quaternion.Euler(0,0,Random.Range(0,5)*90)) as GameObject;
+			Instantiate(stainsBlood[Random.Range (0,stainsBlood.Count)], transform.position + new Vector3(0,0,-0.5f) + 2f * new Vector3 (Random.Range(-spread,spread),Random.Range(-spread,spread)), Quaternion.Euler(0,0,Random.Range(0,5)*90));
 		}
 	}
 
