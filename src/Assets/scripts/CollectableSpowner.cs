@@ -21,8 +21,7 @@ public class CollectableSpowner : MonoBehaviour {
 
 	public void Spawn(){
 		for(int i = 0; i < info.GetCount (name); i++){
-			GameObject temp = Instantiate (prefs [Random.Range (0, prefs.Count)], (Vector2)transform.position + new Vector2 (Random.Range (-1f, 1f), Random.Range (-1f, 1f)), Quaternion.identity) as GameObject;
-			objects.Add (temp);
+			objects.Add (Instantiate (prefs [Random.Range (0, prefs.Count)], (Vector2)transform.position + new Vector2 (Random.Range (-1f, 1f), Random.Range (-1f, 1f)), Quaternion.identity));
 		}
 	}
 
