@@ -62,13 +62,13 @@ public class DungeonGen : MonoBehaviour {
 
     public Room CreateNewRoom(Vector2 downLeftCorner, Vector2 upRightCorner)
     {
-        GameObject ne = Instantiate(roomsPrefs[0], Vector2.zero, Quaternion.identity);
-        ne.GetComponent<Room>().UpRightCorner = upRightCorner;
-        ne.GetComponent<Room>().DownLeftCorner = downLeftCorner;
-        ne.transform.parent = transform;
-        ne.GetComponent<Room>().MakeSquaresTable((int)(upRightCorner.x - downLeftCorner.x + 2), (int)(upRightCorner.y - downLeftCorner.y + 2));
+        GameObject roomObject = Instantiate(roomsPrefs[0], Vector2.zero, Quaternion.identity);
+        roomObject.GetComponent<Room>().UpRightCorner = upRightCorner;
+        roomObject.GetComponent<Room>().DownLeftCorner = downLeftCorner;
+        roomObject.transform.parent = transform;
+        roomObject.GetComponent<Room>().MakeSquaresTable((int)(upRightCorner.x - downLeftCorner.x + 2), (int)(upRightCorner.y - downLeftCorner.y + 2));
         
-        return ne.GetComponent<Room>();
+        return roomObject.GetComponent<Room>();
     }
 
     void MakeRoom(Vector2 UpRightCorner, Vector2 DownLeftCorner, bool up, bool down, bool right, bool left, int roomStart)
