@@ -171,27 +171,27 @@ public class DungeonGen : MonoBehaviour {
 
     void DoorSquare(Square square, Square colSquare, Vector2 dirSquare)
     {
-        if ((Vector2)((square).transform.GetChild(0).transform.position) == (Vector2)((square).transform.position))
-            (square).transform.GetChild(0).transform.position += new Vector3(dirSquare.x, dirSquare.y);
-        if (((square).transform.GetChild(0).GetComponent<DepthColoring>()))
+        if ((Vector2)square.transform.GetChild(0).transform.position == (Vector2)square.transform.position)
+            square.transform.GetChild(0).transform.position += new Vector3(dirSquare.x, dirSquare.y);
+        if (square.transform.GetChild(0).GetComponent<DepthColoring>())
         {
-            (square).GetComponent<DepthColoringPackHolder>().depths.Add(square.transform.GetChild(0).GetComponent<DepthColoring>());
+            square.GetComponent<DepthColoringPackHolder>().depths.Add(square.transform.GetChild(0).GetComponent<DepthColoring>());
         }
         if (dirSquare.x < 0)
         {
-            ((square).transform.GetChild(0).transform.rotation) = Quaternion.Euler(Random.Range(0, 2) * 180, 180, 0);
+            square.transform.GetChild(0).transform.rotation = Quaternion.Euler(Random.Range(0, 2) * 180, 180, 0);
         }
         else if (dirSquare.x > 0)
         {
-            ((square).transform.GetChild(0).transform.rotation) = Quaternion.Euler(Random.Range(0, 2) * 180, 0, 0);
+            square.transform.GetChild(0).transform.rotation = Quaternion.Euler(Random.Range(0, 2) * 180, 0, 0);
         }
         else if (dirSquare.y < 0)
         {
-            ((square).transform.GetChild(0).transform.rotation) = Quaternion.Euler(0, Random.Range(0, 2) * 180, -90);
+            square.transform.GetChild(0).transform.rotation = Quaternion.Euler(0, Random.Range(0, 2) * 180, -90);
         }
         else if (dirSquare.y > 0)
         {
-            ((square).transform.GetChild(0).transform.rotation) = Quaternion.Euler(0, Random.Range(0, 2) * 180, 90);
+            square.transform.GetChild(0).transform.rotation = Quaternion.Euler(0, Random.Range(0, 2) * 180, 90);
         }
 
         square.neighbourRoom = colSquare.room;
