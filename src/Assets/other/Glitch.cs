@@ -52,9 +52,9 @@ public class Glitch : MonoBehaviour {
         EverythingHolder holder = GameObject.Find("orange").GetComponent<EverythingHolder>();
         for (int i = 0; i < holder.things.Count; i++) {
             try {
-                int yfloat = (int)(holder.things[i].transform.position.y + 0.5f);
+                int roundedY = (int)(holder.things[i].transform.position.y + 0.5f);
                 float xshift = 4;
-                if (yfloat % 4 == 0) {
+                if (roundedY % 4 == 0) {
                     holder.things[i].transform.position += new Vector3((start) ? xshift : -xshift, 0);
                 } else {
                     holder.things[i].transform.position -= new Vector3((start) ? xshift : -xshift, 0);
