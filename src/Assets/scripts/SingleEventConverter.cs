@@ -64,10 +64,10 @@ public class SingleEventConverter : MonoBehaviour {
             else {
                 text += "- ";
             }
-            int proVel = Mathf.Abs(line.collectablesValues[i]);
+            int amount = Mathf.Abs(line.collectablesValues[i]);
             if (line.collectables[i] == CollectableInfo.Name.hearth)
-                proVel /= 10;
-            text += proVel + " ";
+                amount /= 10;
+            text += amount + " ";
             switch (line.collectables[i]) {
                 case CollectableInfo.Name.food:
                     text += "FOOD RATION ";
@@ -107,9 +107,9 @@ public class SingleEventConverter : MonoBehaviour {
             }
                 
             else {
-                foreach (Line line2 in possibleLines) {
+                foreach (Line possibleLine in possibleLines) {
                     singleEvent.options.Add(Action.Name.none);
-                    singleEvent.text.Add(line2.optionNama);
+                    singleEvent.text.Add(possibleLine.optionNama);
                 }
                 if (singleEvent.options.Count == 0) {
                     GetComponent<NPCActivator>().PrepareNPC();
