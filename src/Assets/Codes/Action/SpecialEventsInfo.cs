@@ -36,11 +36,11 @@ public class SpecialEventsInfo : MonoBehaviour {
         }
     }
     //acttivate/ deactitvate events
-    public void SetActiveEvent(Action.Name name, bool boolen) {
+    public void SetActiveEvent(Action.Name name, bool active) {
         for (int i = 0; i < actions.Count; i++)
         {
             if (actions[i] == name) {
-                actives[i] = boolen;
+                actives[i] = active;
             }
         }
     }
