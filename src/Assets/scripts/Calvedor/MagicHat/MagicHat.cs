@@ -53,15 +53,15 @@ public class MagicHat : MonoBehaviour
     {
         Vector3 from = magicHat.transform.position;
         Vector3 to = magicHatPleaceHolder.transform.position;
-        float forIt = Vector2.Distance(from, to);
-        if (forIt < 0.1f)
+        float distance = Vector2.Distance(from, to);
+        if (distance < 0.1f)
         {
             CoughtHat(magicHat);
         }
         else
         {
             magicHat.transform.position = new Vector3(Mathf.Lerp(from.x, to.x, speed * Time.deltaTime), Mathf.Lerp(from.y, to.y, speed * Time.deltaTime), Mathf.Lerp(from.z, to.z, speed * Time.deltaTime));
-            magicHat.transform.rotation = Quaternion.Euler(magicHat.transform.rotation.x, magicHat.transform.rotation.y, Mathf.Lerp(magicHat.transform.rotation.z, Mathf.Sin(forIt) * 30, 100 * Time.deltaTime));
+            magicHat.transform.rotation = Quaternion.Euler(magicHat.transform.rotation.x, magicHat.transform.rotation.y, Mathf.Lerp(magicHat.transform.rotation.z, Mathf.Sin(distance) * 30, 100 * Time.deltaTime));
         }
     }
     void OnDestroy()
