@@ -17,7 +17,7 @@ public class MazeGenerator : MonoBehaviour
     }
     GameObject CreateIt(GameObject pref, Vector2 pose, float rot)
     {
-        return Instantiate(pref, (Vector3)pose, Quaternion.Euler(0, rot, 0));
+        return Instantiate(pref, pose, Quaternion.Euler(0, rot, 0));
     }
     public void Generate(int num)
     {
@@ -38,10 +38,10 @@ public class MazeGenerator : MonoBehaviour
         bool QorW = Random.Range(-1f, 1f) < 0;
         return map.blocks[(int)Random.Range(1, map.mapSize.x - 1), (int)Random.Range(1, map.mapSize.y - 1)];
     }
-    void MakeWall(MapHolder.Block block1, MapHolder.Block block2, bool f1)
+    void MakeWall(MapHolder.Block block1, MapHolder.Block block2, bool verticalFirst)
     {
         MapHolder.Block middle;
-        if (f1)
+        if (verticalFirst)
             middle = map.blocks[block1.x, block2.y];
         else
             middle = map.blocks[block2.x, block1.y];
