@@ -176,10 +176,10 @@ public class PlayerActiveSkills : MonoBehaviour
                 break;
             case PlayerSkills.Skill.shield:
 
-                float extraHp = 1f + 0.2f * (orange.GetComponent<PlayerSkills>().GetSkillLevel(PlayerSkills.Skill.shield) - 1);
-                transform.GetChild(1).GetComponent<DepthColoring>().Glitch(extraHp);
+                float shieldDuration = 1f + 0.2f * (orange.GetComponent<PlayerSkills>().GetSkillLevel(PlayerSkills.Skill.shield) - 1);
+                transform.GetChild(1).GetComponent<DepthColoring>().Glitch(shieldDuration);
                 transform.GetChild(1).GetComponent<DepthColoring>().extraRed = 100f;
-                GetComponent<CreatureType>().ImmortalUp(extraHp);
+                GetComponent<CreatureType>().ImmortalUp(shieldDuration);
                 break;
             case PlayerSkills.Skill.heal:
                 GetComponent<PlayerNeeds>().Add(CollectableInfo.Name.hearth, orange.GetComponent<PlayerSkills>().GetSkillLevel(PlayerSkills.Skill.heal) * 20);
@@ -211,7 +211,7 @@ public class PlayerActiveSkills : MonoBehaviour
         switch (abilities[num])
         {
             case PlayerSkills.Skill.sheepThrow:
-                int times = orange.GetComponent<PlayerSkills>().GetSkillLevel(PlayerSkills.Skill.sheepThrow);
+                int level = orange.GetComponent<PlayerSkills>().GetSkillLevel(PlayerSkills.Skill.sheepThrow);
                 List<SquareMovement> toFly = new List<SquareMovement>();
                 foreach (SquareMovement sm in sheeps)
                 {
@@ -220,13 +220,13 @@ public class PlayerActiveSkills : MonoBehaviour
                         toFly.Add(sm);
                     }
                 }
-                int l = (int)Mathf.Pow(2, times - 1);
-                if (l > toFly.Count)
+                int throwCount = (int)Mathf.Pow(2, level - 1);
+                if (throwCount > toFly.Count)
                 {
-                    l = toFly.Count;
+                    throwCount = toFly.Count;
                 }
-                print("sheeps to throw:" + l);
-                while (l-- > 0)
+                print("sheeps to throw:" + throwCount);
+                while (throwCount-- > 0)
                 {
 
                     SquareMovement sheep = toFly[Random.Range(0, toFly.Count)];
