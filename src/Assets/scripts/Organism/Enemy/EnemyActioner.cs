@@ -340,12 +340,12 @@ public class EnemyActioner : MonoBehaviour
 
             case ActionName.PM_shotingPose:
 
-                float dist0 = UnityEngine.Vector2.Distance(new Vector2(exec.target.transform.position.x, 0), new Vector2(parent.transform.position.x, 0));
-                float dist1 = UnityEngine.Vector2.Distance(new Vector2(0,exec.target.transform.position.y), new Vector2(0,parent.transform.position.y));
+                float distX = UnityEngine.Vector2.Distance(new Vector2(exec.target.transform.position.x, 0), new Vector2(parent.transform.position.x, 0));
+                float distY = UnityEngine.Vector2.Distance(new Vector2(0,exec.target.transform.position.y), new Vector2(0,parent.transform.position.y));
 
                 
 
-                if (dist0 > dist1)
+                if (distX > distY)
                 {
                     if (exec.target.transform.position.y > parent.transform.position.y)
                     {
@@ -487,9 +487,9 @@ public class EnemyActioner : MonoBehaviour
 
             case ActionName.attacheToBossBar:
 
-               MultipleHealthBar mul = GameObject.Find("boss bar holder").transform.GetChild(0).GetComponent<MultipleHealthBar>();
-                mul.gameObject.SetActive(true);
-                mul.Attache(transform.parent.parent.GetComponent<Death>());
+               MultipleHealthBar bossBar = GameObject.Find("boss bar holder").transform.GetChild(0).GetComponent<MultipleHealthBar>();
+                bossBar.gameObject.SetActive(true);
+                bossBar.Attache(transform.parent.parent.GetComponent<Death>());
 
                 break;
 
