@@ -549,7 +549,6 @@ public class EnemyActioner : MonoBehaviour
 
             case ActionName.PM_addAll:
 
-                Square square2;
                 Square[,] squares = movement.square.room.squares;
                 int rows = squares.GetLength(0);
                 int cols = squares.GetLength(1);
@@ -558,8 +557,7 @@ public class EnemyActioner : MonoBehaviour
                 { 
                     for (int col = 0; col < cols; col++)
                     {
-                        square2 = squares[row, col];
-                        exec.possibleMoves.Add(square2);
+                        exec.possibleMoves.Add(squares[row, col]);
                     }
                 }
 
