@@ -63,10 +63,10 @@ public class EnemyConditioner : MonoBehaviour
 
             case ConditionName.isNotMoveDirInPM:
 
-                Square noo = exec.square.GetNeighbour(exec.dir);
-                foreach (Square bo in exec.possibleMoves)
+                Square squareInDir = exec.square.GetNeighbour(exec.dir);
+                foreach (Square pm in exec.possibleMoves)
                 {
-                    if(bo == noo)
+                    if(pm == squareInDir)
                     {
                         return false;
                     }
