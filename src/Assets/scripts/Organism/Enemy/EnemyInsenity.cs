@@ -70,9 +70,9 @@ public class EnemyInsenity : MonoBehaviour
 
             case InsanityComponent.behaiviorEnable:
 
-                for(int bee = 0; bee < behaiviorEnable.Count; bee++)
+                for(int i = 0; i < behaiviorEnable.Count; i++)
                 {
-                    GetComponent<EnemyPortal>().control.execs[bee].enabled = behaiviorEnable[bee];
+                    GetComponent<EnemyPortal>().control.execs[i].enabled = behaiviorEnable[i];
                 }
 
                 break;
@@ -80,9 +80,9 @@ public class EnemyInsenity : MonoBehaviour
             case InsanityComponent.timer:
 
 
-                for (int bee = 0; bee < timersIndexs.Count; bee++)
+                for (int i = 0; i < timersIndexs.Count; i++)
                 {
-                    portal.control.execs[timersIndexs[bee]].timerDur = timers[bee];
+                    portal.control.execs[timersIndexs[i]].timerDur = timers[i];
                 }
 
                 break;
