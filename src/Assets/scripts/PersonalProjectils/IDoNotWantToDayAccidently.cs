@@ -16,8 +16,8 @@ public class IDoNotWantToDayAccidently : MonoBehaviour
 
     private void OnDestroy()
     {
-        GameObject a = Instantiate(gameObject, transform.position, Quaternion.identity);
-        a.GetComponent<SquareMovement>().Pleace(GetComponent<SquareMovement>().square);
+        GameObject copy = Instantiate(gameObject, transform.position, Quaternion.identity);
+        copy.GetComponent<SquareMovement>().Pleace(GetComponent<SquareMovement>().square);
     }
 
 }
