@@ -53,15 +53,15 @@ public class PlayerMovement : MonoBehaviour
 
     void Move(Square.Dir dir)
     {
-        Room dirRoom = depthExec.roomLast;
+        Room currentRoom = depthExec.roomLast;
         Room nextRoom = GetComponent<SquareMovement>().square.GetNeighbour(dir).room;
-        if (dirRoom != nextRoom && nextRoom.state == Room.State.undiscovered && dirRoom.state != Room.State.beaten)
+        if (currentRoom != nextRoom && nextRoom.state == Room.State.undiscovered && currentRoom.state != Room.State.beaten)
         {
             return;
         }
 
         GetComponent<SquareMovement>().Move(dir);
-        if (dirRoom != nextRoom && GetComponent<SquareMovement>().squareNext && GetComponent<SquareMovement>().squareNext.room.state != Room.State.active)
+        if (currentRoom != nextRoom && GetComponent<SquareMovement>().squareNext && GetComponent<SquareMovement>().squareNext.room.state != Room.State.active)
         {
 
             if (GetComponent<SquareMovement>().squareNext.room.state != Room.State.active && GetComponent<SquareMovement>().squareNext.room.state != Room.State.beaten)
