@@ -30,13 +30,13 @@ public class SquareBulletShot : MonoBehaviour
             speed = playerSkills.GetSkillLevel(PlayerSkills.Skill.bulletSpeed);
             range = playerSkills.GetSkillLevel(PlayerSkills.Skill.shootingRange);
         }
-        GameObject bulleT = bullet;
+        GameObject bulletPref = bullet;
         if (explosiveAmmo > 0)
         {
             explosiveAmmo--;
-            bulleT = explosiveBullet;
+            bulletPref = explosiveBullet;
         }
-        GameObject newBullet = Instantiate(bulleT, transform.position + (Vector3)GetComponent<SquareMovement>().square.VectorFromDir(dir) * 0.5f + new Vector3(0f, 0.5f), Quaternion.identity);
+        GameObject newBullet = Instantiate(bulletPref, transform.position + (Vector3)GetComponent<SquareMovement>().square.VectorFromDir(dir) * 0.5f + new Vector3(0f, 0.5f), Quaternion.identity);
         newBullet.GetComponent<SquareMovement>().squareCur = GetComponent<SquareMovement>().square;
         newBullet.GetComponent<SquareBullet>().dir = dir;
         newBullet.GetComponent<SquareBullet>().StartSetUp(piercing, speed, range);
@@ -44,14 +44,14 @@ public class SquareBulletShot : MonoBehaviour
 
     public void Shot(Square square)
     {
-        GameObject bulleT = bullet;
+        GameObject bulletPref = bullet;
         if (explosiveAmmo > 0)
         {
             explosiveAmmo--;
-            bulleT = explosiveBullet;
+            bulletPref = explosiveBullet;
         }
         Square.Dir dir = GetComponent<SquareMovement>().square.ReturnDirOfNeighbour(square);
-        GameObject newBullet = Instantiate(bulleT, transform.position + (Vector3)GetComponent<SquareMovement>().square.VectorFromDir(dir) * 0.5f + new Vector3(0f, 0.5f), Quaternion.identity);
+        GameObject newBullet = Instantiate(bulletPref, transform.position + (Vector3)GetComponent<SquareMovement>().square.VectorFromDir(dir) * 0.5f + new Vector3(0f, 0.5f), Quaternion.identity);
         newBullet.GetComponent<SquareMovement>().squareCur = square;
         newBullet.GetComponent<SquareBullet>().dir = dir;
         newBullet.GetComponent<SquareBullet>().StartSetUp(piercing, speed, range);
