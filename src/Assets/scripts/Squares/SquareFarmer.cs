@@ -35,10 +35,10 @@ public class SquareFarmer : MonoBehaviour
         Square square = GetComponent<SquareMovement>().square;
         if (state == State.commitment)
         {
-            Square squareNei = square.GetNeighbour(dirCommit);
-            if (squareNei.type == Square.Type.empty)
+            Square neighbourInDir = square.GetNeighbour(dirCommit);
+            if (neighbourInDir.type == Square.Type.empty)
             {
-                GetComponent<SquareMovement>().Move(squareNei);
+                GetComponent<SquareMovement>().Move(neighbourInDir);
                 timer = Time.time + Random.Range(0f, timerDur);
                 return;
             }
@@ -62,13 +62,13 @@ public class SquareFarmer : MonoBehaviour
             }
             else
             {
-                Square squareNe = emptyNeigbours[Random.Range(0, emptyNeigbours.Count)];
+                Square randomNeighbour = emptyNeigbours[Random.Range(0, emptyNeigbours.Count)];
                 if (Random.Range(0, 100) < 30)
                 {
-                    dirCommit = square.ReturnDirOfNeighbour(squareNe);
+                    dirCommit = square.ReturnDirOfNeighbour(randomNeighbour);
                     state = State.commitment;
                 }
-                GetComponent<SquareMovement>().Move(squareNe);
+                GetComponent<SquareMovement>().Move(randomNeighbour);
             }
         }
         timer = Time.time + Random.Range(0f, timerDur);
