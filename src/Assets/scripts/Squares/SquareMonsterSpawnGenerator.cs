@@ -15,26 +15,26 @@ public class SquareMonsterSpawnGenerator : MonoBehaviour
         newOne.AddComponent<SquareMonsterSpawn>();
         newOne.GetComponent<SquareMonsterSpawn>().monstersPrefs = new List<GameObject>();
         newOne.GetComponent<SquareMonsterSpawn>().spawnChance = new List<int>();
-        int monDayOrNight = 0;
+        int monDay = 0;
         int monDepression = 0;
         int monNight = 0;
         if ((int)orange.GetComponent<DayTimeCounter>().counter <= 30)
         {
-            monDayOrNight = 100;
+            monDay = 100;
         }
         else if ((int)orange.GetComponent<DayTimeCounter>().counter < 70)
         {
-            monDayOrNight = 75;
+            monDay = 75;
             if ((int)orange.GetComponent<DayTimeCounter>().counter > 40)
             {
-                monDayOrNight -= 25;
+                monDay -= 25;
                 if ((int)orange.GetComponent<DayTimeCounter>().counter > 50)
                 {
-                    monDayOrNight -= 25;
+                    monDay -= 25;
                 }
             }
         }
-        monNight = 100 - monDayOrNight;
+        monNight = 100 - monDay;
         if (orange.GetComponent<Buffs>().DoesItHasBuff(Buffs.Name.sad))
         {
             monDepression += 25;
@@ -68,7 +68,7 @@ public class SquareMonsterSpawnGenerator : MonoBehaviour
                 int chanceToSpawn = 0;
                 if (monster.DoesItHaveHabit(Monster.Habit.day))
                 {
-                    chanceToSpawn += monDayOrNight;
+                    chanceToSpawn += monDay;
                 }
 
                 if (monster.DoesItHaveHabit(Monster.Habit.night))
