@@ -38,9 +38,9 @@ public class Death : MonoBehaviour {
 					break;
 			}
 			string messageRowEndCopy = "";
-			for(int a = 0; a< messageRowEnd.Length-1 ; a++)
+			for(int i = 0; i< messageRowEnd.Length-1 ; i++)
 			{
-				messageRowEndCopy += messageRowEnd [a];
+				messageRowEndCopy += messageRowEnd [i];
 
 			}
 			if (messageRowEnd != "") {
