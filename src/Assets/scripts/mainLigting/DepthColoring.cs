@@ -54,7 +54,7 @@ public class DepthColoring : MonoBehaviour {
 	
 	
 		if (!movable) {
-			MapHolder.Block block = GameObject.Find ("orange").GetComponent<MapHolder> ().GetBlockNearPosition ((Vector2)transform.position);
+			MapHolder.Block block = GameObject.Find ("orange").GetComponent<MapHolder> ().GetBlockNearPosition (transform.position);
 			if (block.x == 0 && block.y == 0)
 				Destroy (gameObject);
 		}
@@ -104,7 +104,7 @@ public class DepthColoring : MonoBehaviour {
 	{
 		if(movable && player){
 			
-			float distance = Vector2.Distance ((Vector2)player.transform.position, (Vector2)transform.position);
+			float distance = Vector2.Distance (player.transform.position, transform.position);
 			shadeValueDay =
 				((transform.position.y - player.transform.position.y/2 + 5)/1.7f+ lenghtY)/ 
 				(9.5f + lenghtY );
