@@ -132,7 +132,7 @@ public class PlayerSkills : MonoBehaviour {
             {
                 for (int j = 0; j < 8; j++)
                 {
-                    skillCards[j, i] = (GameObject)Instantiate(cardsPref, camera.transform.position + cardsBasePose + new Vector3(j * 1.7f, -i * 2)*1.5f, Quaternion.identity);
+                    skillCards[j, i] = Instantiate(cardsPref, camera.transform.position + cardsBasePose + new Vector3(j * 1.7f, -i * 2)*1.5f, Quaternion.identity);
                     skillCards[j, i].transform.parent = camera.transform;
 
                     if (j == 0 || j == 7)
@@ -159,7 +159,7 @@ public class PlayerSkills : MonoBehaviour {
             
             for (int i = 0; i < 5; i++)
             {
-                skillcadrsPrepared[i] = (GameObject)Instantiate(cardsPref, camera.transform.position + cardsPreparedBasePose + new Vector3(i * 1.7f, 0)*1.5f, Quaternion.identity);
+                skillcadrsPrepared[i] = Instantiate(cardsPref, camera.transform.position + cardsPreparedBasePose + new Vector3(i * 1.7f, 0)*1.5f, Quaternion.identity);
                 skillcadrsPrepared[i].GetComponent<SkillCard>().prepared = true;
                 skillcadrsPrepared[i].transform.parent = camera.transform;
                 skillcadrsPrepared[i].GetComponent<SkillCard>().skill = Skill.none;
@@ -197,13 +197,13 @@ public class PlayerSkills : MonoBehaviour {
             skillCardsToChoose = new GameObject[4];
             for (int i = 0; i < 3; i++)
 			{
-                skillCardsToChoose[i] = (GameObject)Instantiate(cardsPref, camera.transform.position + new Vector3(-5, 3, 0.5f) + new Vector3(i * 5, 2), Quaternion.identity);
+                skillCardsToChoose[i] = Instantiate(cardsPref, camera.transform.position + new Vector3(-5, 3, 0.5f) + new Vector3(i * 5, 2), Quaternion.identity);
                 skillCardsToChoose[i].transform.parent = camera.transform;
                 skillCardsToChoose[i].GetComponent<SkillCard>().skill = Skill.none;
                 skillCardsToChoose[i].GetComponent<SkillCard>().doNotInterupt = false;
 			}
 
-            skillCardsToChoose[3] = (GameObject)Instantiate(cardsPref, camera.transform.position + new Vector3(0, 3, 0.5f) + new Vector3(0, -2), Quaternion.identity);
+            skillCardsToChoose[3] = Instantiate(cardsPref, camera.transform.position + new Vector3(0, 3, 0.5f) + new Vector3(0, -2), Quaternion.identity);
             skillCardsToChoose[3].GetComponent<SkillCard>().prepared = true;
             skillCardsToChoose[3].GetComponent<SkillCard>().unlocked = true;
             skillCardsToChoose[3].GetComponent<SkillCard>().chooseBox = true;
