@@ -75,14 +75,13 @@ public class PlayerSkills : MonoBehaviour {
 
         public void UnPrepare(int index)
         {
-            GameObject[,] array = skillCards;
-            int rows = array.GetLength(0);
-            int columns = array.GetLength(1);
+            int rows = skillCards.GetLength(0);
+            int columns = skillCards.GetLength(1);
             for (int i = 0; i < rows; i++)
             {
                 for (int j = 0; j < columns; j++)
                 {
-                    GameObject obj = array[i, j];
+                    GameObject obj = skillCards[i, j];
                     if (obj.GetComponent<SkillCard>().skill == GetComponent<SkillsBox>().hudCards[index].skill)
                     {
                         GetComponent<SkillsBox>().RepleaceTwo(obj, skillcadrsPrepared[index]);
