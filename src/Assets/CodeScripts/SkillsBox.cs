@@ -553,20 +553,20 @@ public class SkillsBox : MonoBehaviour {
             card.eve.RepleaceText(card.textName);
             card.eve.text[0] += " - Activated";
             card.Show();
-            GameObject a = Instantiate(card.gameObject, skillsHudStartPose[prepIndex].transform.position, Quaternion.identity);
-            a.transform.parent = skillsHudStartPose[prepIndex].transform;
-            float h = 1.4f;
-            a.transform.localScale = new Vector3(h, h, h);
-            a.GetComponent<SkillCard>().activeSkill = false;
-            if(a.GetComponent<SkillCard>().condition == Condition.numberOfRooms || a.GetComponent<SkillCard>().condition == Condition.numberOfUses)
+            GameObject hudCardObject = Instantiate(card.gameObject, skillsHudStartPose[prepIndex].transform.position, Quaternion.identity);
+            hudCardObject.transform.parent = skillsHudStartPose[prepIndex].transform;
+            float hudScale = 1.4f;
+            hudCardObject.transform.localScale = new Vector3(hudScale, hudScale, hudScale);
+            hudCardObject.GetComponent<SkillCard>().activeSkill = false;
+            if(hudCardObject.GetComponent<SkillCard>().condition == Condition.numberOfRooms || hudCardObject.GetComponent<SkillCard>().condition == Condition.numberOfUses)
             {
                 for(int i = 0; i < 3; i ++)
                 {
-                    a.GetComponent<SkillCard>().texts[i].GetComponent<MeshRenderer>().enabled = true;
+                    hudCardObject.GetComponent<SkillCard>().texts[i].GetComponent<MeshRenderer>().enabled = true;
                 }
-                a.GetComponent<SkillCard>().UpText();
+                hudCardObject.GetComponent<SkillCard>().UpText();
             }
-            hudCards[prepIndex] = a.GetComponent<SkillCard>();
+            hudCards[prepIndex] = hudCardObject.GetComponent<SkillCard>();
             MakeAChosenSkill(prepIndex);
         }
         else
