@@ -622,11 +622,11 @@ public class Action : MonoBehaviour
             case Name.BUFFremoveUnpernament:
                 for (int i = 0; i < GetComponent<Buffs>().buffs.Count; i++)
                 {
-                    Buffs.Name x = GetComponent<Buffs>().buffs[i];
-                    BuffPage page = GetComponent<Buffs>().GetBuffPage(x);
+                    Buffs.Name buffName = GetComponent<Buffs>().buffs[i];
+                    BuffPage page = GetComponent<Buffs>().GetBuffPage(buffName);
                     if (page && page.state!= BuffPage.BuffState.permanent && page.condOfDis == SkillsBox.Condition.numberOfRooms)
                     {
-                        GetComponent<Buffs>().DeBuff(x);
+                        GetComponent<Buffs>().DeBuff(buffName);
                         i--;
                     }
                 }
@@ -634,8 +634,8 @@ public class Action : MonoBehaviour
             case Name.BUFFpernamentUnprenament:
                 for (int i = 0; i < GetComponent<Buffs>().buffs.Count; i++)
                 {
-                    Buffs.Name x = GetComponent<Buffs>().buffs[i];
-                    BuffPage page = GetComponent<Buffs>().GetBuffPage(x);
+                    Buffs.Name buffName = GetComponent<Buffs>().buffs[i];
+                    BuffPage page = GetComponent<Buffs>().GetBuffPage(buffName);
                     if (page && page.state != BuffPage.BuffState.permanent && page.condOfDis == SkillsBox.Condition.numberOfRooms)
                     {
                         page.roomNumTillDisCur = 0;
