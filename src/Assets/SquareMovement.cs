@@ -90,11 +90,11 @@ public class SquareMovement : MonoBehaviour
     }
     public void AddControled(Monster.MonsterType type)
     {
-        foreach(Monster Monster in square.room.monsters)
+        foreach(Monster monster in square.room.monsters)
         {
-            if (Monster.type == type)
+            if (monster.type == type)
             {
-                AddSingleControled(Monster.gameObject.GetComponent<SquareMovement>());
+                AddSingleControled(monster.gameObject.GetComponent<SquareMovement>());
             }
         }
     }
