@@ -353,17 +353,17 @@ public class PlayerSkills : MonoBehaviour {
                     {
                         if (skillBook[i].skillsNeeded[j] == name && skillBook[i].skillsNeededLevels[j] <= skillsLevels[skillsNames.IndexOf(name)])
                         {
-                            bool creatable = false;
+                            bool notCreatable = false;
                             for (int k = 0; k < skillBook[i].skillsNeeded.Count; k++)
                             {
                                 if (!isLearned(skillBook[i].skillsNeeded[k]) || skillsLevels[skillsNames.IndexOf(skillBook[i].skillsNeeded[k])] < skillBook[i].skillsNeededLevels[k])
                                 {
-                                    creatable = true;
+                                    notCreatable = true;
                                     break;
                                 }
 
                             }
-                            if (creatable == false)
+                            if (notCreatable == false)
                             {
                                 skillsAvaiable.Add(skillBook[i]);
                             }
