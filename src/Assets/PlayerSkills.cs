@@ -75,14 +75,13 @@ public class PlayerSkills : MonoBehaviour {
 
         public void UnPrepare(int index)
         {
-            GameObject[,] array = skillCards;
-            int rows = array.GetLength(0);
-            int columns = array.GetLength(1);
+            int rows = skillCards.GetLength(0);
+            int columns = skillCards.GetLength(1);
             for (int i = 0; i < rows; i++)
             {
                 for (int j = 0; j < columns; j++)
                 {
-                    GameObject obj = array[i, j];
+                    GameObject obj = skillCards[i, j];
                     if (obj.GetComponent<SkillCard>().skill == GetComponent<SkillsBox>().hudCards[index].skill)
                     {
                         GetComponent<SkillsBox>().RepleaceTwo(obj, skillcadrsPrepared[index]);
@@ -132,7 +131,7 @@ public class PlayerSkills : MonoBehaviour {
             {
                 for (int j = 0; j < 8; j++)
                 {
-                    skillCards[j, i] = (GameObject)Instantiate(cardsPref, camera.transform.position + cardsBasePose + new Vector3(j * 1.7f, -i * 2)*1.5f, Quaternion.identity);
+                    skillCards[j, i] = Instantiate(cardsPref, camera.transform.position + cardsBasePose + new Vector3(j * 1.7f, -i * 2)*1.5f, Quaternion.identity);
                     skillCards[j, i].transform.parent = camera.transform;
 
                     if (j == 0 || j == 7)
@@ -159,7 +158,7 @@ public class PlayerSkills : MonoBehaviour {
             
             for (int i = 0; i < 5; i++)
             {
-                skillcadrsPrepared[i] = (GameObject)Instantiate(cardsPref, camera.transform.position + cardsPreparedBasePose + new Vector3(i * 1.7f, 0)*1.5f, Quaternion.identity);
+                skillcadrsPrepared[i] = Instantiate(cardsPref, camera.transform.position + cardsPreparedBasePose + new Vector3(i * 1.7f, 0)*1.5f, Quaternion.identity);
                 skillcadrsPrepared[i].GetComponent<SkillCard>().prepared = true;
                 skillcadrsPrepared[i].transform.parent = camera.transform;
                 skillcadrsPrepared[i].GetComponent<SkillCard>().skill = Skill.none;
@@ -197,13 +196,13 @@ public class PlayerSkills : MonoBehaviour {
             skillCardsToChoose = new GameObject[4];
             for (int i = 0; i < 3; i++)
 			{
-                skillCardsToChoose[i] = (GameObject)Instantiate(cardsPref, camera.transform.position + new Vector3(-5, 3, 0.5f) + new Vector3(i * 5, 2), Quaternion.identity);
+                skillCardsToChoose[i] = Instantiate(cardsPref, camera.transform.position + new Vector3(-5, 3, 0.5f) + new Vector3(i * 5, 2), Quaternion.identity);
                 skillCardsToChoose[i].transform.parent = camera.transform;
                 skillCardsToChoose[i].GetComponent<SkillCard>().skill = Skill.none;
                 skillCardsToChoose[i].GetComponent<SkillCard>().doNotInterupt = false;
 			}
 
-            skillCardsToChoose[3] = (GameObject)Instantiate(cardsPref, camera.transform.position + new Vector3(0, 3, 0.5f) + new Vector3(0, -2), Quaternion.identity);
+            skillCardsToChoose[3] = Instantiate(cardsPref, camera.transform.position + new Vector3(0, 3, 0.5f) + new Vector3(0, -2), Quaternion.identity);
             skillCardsToChoose[3].GetComponent<SkillCard>().prepared = true;
             skillCardsToChoose[3].GetComponent<SkillCard>().unlocked = true;
             skillCardsToChoose[3].GetComponent<SkillCard>().chooseBox = true;
@@ -354,17 +353,17 @@ public class PlayerSkills : MonoBehaviour {
                     {
                         if (skillBook[i].skillsNeeded[j] == name && skillBook[i].skillsNeededLevels[j] <= skillsLevels[skillsNames.IndexOf(name)])
                         {
-                            bool creatable = false;
+                            bool notCreatable = false;
                             for (int k = 0; k < skillBook[i].skillsNeeded.Count; k++)
                             {
                                 if (!isLearned(skillBook[i].skillsNeeded[k]) || skillsLevels[skillsNames.IndexOf(skillBook[i].skillsNeeded[k])] < skillBook[i].skillsNeededLevels[k])
                                 {
-                                    creatable = true;
+                                    notCreatable = true;
                                     break;
                                 }
 
                             }
-                            if (creatable == false)
+                            if (notCreatable == false)
                             {
                                 skillsAvaiable.Add(skillBook[i]);
                             }
