@@ -159,7 +159,7 @@ public class Room : MonoBehaviour
                 Square square = squares[UnityEngine.Random.Range(2, wight - 2), UnityEngine.Random.Range(2, hight - 2)];
                 if (square && square.type == Square.Type.empty)
                 {
-                    square.objOnIt = Instantiate(monsterSpawnerPref, square.transform.position, Quaternion.identity) as GameObject;
+                    square.objOnIt = Instantiate(monsterSpawnerPref, square.transform.position, Quaternion.identity);
                     square.type = Square.Type.spawn;
                     square.objOnIt.GetComponent<SquareMonsterSpawn>().square = square;
                     break;
@@ -176,7 +176,7 @@ public class Room : MonoBehaviour
         if(PlayerPrefs.GetInt("gold") == 1 && dungeon.goldenSheepChance > Random.Range(0,100) && dungeon.goldenSheepCounter < 3)
         {
             dungeon.goldenSheepCounter++;
-            GameObject sheep = Instantiate(dungeon.goldenSheep, transform.position, Quaternion.identity) as GameObject;
+            GameObject sheep = Instantiate(dungeon.goldenSheep, transform.position, Quaternion.identity);
             sheep.GetComponent<SquareMovement>().Pleace(GetRandomSquare());
             sheep.GetComponent<EnemyPortal>().control.Prepare();
             goldenSheep = sheep;
@@ -191,7 +191,7 @@ public class Room : MonoBehaviour
             int spawnsNums = UnityEngine.Random.Range(0, 6);
             for (int i = 0; i < spawnsNums; i++)
             {
-                GameObject sheep = Instantiate(dungeon.ghostSheep, transform.position, Quaternion.identity) as GameObject;
+                GameObject sheep = Instantiate(dungeon.ghostSheep, transform.position, Quaternion.identity);
                 sheep.GetComponent<SquareMovement>().Pleace(GetRandomSquare());
                 sheep.GetComponent<EnemyPortal>().control.Prepare();
             }

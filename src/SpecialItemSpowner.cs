@@ -11,7 +11,7 @@ public class SpecialItemSpowner : MonoBehaviour
         int x = (int)Random.Range(1, room.wight - 1 - size[rand].x);
         int y = (int)Random.Range(1, room.hight - 1 - size[rand].y);
         Square s = room.squares[x, y];
-        GameObject clone = Instantiate(objects[rand], s.transform.position, Quaternion.identity) as GameObject;
+        GameObject clone = Instantiate(objects[rand], s.transform.position, Quaternion.identity);
        
 
         for (int i = 0; i < size[rand].x; i++)

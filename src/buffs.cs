@@ -216,7 +216,7 @@ public class Buffs : MonoBehaviour {
 			lastPose += new Vector2(3f/2f,0f);
 		}
 
-		GameObject body = (GameObject)Instantiate(iconPref, camera.transform.position + (Vector3)lastPose + new Vector3(0,0,1), Quaternion.identity);
+		GameObject body = Instantiate(iconPref, camera.transform.position + (Vector3)lastPose + new Vector3(0,0,1), Quaternion.identity);
 
 		switch(name)
 		{

@@ -42,7 +42,7 @@ public class Gore : MonoBehaviour {
 
     void ThrowPart(int p)
     {
-        GameObject g = Instantiate(partsPrefs[p],transform.position, Quaternion.identity) as GameObject;
+        GameObject g = Instantiate(partsPrefs[p],transform.position, Quaternion.identity);
         g.transform.position = new Vector3(transform.position.x,transform.position.y,-2);
         g.GetComponent<Rigidbody2D>().AddForce(direction * 1000 * force);
         g.GetComponent<Rigidbody2D>().AddTorque((float)Random.Range(100,1000));
@@ -70,14 +70,14 @@ public class Gore : MonoBehaviour {
                     g = Instantiate(bloodPrefs[Random.Range(0, bloodPrefs.Count)],
                     transform.position + (Vector3)direction * stainsCounter / 2 +
                     new Vector3(1, 1, 0) * Random.Range(0, 1) + new Vector3(Random.Range(0, 2),
-                    Random.Range(0, 2)), Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 5) * 90))) as GameObject;
+                    Random.Range(0, 2)), Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 5) * 90)));
                 }
                 else
                 {  
                     g = Instantiate(furPrefs[Random.Range(0, furPrefs.Count)],
                     transform.position + (Vector3)direction * stainsCounter / 2 +
                     new Vector3(1, 1, 0) * Random.Range(0, 1) + new Vector3(Random.Range(0, 2),
-                    Random.Range(0, 2)), Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 5) * 90))) as GameObject;
+                    Random.Range(0, 2)), Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 5) * 90)));
                 }
                 g.transform.position = new Vector3(g.transform.position.x,g.transform.position.y,-1);
                 }catch{}

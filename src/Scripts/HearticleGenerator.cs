@@ -25,11 +25,11 @@ public class GrassGenerator : MonoBehaviour {
                 GameObject g;
                 if (curveGrass)
                 {
-                    g = Instantiate(grassPref, new Vector3(-15.5f + x * 2, 9.5f - y * 2), Quaternion.identity) as GameObject;
+                    g = Instantiate(grassPref, new Vector3(-15.5f + x * 2, 9.5f - y * 2), Quaternion.identity);
                 }
                 else
                 {
-                    g = Instantiate(grassPref, new Vector3(-15.5f + x * 2, 9.5f - y * 2 + r1, 20), Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 5) * 90))) as GameObject;
+                    g = Instantiate(grassPref, new Vector3(-15.5f + x * 2, 9.5f - y * 2 + r1, 20), Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 5) * 90)));
                 }
 
                 g.transform.position += (Vector3)map.roomPose + new Vector3(0, 0, 10);

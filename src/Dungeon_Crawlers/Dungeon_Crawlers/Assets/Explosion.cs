@@ -54,7 +54,7 @@ public class Explosion : MonoBehaviour
         {
             if (!i.explosion)
             {
-                GameObject explosion = (GameObject)Instantiate(explosionPref, transform.position, Quaternion.identity);
+                GameObject explosion = Instantiate(explosionPref, transform.position, Quaternion.identity);
                 explosion.GetComponent<Explosion>().Activate(i, range, false);
             }
         }

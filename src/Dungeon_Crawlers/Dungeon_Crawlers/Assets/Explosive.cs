@@ -8,7 +8,7 @@ public class Explosive : MonoBehaviour
     {
         if (GetComponent<SquareMovement>().square)
         {
-            GameObject explosion = (GameObject)Instantiate(explosionPref, transform.position, Quaternion.identity);
+            GameObject explosion = Instantiate(explosionPref, transform.position, Quaternion.identity);
             explosion.GetComponent<Explosion>().Activate(GetComponent<SquareMovement>().square, GameObject.Find("orange").GetComponent<PlayerSkills>().GetSkillLevel(PlayerSkills.Skill.explosion) + 1, false);
         }
     }
