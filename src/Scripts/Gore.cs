@@ -45,7 +45,7 @@ public class Gore : MonoBehaviour {
         GameObject g = Instantiate(partsPrefs[p],transform.position, Quaternion.identity);
         g.transform.position = new Vector3(transform.position.x,transform.position.y,-2);
         g.GetComponent<Rigidbody2D>().AddForce(direction * 1000 * force);
-        g.GetComponent<Rigidbody2D>().AddTorque((float)Random.Range(100,1000));
+        g.GetComponent<Rigidbody2D>().AddTorque(Random.Range(100,1000));
     }
     void Update()
     {

@@ -105,8 +105,8 @@ public class SheepMovement : MonoBehaviour
     public void TakeSheep(GameObject body)
     {
         if (!playerFriendly ||
-            (bool)player.transform.GetChild(2).GetComponent<SheepCompanionsTaker>().active &&
-            (bool)fur)
+            player.transform.GetChild(2).GetComponent<SheepCompanionsTaker>().active &&
+            fur)
         {
             if (!playerFriendly)
             {
@@ -192,7 +192,7 @@ public class SheepMovement : MonoBehaviour
     {
         if (team == Bullet.Team.monsters &&
             (body.gameObject.tag == "farmer" || body.gameObject.tag == "wolf") &&
-            (bool)body.gameObject.GetComponent<Rigidbody2D>())
+            body.gameObject.GetComponent<Rigidbody2D>())
         {
             body.gameObject.GetComponent<Rigidbody2D>()
                 .AddForce((body.transform.position - base.transform.position) * pushPower);

@@ -248,7 +248,7 @@ public class SingelEvent : MonoBehaviour
     public void ChooseOption(int num)
     {
         actionRef.choosenPose = num;
-        if ((bool)GetComponent<SingleEventConverter>())
+        if (GetComponent<SingleEventConverter>())
         {
             GetComponent<SingleEventConverter>().Choose(num);
         }

@@ -270,7 +270,7 @@ public class SkillCard : MonoBehaviour
 
         if (!prepared)
         {
-            if ((bool)transform.GetChild(2).GetComponent<SpriteRenderer>())
+            if (transform.GetChild(2).GetComponent<SpriteRenderer>())
             {
                 transform.GetChild(2).GetComponent<SpriteRenderer>().enabled = visible;
             }

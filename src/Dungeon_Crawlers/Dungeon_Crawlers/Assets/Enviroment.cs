@@ -120,7 +120,7 @@ public class EnviramentGenerator : MonoBehaviour
 
     void CreateIt(GameObject pref, Vector3 pose, float rot)
     {
-        RaycastHit2D result = Physics2D.Raycast((Vector3)pose - new Vector3(0, 0, -15), Vector2.zero);
+        RaycastHit2D result = Physics2D.Raycast(pose - new Vector3(0, 0, -15), Vector2.zero);
         if (result)
         {
             return;
