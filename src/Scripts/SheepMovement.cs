@@ -78,7 +78,7 @@ public class SheepMovement : MonoBehaviour
         immortal = false;
         if (!imNotLikeOtherGirls)
         {
-            base.gameObject.layer = 20;
+            gameObject.layer = 20;
         }
 
         nextMoveChange = Time.time + 0.2f;
@@ -93,9 +93,9 @@ public class SheepMovement : MonoBehaviour
 
     private void TryNotToRapeWalls()
     {
-        if (orange.GetComponent<MapHolder>().GetBlockNearPosition(base.transform.position + moveDirection.normalized * 2f)
+        if (orange.GetComponent<MapHolder>().GetBlockNearPosition(transform.position + moveDirection.normalized * 2f)
                 .type == MapHolder.BlockType.box ||
-            orange.GetComponent<MapHolder>().GetBlockNearPosition(base.transform.position + moveDirection.normalized * 2f)
+            orange.GetComponent<MapHolder>().GetBlockNearPosition(transform.position + moveDirection.normalized * 2f)
                 .type == MapHolder.BlockType.wall)
         {
             moveDirection = new Vector3(Random.Range(-100, 100), Random.Range(-100, 100), -5f);
@@ -114,7 +114,7 @@ public class SheepMovement : MonoBehaviour
                 taken = true;
             }
 
-            base.gameObject.layer = 10;
+            gameObject.layer = 10;
             speed = startSpeed;
             if (!playerFriendly)
             {
@@ -137,14 +137,14 @@ public class SheepMovement : MonoBehaviour
                 immortal = false;
                 if (!imNotLikeOtherGirls)
                 {
-                    base.gameObject.layer = 20;
+                    gameObject.layer = 20;
                 }
 
                 target = body.gameObject;
             }
         }
 
-        if (body.tag == "hay" && Random.Range(0, 5) < 1 && body.transform.position.y < base.transform.position.y)
+        if (body.tag == "hay" && Random.Range(0, 5) < 1 && body.transform.position.y < transform.position.y)
         {
         }
 
@@ -166,7 +166,7 @@ public class SheepMovement : MonoBehaviour
 
                 if (Random.Range(0, 2) < 1)
                 {
-                    if (base.transform.position.y < body.transform.position.y)
+                    if (transform.position.y < body.transform.position.y)
                     {
                         moveDirection = (Vector2)body.transform.position +
                                         new Vector2(Random.Range(-10, 10), -10f);
@@ -176,7 +176,7 @@ public class SheepMovement : MonoBehaviour
                         moveDirection = (Vector2)body.transform.position + new Vector2(Random.Range(-10, 10), 10f);
                     }
                 }
-                else if (base.transform.position.x < body.transform.position.x)
+                else if (transform.position.x < body.transform.position.x)
                 {
                     moveDirection = (Vector2)body.transform.position + new Vector2(-10f, Random.Range(-10, 10));
                 }
@@ -195,7 +195,7 @@ public class SheepMovement : MonoBehaviour
             body.gameObject.GetComponent<Rigidbody2D>())
         {
             body.gameObject.GetComponent<Rigidbody2D>()
-                .AddForce((body.transform.position - base.transform.position) * pushPower);
+                .AddForce((body.transform.position - transform.position) * pushPower);
         }
 
         if (state == State.fly)
@@ -203,7 +203,7 @@ public class SheepMovement : MonoBehaviour
             switch (body.gameObject.tag)
             {
                 case "wall":
-                    base.transform.GetChild(1).GetComponent<Animator>().Play("sheep animation");
+                    transform.GetChild(1).GetComponent<Animator>().Play("sheep animation");
                     state = State.follow;
                     nextMoveChange = 0f;
                     break;
@@ -211,7 +211,7 @@ public class SheepMovement : MonoBehaviour
                     if (team == Bullet.Team.monsters)
                     {
                         body.gameObject.GetComponent<Death>()
-                            .KillIt(Death.DeathType.wolf, base.gameObject);
+                            .KillIt(Death.DeathType.wolf, gameObject);
                         GetComponent<Death>().KillIt(Death.DeathType.bullet, body.gameObject);
                     }
 
@@ -220,7 +220,7 @@ public class SheepMovement : MonoBehaviour
                     if (team == Bullet.Team.monsters)
                     {
                         body.gameObject.GetComponent<Death>()
-                            .KillIt(Death.DeathType.wolf, base.gameObject);
+                            .KillIt(Death.DeathType.wolf, gameObject);
                         state = State.follow;
                     }
 
@@ -229,7 +229,7 @@ public class SheepMovement : MonoBehaviour
                     if (team == Bullet.Team.monsters)
                     {
                         body.gameObject.GetComponent<Death>()
-                            .KillIt(Death.DeathType.wolf, base.gameObject);
+                            .KillIt(Death.DeathType.wolf, gameObject);
                         state = State.follow;
                     }
 
@@ -238,7 +238,7 @@ public class SheepMovement : MonoBehaviour
                     if (team == Bullet.Team.monsters)
                     {
                         body.gameObject.GetComponent<Death>()
-                            .KillIt(Death.DeathType.wolf, base.gameObject);
+                            .KillIt(Death.DeathType.wolf, gameObject);
                         state = State.follow;
                     }
 
@@ -259,7 +259,7 @@ public class SheepMovement : MonoBehaviour
 
     public void Fly(Vector2 dir)
     {
-        base.transform.GetChild(1).GetComponent<Animator>().Play("sheep fly");
+        transform.GetChild(1).GetComponent<Animator>().Play("sheep fly");
         state = State.fly;
         moveDirection = dir;
         nextMoveChange = Time.time + 6f;
