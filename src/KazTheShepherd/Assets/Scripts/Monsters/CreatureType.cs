@@ -105,9 +105,9 @@ public class CreatureType : MonoBehaviour
         positionOfLastDemager = demagerPose;
         if(type == Type.bullet)
         {
-            SquareBullet temp = GetComponent<SquareBullet>();
-            temp.pircingCounter--;
-            if(temp.pircingCounter >= 0)
+            SquareBullet bullet = GetComponent<SquareBullet>();
+            bullet.pircingCounter--;
+            if(bullet.pircingCounter >= 0)
             {
                 return;
             }
