@@ -107,7 +107,7 @@ public class ActionerPleacer : MonoBehaviour
                 actioner.GetComponent<Square>().room.transform.parent.GetComponent<DungeonGen>().orange.GetComponent<Action>().triggerer = triggerer;
                 if(destroyWithAmount && amountOfPossibleUses <=0)
                 {
-                    foreach (Square actioners in actioners) actioners.type = Square.Type.empty;
+                    foreach (Square actionSquare in actioners) actionSquare.type = Square.Type.empty;
                     Destroy(gameObject);
                     return;
                 }
@@ -116,11 +116,11 @@ public class ActionerPleacer : MonoBehaviour
                 {
                     collect.Add(collectName, 1);
                     getItem.Play(collectName, false, gameObject);
-                    foreach (Square actioners in actioners)
+                    foreach (Square actionSquare in actioners)
                     {
-                        if (actioners.type == Square.Type.action)
+                        if (actionSquare.type == Square.Type.action)
                         {
-                            actioners.type = Square.Type.empty;
+                            actionSquare.type = Square.Type.empty;
                         }
                     }
                     Destroy(this);
@@ -136,11 +136,11 @@ public class ActionerPleacer : MonoBehaviour
     public void Spawn()
     {
         square.SpawnMonster(spawnPref);
-        foreach (Square actioners in actioners)
+        foreach (Square actionSquare in actioners)
         {
-            if (actioners.type == Square.Type.action)
+            if (actionSquare.type == Square.Type.action)
             {
-                actioners.type = Square.Type.empty;
+                actionSquare.type = Square.Type.empty;
             }
         }
         Destroy(this);
