@@ -50,12 +50,12 @@ public class Explosion : MonoBehaviour
         square.room.dungeon.orange.GetComponent<PlayerSkills>().FullfillCondition(SkillBookPage.GainCondition.explosion);
 
         exploded = true;
-        foreach (Square i in square.neighbours)
+        foreach (Square neighbour in square.neighbours)
         {
-            if (!i.explosion)
+            if (!neighbour.explosion)
             {
                 GameObject explosion = Instantiate(explosionPref, transform.position, Quaternion.identity);
-                explosion.GetComponent<Explosion>().Activate(i, range, false);
+                explosion.GetComponent<Explosion>().Activate(neighbour, range, false);
             }
         }
     }
