@@ -46,9 +46,9 @@ public class EnviramentGenerator : MonoBehaviour
     {
         countMaxStack = 0;
         itemsGrupes = new List<Item>();
-        Item i = new Item();
-        i.itemsIndexes = new List<int>();
-        itemsGrupes.Add(i);
+        Item firstGroup = new Item();
+        firstGroup.itemsIndexes = new List<int>();
+        itemsGrupes.Add(firstGroup);
 
         for (int x = 0; x < itemsBase.Count; x++)
         {
@@ -58,9 +58,9 @@ public class EnviramentGenerator : MonoBehaviour
             }
             else
             {
-                Item a = new Item();
-                a.itemsIndexes = new List<int>();
-                itemsGrupes.Add(a);
+                Item group = new Item();
+                group.itemsIndexes = new List<int>();
+                itemsGrupes.Add(group);
             }
         }
 
