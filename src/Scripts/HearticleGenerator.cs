@@ -16,10 +16,10 @@ public class GrassGenerator : MonoBehaviour {
     public void GenerateGround(Room room)
     {
         mapSize = transform.parent.parent.parent.GetComponent<MapHolder>().mapSize;
-        float r1;
+        float columnOffset;
         for (int x = -1; x < mapSize.x + 1; x++)
         {
-            r1 = Random.Range(-1f / 2f, 1f / 2f);
+            columnOffset = Random.Range(-1f / 2f, 1f / 2f);
             for (int y = -1; y < mapSize.y + 1; y++)
             {
                 GameObject g;
@@ -29,7 +29,7 @@ public class GrassGenerator : MonoBehaviour {
                 }
                 else
                 {
-                    g = Instantiate(grassPref, new Vector3(-15.5f + x * 2, 9.5f - y * 2 + r1, 20), Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 5) * 90)));
+                    g = Instantiate(grassPref, new Vector3(-15.5f + x * 2, 9.5f - y * 2 + columnOffset, 20), Quaternion.Euler(new Vector3(0, 0, Random.Range(0, 5) * 90)));
                 }
 
                 g.transform.position += (Vector3)map.roomPose + new Vector3(0, 0, 10);
