@@ -238,10 +238,10 @@ public class Buffs : MonoBehaviour {
 				GetComponent<MainGameLoop>().tutorial.HandleEvent(Tutorial.EventName.NightStart);
 				break;
 			case Name.ghostFollower:
-				Square hey = GetComponent<MainGameLoop>().player.GetComponent<SquareMovement>().square.room.neighbours[0].GetRandomSquare();
-				if(hey)
+				Square spawnSquare = GetComponent<MainGameLoop>().player.GetComponent<SquareMovement>().square.room.neighbours[0].GetRandomSquare();
+				if(spawnSquare)
 				{
-					body.GetComponent<BuffIcon>().creature = hey.SpawnMonster(prefGhostFollower);
+					body.GetComponent<BuffIcon>().creature = spawnSquare.SpawnMonster(prefGhostFollower);
 				}
 				break;
 			case Name.slowThinking:
