@@ -216,7 +216,7 @@ public class Buffs : MonoBehaviour {
 			lastPose += new Vector2(3f/2f,0f);
 		}
 
-		GameObject body = (GameObject)Instantiate(iconPref, camera.transform.position + (Vector3)lastPose + new Vector3(0,0,1), Quaternion.identity);
+		GameObject body = Instantiate(iconPref, camera.transform.position + (Vector3)lastPose + new Vector3(0,0,1), Quaternion.identity);
 
 		switch(name)
 		{
@@ -238,10 +238,10 @@ public class Buffs : MonoBehaviour {
 				GetComponent<MainGameLoop>().tutorial.HandleEvent(Tutorial.EventName.NightStart);
 				break;
 			case Name.ghostFollower:
-				Square hey = GetComponent<MainGameLoop>().player.GetComponent<SquareMovement>().square.room.neighbours[0].GetRandomSquare();
-				if(hey)
+				Square spawnSquare = GetComponent<MainGameLoop>().player.GetComponent<SquareMovement>().square.room.neighbours[0].GetRandomSquare();
+				if(spawnSquare)
 				{
-					body.GetComponent<BuffIcon>().creature = hey.SpawnMonster(prefGhostFollower);
+					body.GetComponent<BuffIcon>().creature = spawnSquare.SpawnMonster(prefGhostFollower);
 				}
 				break;
 			case Name.slowThinking:

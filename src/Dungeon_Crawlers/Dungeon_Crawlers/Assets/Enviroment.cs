@@ -46,9 +46,9 @@ public class EnviramentGenerator : MonoBehaviour
     {
         countMaxStack = 0;
         itemsGrupes = new List<Item>();
-        Item i = new Item();
-        i.itemsIndexes = new List<int>();
-        itemsGrupes.Add(i);
+        Item firstGroup = new Item();
+        firstGroup.itemsIndexes = new List<int>();
+        itemsGrupes.Add(firstGroup);
 
         for (int x = 0; x < itemsBase.Count; x++)
         {
@@ -58,9 +58,9 @@ public class EnviramentGenerator : MonoBehaviour
             }
             else
             {
-                Item a = new Item();
-                a.itemsIndexes = new List<int>();
-                itemsGrupes.Add(a);
+                Item group = new Item();
+                group.itemsIndexes = new List<int>();
+                itemsGrupes.Add(group);
             }
         }
 
@@ -120,7 +120,7 @@ public class EnviramentGenerator : MonoBehaviour
 
     void CreateIt(GameObject pref, Vector3 pose, float rot)
     {
-        RaycastHit2D result = Physics2D.Raycast((Vector3)pose - new Vector3(0, 0, -15), Vector2.zero);
+        RaycastHit2D result = Physics2D.Raycast(pose - new Vector3(0, 0, -15), Vector2.zero);
         if (result)
         {
             return;
