@@ -83,11 +83,11 @@ public class EnemyConditioner : MonoBehaviour
 
             case ConditionName.isThereMonsterOfType:
 
-                return (bool)GetComponent<EnemyActioner>().movement.square.room.GetMonsterOfType(exec.creatureTypeGlobal);
+                return GetComponent<EnemyActioner>().movement.square.room.GetMonsterOfType(exec.creatureTypeGlobal);
 
             case ConditionName.isThereTarget:
 
-                return (bool)exec.target;
+                return exec.target;
 
             case ConditionName.isTargetEnemyTeam:
 
