@@ -23,6 +23,16 @@ public class NeedsTests
         for (int i = 0; i < count; i++) needs.EventHandler(PlayerNeeds.Event.roomChange);
     }
 
+    // Opens the menu after a room and points at the first buff icon.
+    static void PointAtTheBuffIcon()
+    {
+        Rooms(1);
+        Game.Hold(KeyCode.Escape, 1);
+        EngineLoop.Run(120);
+        Input.SetMousePosition(Camera.main.WorldToScreenPoint(buffs.bodys[0].transform.position));
+        EngineLoop.Run(60);
+    }
+
     static void Set(CollectableInfo.Name stat, int value)
     {
         if (stat == Fullness) needs.fullnes = value;
@@ -56,11 +66,7 @@ public class NeedsTests
     {
         Begin();
         buffs.AddBuff(Buffs.Name.indigestion);
-        Rooms(1);
-        Game.Hold(KeyCode.Escape, 1);
-        EngineLoop.Run(120);
-        Input.SetMousePosition(Camera.main.WorldToScreenPoint(buffs.bodys[0].transform.position));
-        EngineLoop.Run(60);
+        PointAtTheBuffIcon();
         UnityEngine.UI.Text box = GameObject.Find("Text").GetComponent<UnityEngine.UI.Text>();
         Assert.StartsWith("Indigestion", box.text);
         Input.SetMouseButton(0, true);
@@ -81,11 +87,7 @@ public class NeedsTests
         Begin();
         buffs.AddBuff(Buffs.Name.indigestion);
         buffs.GetBuffPage(Buffs.Name.indigestion).des = parts.Replace("|", "||").Split('|').ToList();
-        Rooms(1);
-        Game.Hold(KeyCode.Escape, 1);
-        EngineLoop.Run(120);
-        Input.SetMousePosition(Camera.main.WorldToScreenPoint(buffs.bodys[0].transform.position));
-        EngineLoop.Run(60);
+        PointAtTheBuffIcon();
         Input.SetMouseButton(0, true);
         EngineLoop.Run(1);
         Input.SetMouseButton(0, false);
