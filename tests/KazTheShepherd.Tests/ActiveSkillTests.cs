@@ -7,6 +7,8 @@ using Skill = PlayerSkills.Skill;
 // Jobs: prepare an active skill into a HUD slot (a drag in the book), pick the slot (1-5), use it (Q, or the shot keys).
 public class ActiveSkillTests
 {
+    public ActiveSkillTests() => Game.NewPlayer();
+
     const CollectableInfo.Name Stamina = CollectableInfo.Name.stamina;
     static PlayerSkills Skills => Game.Orange.GetComponent<PlayerSkills>();
     static SkillsBox Box => Game.Orange.GetComponent<SkillsBox>();

@@ -5,20 +5,14 @@ using UnityEngine.UI;
 using Xunit;
 
 // Jobs: fight the boss and go deeper; die and see the best score kept; the score gate and the golden sheep.
-public class BossTests : IDisposable
+public class BossTests
 {
     static SquareMovement Player => Game.Player.GetComponent<SquareMovement>();
     static Action Actions => Game.Orange.GetComponent<Action>();
     static MultipleHealthBar Bar => GameObject.Find("boss bar holder").transform.GetChild(0).GetComponent<MultipleHealthBar>();
     static string Hud(string name) => GameObject.Find(name).GetComponent<TextMesh>().text;
 
-    // Every test starts and ends with no best score, gate or gold kept: other tests must meet no golden sheep.
-    public BossTests() => Dispose();
-
-    public void Dispose()
-    {
-        foreach (string key in new[] { "bestScore", "scoreGate", "gold" }) PlayerPrefs.SetInt(key, 0);
-    }
+    public BossTests() => Game.NewPlayer();
 
     // The level's boss room: its altar is still unused.
     static Room BossRoom() => Game.Dungeon.rooms.Select(r => r.GetComponent<Room>()).First(r => r.actionerRef && r.actionerRef.GetComponent<ActionerPleacer>() && r.actionerRef.name.StartsWith("altar"));

@@ -12,6 +12,13 @@ public static class Game
     public static GameObject Player => GameObject.Find("player");
     public static DungeonGen Dungeon => GameObject.Find("Dungeon Generator").GetComponent<DungeonGen>();
 
+    // Each test class's constructor: the test starts with a new player's PlayerPrefs, none kept (read from no file, written to none).
+    public static void NewPlayer()
+    {
+        PlayerPrefs.UseFile("");
+        PlayerPrefs.UseFile(null);
+    }
+
     // A new run, with its whole first level generated; setup runs on the built scene before its first frame.
     public static void Begin(int seed = 1, System.Action setup = null)
     {

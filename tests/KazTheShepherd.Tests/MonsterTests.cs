@@ -6,6 +6,8 @@ using Xunit;
 // a cleared room opens.
 public class MonsterTests
 {
+    public MonsterTests() => Game.NewPlayer();
+
     static int seed;
 
     static SquareMovement Player => Game.Player.GetComponent<SquareMovement>();

@@ -6,6 +6,8 @@ using Xunit;
 // Jobs: needs change as the player goes, buffs come and go and do what they say, days pass.
 public class NeedsTests
 {
+    public NeedsTests() => Game.NewPlayer();
+
     const CollectableInfo.Name Fullness = CollectableInfo.Name.fullnes, Sanity = CollectableInfo.Name.senity, Stamina = CollectableInfo.Name.stamina;
     static PlayerNeeds needs;
     static Buffs buffs;

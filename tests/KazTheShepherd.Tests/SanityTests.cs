@@ -7,6 +7,8 @@ using Hint = Tutorial.EventName;
 // Jobs: low sanity drives the monsters mad; hints teach the player once; the pad of power turns hints off and on.
 public class SanityTests
 {
+    public SanityTests() => Game.NewPlayer();
+
     static SquareMovement Player => Game.Player.GetComponent<SquareMovement>();
     static PlayerNeeds Needs => Game.Player.GetComponent<PlayerNeeds>();
 

@@ -7,6 +7,8 @@ using Xunit;
 // Jobs: choose a skill after a cleared room, level it and feel it, read the skill book, use the menu.
 public class SkillTests
 {
+    public SkillTests() => Game.NewPlayer();
+
     static PlayerSkills Skills => Game.Orange.GetComponent<PlayerSkills>();
     static Texts Box => GameObject.Find("Text").GetComponent<Texts>();
 

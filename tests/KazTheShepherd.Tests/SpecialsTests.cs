@@ -6,6 +6,8 @@ using Xunit;
 // Jobs: sleep in a bed, pick up food and eat it, talk to the dungeon's people.
 public class SpecialsTests
 {
+    public SpecialsTests() => Game.NewPlayer();
+
     static Texts Box => GameObject.Find("Text").GetComponent<Texts>();
     static PlayerNeeds Needs => Game.Player.GetComponent<PlayerNeeds>();
     static Death Hearts => Game.Player.GetComponent<Death>();

@@ -5,6 +5,8 @@ using Xunit;
 // Job: a run begins, its level is generated, and the player walks the dungeon.
 public class WalkTests
 {
+    public WalkTests() => Game.NewPlayer();
+
     static SquareMovement Begin()
     {
         Game.Begin();
