@@ -1,4 +1,3 @@
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -114,34 +113,24 @@ public class SanityTests
     [Fact]
     public void ThePadComboTurnsHintsOffThenOnAfresh()
     {
-        string prefs = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
-        PlayerPrefs.UseFile(prefs);
-        try
-        {
-            Room next = Quiet();
-            Room start = Player.square.room;
-            ControlsSettings controls = Game.Player.GetComponent<ControlsSettings>();
-            PadOfPowerControl pad = Game.Orange.GetComponent<PadOfPowerControl>();
-            Cross(start, next);
-            Assert.True(Shows(Hint.RoomChange));
-            Program.Play("CLJoy " + controls.shotDownC + " 1");
-            Assert.Equal(0, PlayerPrefs.GetInt("tut"));
-            Assert.False(Shows(Hint.RoomChange));
-            Assert.True(pad.padOfControlSymbol.activeSelf && pad.tutSymbol.activeSelf && pad.tutDisenableSymbol.activeSelf);
-            Program.Play("CLJoy " + controls.shotDownC + " 1");
-            Assert.Equal(1, PlayerPrefs.GetInt("tut"));
-            Assert.True(pad.padOfControlSymbol.activeSelf && pad.tutSymbol.activeSelf);
-            Assert.False(pad.tutDisenableSymbol.activeSelf);
-            Program.Play("");
-            Assert.False(pad.padOfControlSymbol.activeSelf || pad.tutSymbol.activeSelf);
-            Cross(next, start);
-            Assert.True(Shows(Hint.RoomChange));
-            Game.NoException();
-        }
-        finally
-        {
-            PlayerPrefs.UseFile(null);
-            File.Delete(prefs);
-        }
+        Room next = Quiet();
+        Room start = Player.square.room;
+        ControlsSettings controls = Game.Player.GetComponent<ControlsSettings>();
+        PadOfPowerControl pad = Game.Orange.GetComponent<PadOfPowerControl>();
+        Cross(start, next);
+        Assert.True(Shows(Hint.RoomChange));
+        Program.Play("CLJoy " + controls.shotDownC + " 1");
+        Assert.Equal(0, PlayerPrefs.GetInt("tut"));
+        Assert.False(Shows(Hint.RoomChange));
+        Assert.True(pad.padOfControlSymbol.activeSelf && pad.tutSymbol.activeSelf && pad.tutDisenableSymbol.activeSelf);
+        Program.Play("CLJoy " + controls.shotDownC + " 1");
+        Assert.Equal(1, PlayerPrefs.GetInt("tut"));
+        Assert.True(pad.padOfControlSymbol.activeSelf && pad.tutSymbol.activeSelf);
+        Assert.False(pad.tutDisenableSymbol.activeSelf);
+        Program.Play("");
+        Assert.False(pad.padOfControlSymbol.activeSelf || pad.tutSymbol.activeSelf);
+        Cross(next, start);
+        Assert.True(Shows(Hint.RoomChange));
+        Game.NoException();
     }
 }
